@@ -1,0 +1,19 @@
+namespace Alrivel.Menhir.Base
+{
+  class AutoLicenceAgreement : ILicenceAgreement
+  {
+    #region ILicenceAgreement Member
+
+    public bool IsCommercialUse
+    {
+      get { return true; }
+    }
+
+    public bool AskAcceptance()
+    {
+      return true;
+    }
+
+    #endregion
+  }
+}

@@ -1,0 +1,18 @@
+using System.Diagnostics;
+using Alrivel.Menhir.Formats.SmartAdmin;
+using Alrivel.Menhir.Formats.SmartAdmin.Objects;
+
+namespace Alrivel.Menhir.Formats.Topal.Objects
+{
+    /// <summary>
+    /// A language record, identified by an integer id.
+    /// </summary>
+    [DebuggerDisplay("TopalLanguage: {id} -> {name}")]
+    public class TopalLanguage
+        : ITopalObject<int>
+    {
+        public int id { get; set; }
+        public string code { get; set; }
+        public string name { get; set; }
+    }
+}

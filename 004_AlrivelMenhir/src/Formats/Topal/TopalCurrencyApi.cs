@@ -1,0 +1,18 @@
+using Alrivel.Menhir.Formats.Topal.Objects;
+using Alrivel.Menhir.Net;
+
+namespace Alrivel.Menhir.Formats.Topal
+{
+    /// <summary>
+    /// Currencies are scoped to one fiscal year of a client.
+    /// </summary>
+    public class TopalCurrencyApi : TopalCrudApiBase<TopalCurrency, int>
+    {
+        public TopalCurrencyApi(TopalWebApiClient client, TopalConfiguration config) : base(client, config) { }
+
+        protected override string GetRelativeRoute(TopalQuery query)
+        {
+            return $"{TopalOdata.Clients}/{query.ClientId}/{TopalOdata.FiscalYears}/{query.FiscalYearId}/{TopalOdata.Currencies}";
+        }
+    }
+}
