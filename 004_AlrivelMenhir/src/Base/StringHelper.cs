@@ -331,7 +331,7 @@ namespace Alrivel.Menhir.Base
             return value.Replace(Environment.NewLine, "\n").Replace("\r\n", "\n").Replace('\r', '\n').Replace("\n", newValue);
         }
 
-        public static IEnumerable<string> GetSplits(this string source, char[] needles)
+        public static IEnumerable<string> GetSplits(this string source, params char[] needles)
         {
             if (source?.Length == 0 || needles?.Length == 0)
                 yield break;
