@@ -334,8 +334,11 @@ public class SwissQrInvoiceContent0100 : ISwissQrInvoiceContent // 0100
         // CH31 & CH32
         Ref = lines[26];
 
-        // CH33
-        Ustrd = lines[27];
+        // CH33, optional: a 27-line input ends at the reference.
+        if (lines.Length > MinLineCount)
+        {
+            Ustrd = lines[27];
+        }
 
         // Optional line "CH34 Additional Information"
         if (lines.Length == MaxLineCount)

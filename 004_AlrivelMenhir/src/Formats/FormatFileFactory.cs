@@ -30,9 +30,8 @@ namespace Alrivel.Menhir.Formats
                 {
                     // Dots, underscores and dashes are removed, so "pain.001_x.xml" begins with
                     // "pain001".
-                    filename = filename.Replace(".", string.Empty).Replace("_", string.Empty).Replace("-", string.Empty);
-                    // The comparison uses the full path, so a name with a directory in front does
-                    // not match.
+                    // Only the file name counts, so a directory in front does not hide the kind.
+                    filename = Path.GetFileName(filename).Replace(".", string.Empty).Replace("_", string.Empty).Replace("-", string.Empty);
                     if (filename.StartsWith(Format.Pain001.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         return Format.Pain001;

@@ -21,9 +21,9 @@ namespace Alrivel.Menhir.Formats
             var last = str[str.Length - 1];
             var before = str[str.Length - 2];
             var before2 = str[str.Length - 3];
-            // A Dutch identifier must end in "B" plus two non-zero digits, such as "B01" style
-            // suffixes other than zeros; strings shorter than three characters throw here.
-            return str.StartsWith(CountryCode) && Char.IsDigit(last) && last != '0' && Char.IsDigit(before) && before != '0' && before2 == 'B';
+            // A Dutch identifier must end in "B" plus two digits other than "00", such as "B01";
+            // strings shorter than three characters throw here.
+            return str.StartsWith(CountryCode) && Char.IsDigit(last) && Char.IsDigit(before) && (last != '0' || before != '0') && before2 == 'B';
         }
 
         public override UInt16 Extract(string str)

@@ -12,7 +12,7 @@ namespace Alrivel.Menhir.Formats.Topal
 
         protected override string GetRelativeRoute(TopalQuery query)
         {
-            return $"{TopalOdata.Clients}/{query.ClientId}/{TopalOdata.Banks}";
+            return $"{TopalRoute.Clients}/{query.ClientId}/{TopalRoute.Banks}";
         }
     }
 }

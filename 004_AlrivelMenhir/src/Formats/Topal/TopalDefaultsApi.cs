@@ -14,7 +14,7 @@ namespace Alrivel.Menhir.Formats.Topal
         protected override string GetRelativeRoute(TopalQuery query)
         {
             // Needs both ClientId and FiscalYearId in the query.
-            return $"{TopalOdata.Clients}/{query.ClientId}/{TopalOdata.FiscalYears}/{query.FiscalYearId}/{TopalOdata.Defaults}";
+            return $"{TopalRoute.Clients}/{query.ClientId}/{TopalRoute.FiscalYears}/{query.FiscalYearId}/{TopalRoute.Defaults}";
         }
 
         public Task<TopalFiscalYearDefaults> GetFiscalYearDefaults(TopalQuery query)

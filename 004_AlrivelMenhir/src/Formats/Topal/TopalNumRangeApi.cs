@@ -12,7 +12,7 @@ namespace Alrivel.Menhir.Formats.Topal
 
         protected override string GetRelativeRoute(TopalQuery query)
         {
-            return $"{TopalOdata.Clients}/{query.ClientId}/{TopalOdata.FiscalYears}/{query.FiscalYearId}/{TopalOdata.NumRanges}";
+            return $"{TopalRoute.Clients}/{query.ClientId}/{TopalRoute.FiscalYears}/{query.FiscalYearId}/{TopalRoute.NumRanges}";
         }
     }
 }

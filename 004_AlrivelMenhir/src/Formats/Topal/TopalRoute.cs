@@ -1,5 +1,4 @@
 using System.Linq;
-using Alrivel.Menhir.Formats.SmartAdmin.Objects;
 
 namespace Alrivel.Menhir.Formats.Topal
 {

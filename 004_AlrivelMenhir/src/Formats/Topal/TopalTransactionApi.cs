@@ -11,7 +11,7 @@ namespace Alrivel.Menhir.Formats.Topal
 
         protected override string GetRelativeRoute(TopalQuery query)
         {
-            return $"{TopalOdata.Clients}/{query.ClientId}/{TopalOdata.FiscalYears}/{query.FiscalYearId}/{TopalOdata.Transactions}";
+            return $"{TopalRoute.Clients}/{query.ClientId}/{TopalRoute.FiscalYears}/{query.FiscalYearId}/{TopalRoute.Transactions}";
         }
     }
 }

@@ -1,5 +1,3 @@
-using Alrivel.Menhir.Formats.SmartAdmin;
-using Alrivel.Menhir.Formats.SmartAdmin.Objects;
 using Alrivel.Menhir.Formats.Topal.Objects;
 
 namespace Alrivel.Menhir.Formats.Topal

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using Alrivel.Menhir.Formats.Csv.Transcomm;
 
 namespace Alrivel.Menhir.Formats.Topal.Objects
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using Alrivel.Menhir.Formats.SmartAdmin.Objects;
 
 namespace Alrivel.Menhir.Formats.Topal.Objects
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Diagnostics;
-using Alrivel.Menhir.Formats.SmartAdmin.Objects;
 
 namespace Alrivel.Menhir.Formats.Topal.Objects
 {

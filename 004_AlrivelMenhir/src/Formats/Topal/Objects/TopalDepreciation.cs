@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Alrivel.Menhir.Formats.Csv.Occ;
 
 namespace Alrivel.Menhir.Formats.Topal.Objects
 {

@@ -1,4 +1,3 @@
-using Alrivel.Menhir.Formats.Csv.Occ;
 
 namespace Alrivel.Menhir.Formats.Topal.Objects
 {

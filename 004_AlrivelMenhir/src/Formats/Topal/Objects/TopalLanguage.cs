@@ -1,6 +1,4 @@
 using System.Diagnostics;
-using Alrivel.Menhir.Formats.SmartAdmin;
-using Alrivel.Menhir.Formats.SmartAdmin.Objects;
 
 namespace Alrivel.Menhir.Formats.Topal.Objects
 {

@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Alrivel.Menhir.Formats.SmartAdmin.Objects;
 
 namespace Alrivel.Menhir.Formats.Topal.Objects
 {

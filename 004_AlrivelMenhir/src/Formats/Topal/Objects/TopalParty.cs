@@ -1,7 +1,4 @@
 using System.Diagnostics;
-using Alrivel.Menhir.Formats.Csv.SmartAdmin;
-using Alrivel.Menhir.Formats.Csv.Transcomm;
-using Alrivel.Menhir.Formats.SmartAdmin.Objects;
 using Alrivel.Menhir.Formats.Topal.Objects;
 
 namespace Alrivel.Menhir.Formats.Topal.Objects
