@@ -29,18 +29,18 @@ namespace Alrivel.Menhir.Formats
                 if (ext == ".xml")
                 {
                     // Dots, underscores and dashes are removed, so "pain.001_x.xml" begins with
-                    // "pain001".
+                    // "pain001" and "camt.053.001.08.xml" with "camt053".
                     // Only the file name counts, so a directory in front does not hide the kind.
                     filename = Path.GetFileName(filename).Replace(".", string.Empty).Replace("_", string.Empty).Replace("-", string.Empty);
                     if (filename.StartsWith(Format.Pain001.ToString(), StringComparison.InvariantCultureIgnoreCase))
                     {
                         return Format.Pain001;
                     }
-                    if (filename.StartsWith(Format.Camt53.ToString(), StringComparison.InvariantCultureIgnoreCase))
+                    if (filename.StartsWith(Format.Camt53.ToString(), StringComparison.InvariantCultureIgnoreCase) || filename.StartsWith("camt053", StringComparison.InvariantCultureIgnoreCase))
                     {
                         return Format.Camt53;
                     }
-                    if (filename.StartsWith(Format.Camt54.ToString(), StringComparison.InvariantCultureIgnoreCase))
+                    if (filename.StartsWith(Format.Camt54.ToString(), StringComparison.InvariantCultureIgnoreCase) || filename.StartsWith("camt054", StringComparison.InvariantCultureIgnoreCase))
                     {
                         return Format.Camt54;
                     }
