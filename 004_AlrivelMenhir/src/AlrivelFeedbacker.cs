@@ -1,4 +1,5 @@
 using System;
+using Alrivel.Menhir.Base;
 using System.IO;
 using System.Net;
 using System.Text;

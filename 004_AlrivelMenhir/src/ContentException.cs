@@ -1,4 +1,5 @@
 using System;
+using Alrivel.Menhir.Base;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Runtime.CompilerServices;

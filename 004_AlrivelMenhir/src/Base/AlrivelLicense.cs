@@ -4,10 +4,11 @@ using System.IO;
 using System.Text;
 using System.Xml;
 using Alrivel.Menhir.IO;
+using Alrivel.Menhir.Security;
 
 namespace Alrivel.Menhir.Base
 {
-	public class AlrivelLicense : IDisposable
+	public class AlrivelLicense : System.ComponentModel.License, IDisposable
 	{
 		public const string LicenseExtension = ".license";
 		public const string LicenseDialogFilter = "License Files (*.license)|*.license";
@@ -17,6 +18,23 @@ namespace Alrivel.Menhir.Base
         protected const string LicenseHashFormat = "LICENSE-HASH-SALT {0}-{1}-{2}-{3}-{4}-{5:dd.MM.yyyy HH:mm}-{6:dd.MM.yyyy HH:mm}-{7}-{8}-{9}-{10}-{11}-{12}-{13}";
 
         public const string UpdateFeatureName = "alrivel.update";
+
+		public AlrivelLicense()
+		{
+		}
+
+		/// <summary>
+		/// Loads the licence found for the type's assembly folder (see CreateLicenseFileName);
+		/// without a licence file it stays empty and is not valid.
+		/// </summary>
+		public AlrivelLicense(Type type)
+		{
+			string filename = CreateLicenseFileName(Path.GetDirectoryName(type.Assembly.Location));
+			if( File.Exists(filename) )
+			{
+				Load(File.ReadAllText(filename));
+			}
+		}
 
 		~AlrivelLicense()
 		{
@@ -40,7 +58,7 @@ namespace Alrivel.Menhir.Base
 		public byte[] Tag { get; set; }
         public string RedirectFile { get; set; }
 
-        public string LicenseKey
+        public override string LicenseKey
         {
             get { return _hash; }
         }
@@ -101,7 +119,7 @@ namespace Alrivel.Menhir.Base
 		#region IDispose Member
 		private bool _disposed;
 
-		public void Dispose()
+		public override void Dispose()
 		{
 			Dispose(true);
 			GC.SuppressFinalize(this);
@@ -160,6 +178,11 @@ namespace Alrivel.Menhir.Base
             Default,
             FirstListed,
             LastListed,
+        }
+
+        public static string CreateLicenceFileName(params string[] licensePathes)
+        {
+            return CreateLicenseFileName(licensePathes);
         }
 
         public static string CreateLicenseFileName(params string[] licensePathes)

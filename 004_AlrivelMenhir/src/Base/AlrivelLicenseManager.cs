@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using Alrivel.Menhir.Content;
 
 
 namespace Alrivel.Menhir.Base
@@ -48,7 +50,7 @@ namespace Alrivel.Menhir.Base
 			return null;
 		}
 
-		public void CheckExpirationPeriode(ILicenseExpirationWarning warningHandler, AlrivelLicense license, UInt16 days)
+		public static void CheckExpirationPeriode(ILicenceExpirationWarning warningHandler, AlrivelLicense license, UInt16 days)
 		{
 			if( warningHandler!=null && license!=null )
 			{
@@ -56,26 +58,30 @@ namespace Alrivel.Menhir.Base
 				{
 					TimeSpan timeToGo = license.UntilDate.Value - DateTime.Today;
 
-					warningHandler.ShowLicenseWarning(timeToGo);
+					warningHandler.ShowLicenceWarning(timeToGo);
 				}
 			}
 		}
 		
-		public bool ExecuteValidation(bool allowException, out AlrivelLicense license, params string[] licensePathes)
+		public static bool ExecuteValidation(Type type, bool allowException, out AlrivelLicense license, params string[] licensePathes)
 		{
 			bool agreementAccepted = true;
 			bool commercialSettingAccepted = true;
 
 			AutoLicenseAgreement agreement = new AutoLicenseAgreement();
-			return ExecuteValidation( agreement, ref agreementAccepted, ref commercialSettingAccepted, allowException, out license, licensePathes );
+			return ExecuteValidation( type, agreement, ref agreementAccepted, ref commercialSettingAccepted, allowException, out license, licensePathes );
 		}
 
 
-		public bool ExecuteValidation(ILicenseAgreement agreement, ref bool agreementAccepted, ref bool isCommercialUse, bool allowException, out AlrivelLicense license, params string[] licensePathes )
+		/// <summary>
+		/// The licence is looked for in the given paths, then in the folder of the type's assembly.
+		/// </summary>
+		public static bool ExecuteValidation(Type type, ILicenseAgreement agreement, ref bool agreementAccepted, ref bool isCommercialUse, bool allowException, out AlrivelLicense license, params string[] licensePathes )
 		{
 			UInt16 loopCounter = 0;
 			license = null;
 			bool isValid = false;
+			licensePathes = licensePathes.Concat(new[] { Path.GetDirectoryName(type.Assembly.Location) }).ToArray();
 
 			while(true) 
 			{
@@ -90,7 +96,7 @@ namespace Alrivel.Menhir.Base
 				else if( agreementAccepted && isCommercialUse )
 				{
 					//commercial use => Lizenz prüfen
-					license = Validate(allowException,licensePathes);
+					license = new AlrivelLicenseManager().Validate(allowException,licensePathes);
 					isValid = license!=null ? license.IsValid() : false;
 				}
 

@@ -10,7 +10,7 @@ namespace Alrivel.Menhir.Base
     {
         private const string Default = "Default";
 
-        public static string GetValueOrDefault(string value)
+        public static string GetValueOrDefault(this string value)
         {
             return GetValueOrDefault(value, Default);
         }

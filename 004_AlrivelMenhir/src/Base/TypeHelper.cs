@@ -41,7 +41,7 @@ namespace Alrivel.Menhir.Base
             return typeof(T).IsAssignableFrom(type);
         }
 
-        public static PropertyInfo GetIndexerProperties(Type type, params Type[] parameterTypes)
+        public static PropertyInfo GetIndexerProperties(this Type type, params Type[] parameterTypes)
         {
             if (parameterTypes == null || parameterTypes.Length == 0)
                 throw new ArgumentException("Argument parameterTypes must not be null and have at least one element");

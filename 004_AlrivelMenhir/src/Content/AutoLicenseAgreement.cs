@@ -1,3 +1,5 @@
+using Alrivel.Menhir.Base;
+
 namespace Alrivel.Menhir.Content
 {
     /// <summary>

@@ -4,7 +4,10 @@ namespace Alrivel.Menhir.Env
 	using Alrivel.Menhir.Native;
 	using Microsoft.Win32;
 	using System;
+	using System.Collections.Generic;
 	using System.IO;
+	using System.Linq;
+	using System.Net.NetworkInformation;
 
 	/// <summary>
 	/// The cached values are static, so they are read once per process whatever instance is used.
@@ -87,6 +90,21 @@ namespace Alrivel.Menhir.Env
 					}
 				}
 				return _systemVolumeSerial.Value;
+			}
+		}
+
+		/// <summary>
+		/// The physical addresses of the network interfaces (e.g. "00155D012A3B"), without
+		/// empty ones.
+		/// </summary>
+		public IEnumerable<string> MacAddresses
+		{
+			get
+			{
+				return NetworkInterface.GetAllNetworkInterfaces()
+					.Select(n => n.GetPhysicalAddress().ToString())
+					.Where(a => a.Length != 0)
+					.ToList();
 			}
 		}
 	}

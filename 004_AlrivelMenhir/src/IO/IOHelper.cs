@@ -384,10 +384,10 @@ namespace Alrivel.Menhir.IO
     public static string StripIllegalChars(string value, bool ignorePath)
     {
       char[] chars = ignorePath ? IllegalPathCharacters : IllegalCharacters;
-      string result = Utilities.RemoveCharacters(value, chars);
+      string result = TextHelper.RemoveCharacters(value, chars);
 
       chars = ignorePath ? Path.GetInvalidPathChars() : Path.GetInvalidFileNameChars();
-      result = Utilities.RemoveCharacters(result, chars);
+      result = TextHelper.RemoveCharacters(result, chars);
 
       return result;
     }

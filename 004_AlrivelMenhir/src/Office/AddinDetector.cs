@@ -46,6 +46,56 @@ namespace Alrivel.Menhir.Office
         #region Detect
 
         /// <summary>
+        /// Checks the Office platform, the COM class entries in HKEY_CLASSES_ROOT and the Office
+        /// add-in entries in HKEY_LOCAL_MACHINE and HKEY_CURRENT_USER, each in the 32-bit and the
+        /// 64-bit view; Inform then reports them.
+        /// </summary>
+        public void Detect()
+        {
+            Reset();
+            FillOfficeEntry(_officeEntry);
+            FillComAssesements(_classRootCluster32, GetKeyReader(RegistryHive.ClassesRoot, RegistryView.Registry32), GetValueReader(RegistryHive.ClassesRoot, RegistryView.Registry32));
+            FillComAssesements(_classRootCluster64, GetKeyReader(RegistryHive.ClassesRoot, RegistryView.Registry64), GetValueReader(RegistryHive.ClassesRoot, RegistryView.Registry64));
+            FillOfficeAssesements(_localMachineCluster32, GetKeyReader(RegistryHive.LocalMachine, RegistryView.Registry32), GetValueReader(RegistryHive.LocalMachine, RegistryView.Registry32));
+            FillOfficeAssesements(_localMachineCluster64, GetKeyReader(RegistryHive.LocalMachine, RegistryView.Registry64), GetValueReader(RegistryHive.LocalMachine, RegistryView.Registry64));
+            FillOfficeAssesements(_currentUserCluster32, GetKeyReader(RegistryHive.CurrentUser, RegistryView.Registry32), GetValueReader(RegistryHive.CurrentUser, RegistryView.Registry32));
+            FillOfficeAssesements(_currentUserCluster64, GetKeyReader(RegistryHive.CurrentUser, RegistryView.Registry64), GetValueReader(RegistryHive.CurrentUser, RegistryView.Registry64));
+        }
+
+        /// <summary>
+        /// Reads a key as its "name = value" entries; null when the key is missing.
+        /// </summary>
+        private static Func<string, List<string>> GetKeyReader(RegistryHive hive, RegistryView view)
+        {
+            return subPath =>
+            {
+                using (var root = RegistryKey.OpenBaseKey(hive, view))
+                using (var key = root.OpenSubKey(subPath))
+                {
+                    if (key == null)
+                        return null;
+                    var entries = new List<string>();
+                    foreach (var name in key.GetValueNames())
+                        entries.Add(string.Format("{0} = {1}", name, key.GetValue(name)));
+                    return entries;
+                }
+            };
+        }
+
+        /// <summary>
+        /// Reads a value of a key (null name: the default value); null when missing.
+        /// </summary>
+        private static Func<string, string, object> GetValueReader(RegistryHive hive, RegistryView view)
+        {
+            return (subPath, name) =>
+            {
+                using (var root = RegistryKey.OpenBaseKey(hive, view))
+                using (var key = root.OpenSubKey(subPath))
+                    return key?.GetValue(name);
+            };
+        }
+
+        /// <summary>
         /// Creates fresh clusters. Assessments only accumulate, so running the checks twice without
         /// this would list every step twice, and IsAssessmentSucceeded would read the first run.
         /// </summary>

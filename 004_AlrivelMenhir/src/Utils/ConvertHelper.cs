@@ -52,7 +52,7 @@ public static class ConvertHelper
         return list;
     }
 
-    public static T[] ConvertToArray<T>(System.Collections.ICollection collection)
+    public static T[] ConvertToArray<T>(this System.Collections.ICollection collection)
     {
         return ConvertToArray<T>(collection, false);
     }
@@ -84,7 +84,7 @@ public static class ConvertHelper
         return arr;
     }
 
-    public static List<T> ConvertToList<T>(System.Collections.IEnumerable collection)
+    public static List<T> ConvertToList<T>(this System.Collections.IEnumerable collection)
     {
         return ConvertToList<T>(collection, false);
     }
@@ -225,7 +225,7 @@ public static class ConvertHelper
     ///     <i>Targeted type must extend <see cref="System.IConvertible" /></i>
     /// </typeparam>
     /// <returns>The converted value, or the default value of the targeted type.</returns>
-    public static T TryChangeType<T>(object value) where T : IConvertible
+    public static T TryChangeType<T>(this object value) where T : IConvertible
     {
         if (value is T)
         {
@@ -269,7 +269,7 @@ public static class ConvertHelper
     ///     <i>Targeted type must extend <see cref="System.ValueType"/> and <see cref="System.IConvertible"/></i>
     /// </typeparam>
     /// <returns>Converted type as <see cref="Nullable"/>, or null.</returns>
-    public static T? TryChangeToNullable<T>(object value) where T : struct, IConvertible
+    public static T? TryChangeToNullable<T>(this object value) where T : struct, IConvertible
     {
         if (value is T)
         {

@@ -57,7 +57,7 @@ namespace Alrivel.Menhir.Xml
             var s1 = Format(xmlContent2).Trim();
             return s2 == s1;
         }
-        public static string StripIllegalTagChars(string value)
+        public static string StripIllegalTagChars(this string value)
         {
             if (value == null) return null;
             // Keeps ASCII letters and digits only. For example, "my-tag_1" becomes "mytag1". The

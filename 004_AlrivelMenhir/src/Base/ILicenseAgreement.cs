@@ -1,6 +1,6 @@
 namespace Alrivel.Menhir.Base
 {
-  public interface ILicenceAgreement
+  public interface ILicenseAgreement
   {
     bool IsCommercialUse
     {
