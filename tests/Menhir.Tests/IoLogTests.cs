@@ -1,0 +1,67 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using Alrivel.Menhir.IO;
+using Alrivel.Menhir.Log;
+using Xunit;
+
+namespace Menhir.Tests
+{
+    public class IoLogTests : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "menhir-io-" + Guid.NewGuid().ToString("N"));
+
+        public IoLogTests()
+        {
+            Directory.CreateDirectory(_dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
+        }
+
+        [Fact]
+        public void ZipCreatedIsExtractedAgain()
+        {
+            var source = Path.Combine(_dir, "source");
+            Directory.CreateDirectory(Path.Combine(source, "sub"));
+            File.WriteAllText(Path.Combine(source, "a.txt"), "alpha");
+            File.WriteAllText(Path.Combine(source, "sub", "b.txt"), "beta");
+            var zip = Path.Combine(_dir, "files.zip");
+
+            SharpZipArchiveFile.Create(source, zip);
+            SharpZipArchiveFile.ExtractAll(zip, null, null, Path.Combine(_dir, "sharp"));
+            DotNetZipArchiveFile.ExtractAll(zip, Path.Combine(_dir, "dotnet"));
+
+            foreach (var target in new[] { "sharp", "dotnet" })
+            {
+                Assert.Equal("alpha", File.ReadAllText(Path.Combine(_dir, target, "a.txt")));
+                Assert.Equal("beta", File.ReadAllText(Path.Combine(_dir, target, "sub", "b.txt")));
+            }
+        }
+
+        [Fact]
+        public void FileLogListenerWritesActiveCategoriesUnderItsFolder()
+        {
+            var listener = new TextLogTraceListener(_dir, TraceLog.TraceCategory.Warning, TraceLog.TraceCategory.Error);
+            Trace.Listeners.Add(listener);
+            try
+            {
+                TraceLog.Warning("disk almost full");
+                TraceLog.Information("not for this log");
+            }
+            finally
+            {
+                Trace.Listeners.Remove(listener);
+                listener.Close();
+            }
+
+            var file = Path.Combine(_dir, DateTime.Today.ToString("yyyy.MM"), "Log_" + DateTime.Today.ToString("yyyyMMdd") + "_1.log");
+            Assert.Equal(file, listener.FullLogFileName);
+            var text = File.ReadAllText(file);
+            Assert.Contains("disk almost full", text);
+            Assert.DoesNotContain("not for this log", text);
+        }
+    }
+}
