@@ -14,8 +14,8 @@ namespace Alrivel.Menhir.IO
 		}
 		public static Encoding GetEncodingByDotNet(Stream stream)
 		{
-			// Disposing the reader also closes the stream that was passed in.
-			using (StreamReader reader = new StreamReader(stream, true))
+			// The stream stays open: callers go on reading it.
+			using (StreamReader reader = new StreamReader(stream, Encoding.UTF8, true, 1024, true))
 			{
 				// Peek forces a read, so the byte-order mark is inspected before CurrentEncoding
 				// is read.
