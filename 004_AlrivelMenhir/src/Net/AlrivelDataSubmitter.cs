@@ -1,5 +1,4 @@
 using Alrivel.Menhir.Base;
-using NLog;
 using System;
 using System.Text;
 using System.Net;

@@ -38,6 +38,7 @@ namespace Alrivel.Menhir.Net
             BadWords.Clear();
             GoodPatterns.Clear();
             BadPatterns.Clear();
+            UpdatePatterns();
             _contentFilter.Reset();
         }
 

@@ -99,6 +99,8 @@ namespace Alrivel.Menhir.Net
                 _listenerSocket.Close();
                 _listenerSocket = null;
             }
+            // Lets a running Start leave its accept loop.
+            _allDone.Set();
         }
 
         private void CleanupCallback(object state)
