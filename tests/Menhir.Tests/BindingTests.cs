@@ -1,0 +1,61 @@
+using System;
+using System.ComponentModel;
+using Alrivel.Menhir.Binding;
+using Xunit;
+
+namespace Menhir.Tests
+{
+    public class BindingTests
+    {
+        private class Model : INotifyPropertyChanged
+        {
+            private string _name;
+            public event PropertyChangedEventHandler PropertyChanged;
+
+            public string Name
+            {
+                get { return _name; }
+                set { _name = value; PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(Name))); }
+            }
+        }
+
+        // Tells its change the way a control does, by an event named after the property.
+        public class View
+        {
+            private string _text;
+            public event EventHandler TextChanged;
+
+            public string Text
+            {
+                get { return _text; }
+                set { _text = value; TextChanged?.Invoke(this, EventArgs.Empty); }
+            }
+        }
+
+        [Fact]
+        public void AgentCarriesChangesBothWaysAndOnlyFromTheModelForModelOnly()
+        {
+            var model = new Model { Name = "Anna" };
+            var view = new View();
+            var modelOnlyView = new View();
+            using (var agent = new BindingAgent())
+            {
+                agent.Add(model, "Name", view, "Text");
+                agent.Add(model, "Name", modelOnlyView, "Text", BindingWay.ModelOnly);
+                Assert.Equal("Anna", view.Text);
+                Assert.Equal("Anna", modelOnlyView.Text);
+
+                view.Text = "Beat";
+                Assert.Equal("Beat", model.Name);
+                Assert.Equal("Beat", modelOnlyView.Text);
+
+                modelOnlyView.Text = "Chris";
+                Assert.Equal("Beat", model.Name);
+
+                model.Name = "Dora";
+                Assert.Equal("Dora", view.Text);
+                Assert.Equal("Dora", modelOnlyView.Text);
+            }
+        }
+    }
+}
