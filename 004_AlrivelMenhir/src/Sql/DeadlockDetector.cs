@@ -34,7 +34,7 @@ namespace Alrivel.Menhir.Sql
             return isoLevel.HasValue && isoLevel != IsolationLevel.Chaos && isoLevel != IsolationLevel.ReadUncommitted;
         }
 
-        public void Execute(Action action)
+        public void Execute(System.Action action)
         {
             if (action == null)
             {

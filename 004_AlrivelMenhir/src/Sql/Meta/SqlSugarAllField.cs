@@ -1,4 +1,3 @@
-using Alrivel.Menhir.Factories;
 
 namespace Alrivel.Menhir.Sql.Meta
 {

@@ -21,7 +21,7 @@ namespace Alrivel.Menhir.Sql.Meta
         {
         }
 
-        public SqlSugarField(string name, SqlSugarType type, bool allowNull) : this(null, name, type, allowNull)
+        public SqlSugarField(string name, SqlSugarType type, bool allowNull) : this((SqlSugarTable)null, name, type, allowNull)
         {
         }
 

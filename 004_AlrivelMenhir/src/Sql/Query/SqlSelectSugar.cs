@@ -4,7 +4,6 @@ using Alrivel.Menhir.Sql.Meta;
 
 using System;
 using System.Linq;
-using Alrivel.Menhir.Core.Meta;
 using System.Text;
 using Alrivel.Menhir.Utils;
 
@@ -360,9 +359,9 @@ namespace Alrivel.Menhir.Sql.Query
                 return this;
 
             if (conditions[0] is SqlSugarCondition)
-                return Where(conditions.ConvertToArray<SqlSugarCondition>());
+                return Where(ConvertHelper.ConvertToArray<SqlSugarCondition>(conditions));
             else if (conditions[0] is SqlSugarConditionBlock)
-                return Where(conditions.ConvertToArray<SqlSugarConditionBlock>());
+                return Where(ConvertHelper.ConvertToArray<SqlSugarConditionBlock>(conditions));
 
             throw new NotSupportedException("Only SqlSugarCondition[] or SqlSugarConditionBlock[] are supported.");
         }
@@ -950,8 +949,8 @@ namespace Alrivel.Menhir.Sql.Query
             var result = base.ToSqlDisplay(formatter, useExecuteStatement);
 
             var parameters = new List<object>();
-            parameters.AddRange(_wheres.ConvertToList<object>());
-            parameters.AddRange(_havings.ConvertToList<object>());
+            parameters.AddRange(ConvertHelper.ConvertToList<object>(_wheres));
+            parameters.AddRange(ConvertHelper.ConvertToList<object>(_havings));
 
             if (parameters.Count != 0)
                 result += SqlSugarParameter.ParametersToString(SqlSugarParameter.ExtractParameters(parameters), formatter);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Alrivel.Menhir.Base;
-using Alrivel.Menhir.Factories;
 using Alrivel.Menhir.Sql.Meta;
 using Alrivel.Menhir.Utils;
 using Alrivel.Menhir.Xml;

@@ -1,0 +1,8 @@
+namespace Alrivel.Menhir.Sql
+{
+    public enum BackupMethod
+    {
+        Full,
+        Differencial
+    }
+}

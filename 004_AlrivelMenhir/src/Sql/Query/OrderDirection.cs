@@ -1,0 +1,8 @@
+namespace Alrivel.Menhir.Sql.Query
+{
+    public enum OrderDirection
+    {
+        Ascending,
+        Descending
+    }
+}
