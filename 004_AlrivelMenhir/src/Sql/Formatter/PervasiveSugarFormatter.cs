@@ -194,6 +194,14 @@ namespace Alrivel.Menhir.Sql.Formatter
             return selectTop;
         }
 
+        /// <summary>
+        /// The limit is written as Top in the header, so the footer does not repeat it.
+        /// </summary>
+        public override string FormatSelectFooter(SqlSelectSugar select)
+        {
+            return select.Options.Limit.HasValue ? string.Empty : base.FormatSelectFooter(select);
+        }
+
         public override string GetFunctionFormat(SqlSugarFunction function)
         {
            

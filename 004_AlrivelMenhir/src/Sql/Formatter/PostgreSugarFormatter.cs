@@ -113,13 +113,13 @@ namespace Alrivel.Menhir.Sql.Formatter
 
 
         /// <summary>
-        /// When comparisons are case-insensitive, Like and NotLike both become "iLike". NotLike
-        /// therefore loses its negation here, and any other operator is left to the base class.
+        /// When comparisons are case-insensitive, Like becomes "iLike" and NotLike "Not iLike";
+        /// any other operator is left to the base class.
         /// </summary>
         public override string FormatOperator(SqlOperator oper)
         {
             if (CompareCaseInsensitive && (oper == SqlOperator.Like || oper == SqlOperator.NotLike))
-                return "iLike";
+                return oper == SqlOperator.NotLike ? "Not iLike" : "iLike";
 
             return base.FormatOperator(oper);
         }

@@ -33,11 +33,11 @@ namespace Alrivel.Menhir.Sql.Meta
 
         #region ISqlFieldComparable Members
 
-        public ISqlSugarField As(string alias)
+        public SqlSugarCase As(string alias)
         {
             // A shallow copy shares the WhenThens list with the original, so adding a When to
             // either one changes both.
-            var copy = (ISqlSugarField)MemberwiseClone();
+            var copy = (SqlSugarCase)MemberwiseClone();
             copy.Alias = alias;
             return copy;
         }

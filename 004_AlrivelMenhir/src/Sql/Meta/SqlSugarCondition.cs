@@ -3,6 +3,7 @@ using Alrivel.Menhir.Sql.Query;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 
 namespace Alrivel.Menhir.Sql.Meta
 {
@@ -25,7 +26,8 @@ namespace Alrivel.Menhir.Sql.Meta
 
         /// <summary>
         /// Only parameter objects are yielded, so a condition with plain values on both sides
-        /// produces an empty sequence.
+        /// produces an empty sequence. The right side's parameters are also those of a Between
+        /// pair, of an In list and of a subquery.
         /// </summary>
         public virtual IEnumerable<SqlSugarParameter> CollectParameter()
         {
@@ -36,6 +38,21 @@ namespace Alrivel.Menhir.Sql.Meta
             if (RightValue is SqlSugarParameter)
             {
                 yield return (SqlSugarParameter)RightValue;
+            }
+            else if (RightValue is SqlSugarValuePair pair)
+            {
+                foreach (var value in new[] { pair.Value1, pair.Value2 }.OfType<SqlSugarParameter>())
+                    yield return value;
+            }
+            else if (RightValue is ISqlQuery query)
+            {
+                foreach (var parameter in query.CollectParameter())
+                    yield return parameter;
+            }
+            else if (RightValue is System.Collections.IEnumerable values && !(RightValue is string))
+            {
+                foreach (var parameter in values.OfType<SqlSugarParameter>())
+                    yield return parameter;
             }
         }
 
@@ -62,8 +79,7 @@ namespace Alrivel.Menhir.Sql.Meta
         private static readonly SqlSugarCondition _false = new SqlSugarCondition(_fieldOne, 1, SqlOperator.NotEqual) { Name = "Always-False" };
 
         /// <summary>
-        /// These are shared static instances, so applying ! to them flips the flag for every later
-        /// user.
+        /// These are shared static instances; ! negates a copy, so they stay as they are.
         /// </summary>
         public static SqlSugarCondition True
         {
@@ -102,12 +118,13 @@ namespace Alrivel.Menhir.Sql.Meta
         }
 
         /// <summary>
-        /// Negation mutates and returns the same instance instead of copying it; applying ! twice
-        /// restores the original flag.
+        /// Negation returns a copy with the flag flipped, so a shared condition such as True is
+        /// left as it is; applying ! twice restores the original flag.
         /// </summary>
         public static SqlSugarCondition operator !(SqlSugarCondition condition)
         {
             Assertor.CheckArgumentNull(nameof(condition), condition);
+            condition = (SqlSugarCondition)condition.MemberwiseClone();
             condition.HasNotFlag = !condition.HasNotFlag;
             return condition;
         }

@@ -48,8 +48,9 @@ namespace Alrivel.Menhir.Sql.Query
         public SqlInsertSugar Insert(SqlSugarField field, object value)
         {
             // A value whose type differs from the field's managed type is converted first; this
-            // throws if the conversion is not possible. Null is kept as is.
-            if (value != null && !value.GetType().Equals(field.Type.Managed))
+            // throws if the conversion is not possible. Null and parameters (which convert their
+            // value when bound) are kept as they are.
+            if (value != null && !(value is SqlSugarParameter) && !value.GetType().Equals(field.Type.Managed))
             {
                 value = Convert.ChangeType(value, field.Type.Managed);
             }

@@ -916,9 +916,10 @@ namespace Alrivel.Menhir.Sql.Query
                     else
                         and = true;
 
-                    // The union is rendered with the same formatter, and AppendLine adds a newline
-                    // that the loop below strips from the end.
-                    sb.AppendLine(union.Key.ToSql(formatter));
+                    // The union is rendered with the same formatter, without the execute statement
+                    // (this query's ends the whole), and AppendLine adds a newline that the loop
+                    // below strips from the end.
+                    sb.AppendLine(union.Key.ToSql(formatter, false));
                 }
                 while (char.IsWhiteSpace(sb[sb.Length - 1]))
                     sb.Remove(sb.Length - 1, 1);

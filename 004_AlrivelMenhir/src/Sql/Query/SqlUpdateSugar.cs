@@ -117,7 +117,8 @@ namespace Alrivel.Menhir.Sql.Query
         #region ISqlStatementCollectible
         public override IEnumerable<SqlSugarParameter> CollectParameter()
         {
-            return _values.OfType<SqlSugarParameter>();
+            // The set values, then the where conditions, in the order they are written.
+            return _values.OfType<SqlSugarParameter>().Concat(_wheres.SelectMany(w => w.CollectParameter()));
         }
         #endregion
         #region ISqlSugarStatementFormattable
