@@ -57,7 +57,7 @@ namespace Menhir.Tests
             {
                 var executor = new GenericQueryExecutor(connection, null, _formatter);
                 var statements = CreateAndFill(m).ToList();
-                Assert.DoesNotContain("Hammer", statements.Last().ToSql(_formatter));
+                Assert.All(statements, s => Assert.DoesNotContain("Hammer", s.ToSql(_formatter)));
                 foreach (var statement in statements)
                     executor.ExecuteNonQuery(statement);
 

@@ -100,6 +100,14 @@ namespace Alrivel.Menhir.Sql.Formatter
             return res;
         }
 
+        /// <summary>
+        /// SQLite has no storage spaces; a table's space name is left out.
+        /// </summary>
+        public override string FormatSpace(ISqlSugarSpaceable space)
+        {
+            return string.Empty;
+        }
+
         public override string FormatCheckExistance(DatabaseElements elements, string name)
         {
             if (!string.IsNullOrEmpty(name))

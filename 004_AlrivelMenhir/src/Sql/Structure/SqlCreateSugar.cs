@@ -32,8 +32,9 @@ namespace Alrivel.Menhir.Sql.Structure
             string options = formatter.FormatTableCreateOptions(Table);
             if (!string.IsNullOrEmpty(options))
                 sb.Append(' ').Append(options);
-            if (!string.IsNullOrEmpty(Table.SpaceName))
-                sb.Append(' ').Append(formatter.FormatSpace(Table));
+            string space = string.IsNullOrEmpty(Table.SpaceName) ? null : formatter.FormatSpace(Table);
+            if (!string.IsNullOrEmpty(space))
+                sb.Append(' ').Append(space);
             yield return sb.ToString();
 
             foreach (var index in Table.Indexes)
