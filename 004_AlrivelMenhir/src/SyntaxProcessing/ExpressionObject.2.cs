@@ -12,7 +12,9 @@ namespace Alrivel.Menhir.SyntaxProcessing
 		Member, 
 		IndexerMemberName,
 		IntegerIndex,
-		StringIndex
+		StringIndex,
+		Scope,
+		Global
 	}
 	
 	/// <summary>

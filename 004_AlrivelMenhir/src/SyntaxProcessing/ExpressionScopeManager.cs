@@ -38,7 +38,7 @@ namespace Alrivel.Menhir.SyntaxProcessing
 			if (expression.Type == ExpressionAccessType.Global)
 				return Globals.ContainsKey(expression.Id);
 			else
-				return expression.Type == ExpressionAccessType.Scope && Scopes.ContainsKey(expression.Id);
+				return expression.Type == ExpressionAccessType.Scope && (Scopes.ContainsKey(expression.Id) || (Scope != null && expression.Id == CurrentScopeName));
 		}
 
 		public ScopeObject TryGetScope(EntryExpression expression)
