@@ -69,11 +69,7 @@ namespace Alrivel.Menhir.Formats.Topal
             return _client.PutObject(uri, value);
         }
 
-        /// <summary>
-        /// Takes an int whatever TKey is, so Guid-keyed types cannot be deleted through this
-        /// method.
-        /// </summary>
-        public Task Delete(int id, TopalQuery query)
+        public Task Delete(TKey id, TopalQuery query)
         {
             var uri = TopalRoute.CreateObjectIdRoute(_config.BaseAddress, GetRelativeRoute(query), id.ToString());
 
