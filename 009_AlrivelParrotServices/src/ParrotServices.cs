@@ -8,6 +8,7 @@ using System.Threading;
 using Alrivel.Menhir.Log;
 using Alrivel.Menhir.Net;
 using Alrivel.ParrotServices.Properties;
+using EventLogTraceListener = Alrivel.Menhir.Log.EventLogTraceListener;
 
 namespace Alrivel.ParrotServices
 {
