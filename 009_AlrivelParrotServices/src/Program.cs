@@ -18,6 +18,9 @@ namespace Alrivel.ParrotServices
 		internal static void Main( string[] args )
 		{
 			ParrotServices parrotServices = null;
+			// The flags come from Main's own arguments: under mono-service the process command line
+			// also holds mono-service's options (-l:, -d:, -n:, -m:) and the assembly path.
+			Program.CmdLine = new CommandLineParameter( args );
 			try
 			{
 				// Without parameters the process is taken to be started by the service control

@@ -47,7 +47,7 @@ namespace Alrivel.ParrotServices
 					// Blocks until a client connects; Stop ends the wait by stopping the listener,
 					// which surfaces as a SocketException.
 					acceptedSocket = serviceParams.Listener.AcceptSocket();
-					string sendString = DateTime.Now.ToString( timeFormatPattern );
+					string sendString = DateTimeOffset.Now.ToString( timeFormatPattern );
 					// ASCII encoding turns characters outside ASCII into '?'.
 					byte[] received = Encoding.ASCII.GetBytes( sendString );
 					acceptedSocket.Send( received );
