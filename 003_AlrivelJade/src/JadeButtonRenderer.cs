@@ -30,18 +30,17 @@ namespace Alrivel.Jade
 
             // fill gradient brush
             LinearGradientBrush gradientBrush =
-                new LinearGradientBrush(rect, start, end, JadeRenderer.GradientAngle);
+                new LinearGradientBrush(rect, start, end, this.GradientAngle);
 
-            // Rounded corners are drawn with JadeRenderer.RoundRadius, so every control shares one
-            // radius.
+            // Rounded corners are drawn with this renderer's RoundRadius.
             if (useRoundEdges == true)
             {
                 // The rounded fill uses the same shrunk size as the rounded border, so fill and
                 // outline share one shape. The square branch fills the full rect.
                 Rectangle newRect = new Rectangle(rect.X, rect.Y, rect.Width - 1, rect.Height - 1);
                 
-                JadeRenderer.FillRoundRect(graphics, gradientBrush,
-                    newRect, JadeRenderer.RoundRadius);
+                this.FillRoundRect(graphics, gradientBrush,
+                    newRect, this.RoundRadius);
             }
             else
             {
@@ -148,8 +147,8 @@ namespace Alrivel.Jade
             {
                 // The rounded border uses the same shrunk rectangle and radius as the rounded
                 // background fill, keeping the outline on the fill's edge.
-                JadeRenderer.DrawRoundRect(
-                    graphics, borderPen, newRect, JadeRenderer.RoundRadius);
+                this.DrawRoundRect(
+                    graphics, borderPen, newRect, this.RoundRadius);
             }
             else
             {

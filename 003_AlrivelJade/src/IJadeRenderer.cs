@@ -1,0 +1,9 @@
+namespace Alrivel.Jade
+{
+    /// <summary>
+    /// Marks a Jade renderer.
+    /// </summary>
+    public interface IJadeRenderer
+    {
+    }
+}
