@@ -6,6 +6,7 @@ using System.IO;
 using System.Text;
 using System.Xml;
 
+using Alrivel.Menhir;
 using Alrivel.Menhir.Config;
 using Alrivel.Menhir.Base;
 using Alrivel.Menhir.Log;

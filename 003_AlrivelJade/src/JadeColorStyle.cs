@@ -900,6 +900,7 @@ namespace Alrivel.Jade
                                                CheckBoxBorder = singleBorder,
                                                CheckBoxSign = singleBorder,
                                                CheckBoxBackground = new GradientColor(Color.Transparent),
+                                               ToggleBackground = normalGradient,
                                                TextBoxText = singleText,
                                                TextBoxBorder = singleBorder,
                                                TextBoxBackground = new GradientColor(Color.White),
