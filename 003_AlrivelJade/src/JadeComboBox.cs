@@ -23,6 +23,7 @@ namespace Alrivel.Jade {
             Description = 0,
             Code = 1,
             Pure = 2,
+            UnderscoreToSpace = 3,
         }
 
         private AutoCompleteType _autoCompleteType;
@@ -99,6 +100,8 @@ namespace Alrivel.Jade {
                         e.Value = EnumHelper.GetDescription(e.ListItem);
                     } else if (this.AutoEnumFormat == AutoEnumFormatKind.Code) {
                         e.Value = EnumHelper.GetCodeText(e.ListItem);
+                    } else if (this.AutoEnumFormat == AutoEnumFormatKind.UnderscoreToSpace) {
+                        e.Value = e.ListItem.ToString().Replace('_', ' ');
                     }
                 }
             }
