@@ -7,7 +7,8 @@ namespace Alrivel.Jade {
 
     /// <summary>
     /// Button painted by a JadeButtonRenderer while CanUseRenderer holds; hover, press, focus and
-    /// disabled changes are kept as render state flags so the colour styles resolve per state.
+    /// disabled changes are kept as render state flags (JadeRenderStates) so the colour styles
+    /// resolve per state.
     /// </summary>
     public class JadeButton : Button, IBindingPropertyChanged {
 
@@ -17,8 +18,6 @@ namespace Alrivel.Jade {
 
         private readonly Padding DefaultTextPadding = new Padding(3);
         private readonly Padding DefaultImagePadding = new Padding(3);
-
-        private Control _lastParentControl;
 
         private SingleColor _foreColorStyle;
         private GradientColor _backColorStyle;
@@ -37,6 +36,7 @@ namespace Alrivel.Jade {
             this.ResetBorderStyle();
             this.ResetTextPadding();
             this.ResetImagePadding();
+            JadeRenderStates.Track(this, () => this.Renderer, true);
         }
 
         [Category("Jade")]
@@ -177,64 +177,6 @@ namespace Alrivel.Jade {
         protected override void OnEnabledChanged(EventArgs e) {
             base.OnEnabledChanged(e);
             this.OnPropertyChanged("Enabled");
-            this.SetRenderState(JadeRenderState.Disabled, !this.Enabled);
-        }
-
-        protected override void OnParentChanged(EventArgs e) {
-            base.OnParentChanged(e);
-            // Only one parent is subscribed at a time, as in JadeRadioButton.
-            if (this._lastParentControl != null) {
-                this._lastParentControl.EnabledChanged -= this.Parent_EnabledChanged;
-            }
-            this._lastParentControl = this.Parent;
-            if (this._lastParentControl != null) {
-                this._lastParentControl.EnabledChanged += this.Parent_EnabledChanged;
-            }
-        }
-
-        private void Parent_EnabledChanged(object sender, EventArgs e) {
-            this.Invalidate();
-        }
-
-        protected override void OnMouseEnter(EventArgs e) {
-            base.OnMouseEnter(e);
-            this.SetRenderState(JadeRenderState.Hovered, true);
-        }
-
-        protected override void OnMouseLeave(EventArgs e) {
-            base.OnMouseLeave(e);
-            this.SetRenderState(JadeRenderState.Hovered, false);
-        }
-
-        protected override void OnMouseDown(MouseEventArgs e) {
-            base.OnMouseDown(e);
-            this.SetRenderState(JadeRenderState.Pushed, true);
-        }
-
-        protected override void OnMouseUp(MouseEventArgs e) {
-            base.OnMouseUp(e);
-            this.SetRenderState(JadeRenderState.Pushed, false);
-        }
-
-        protected override void OnGotFocus(EventArgs e) {
-            base.OnGotFocus(e);
-            this.SetRenderState(JadeRenderState.Selected, true);
-        }
-
-        protected override void OnLostFocus(EventArgs e) {
-            base.OnLostFocus(e);
-            this.SetRenderState(JadeRenderState.Selected, false);
-        }
-
-        private void SetRenderState(JadeRenderState state, bool set) {
-            if (this.CanUseRenderer) {
-                if (set) {
-                    this.Renderer.AddRenderState(state);
-                } else {
-                    this.Renderer.RemoveRenderState(state);
-                }
-                this.Invalidate();
-            }
         }
 
         /// <summary>

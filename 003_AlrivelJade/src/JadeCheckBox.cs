@@ -7,9 +7,10 @@ namespace Alrivel.Jade {
     using Alrivel.Menhir.Binding;
 
     /// <summary>
-    /// Drawing is taken over by the Renderer whenever CanUseRenderer holds; hover, press, focus,
-    /// check and disabled changes are pushed into the renderer as state flags so the colour styles
-    /// resolve per state when painting.
+    /// Check box drawn by a JadeCheckBoxRenderer whenever CanUseRenderer holds, as JadeRadioButton
+    /// is: a square sign of CheckSize with a tick (checked) or a filled square (indeterminate); in
+    /// button appearance the ToggleColorStyle background. Hover, press, focus and disabled changes
+    /// are kept as render state flags (JadeRenderStates), the check in OnCheckedChanged.
     /// </summary>
     public class JadeCheckBox : CheckBox, IBindingPropertyChanged {
 
@@ -24,8 +25,6 @@ namespace Alrivel.Jade {
         private readonly Size DefaultCheckSize = new Size(12, 12);
 
         private readonly Padding DefaultCheckPadding = new Padding(0, 0, 1, 1);
-
-        private Control _lastParentControl;
 
         private SingleColor _foreColorStyle;
         private GradientColor _backColorStyle;
@@ -51,6 +50,7 @@ namespace Alrivel.Jade {
             this.ResetCheckBorderWidth();
             this.ResetImagePadding();
             this.ResetTextPadding();
+            JadeRenderStates.Track(this, () => this.Renderer, true);
 
             // With the check mark on the left, text is laid out beside it and the image sits at
             // the far right.
@@ -307,101 +307,13 @@ namespace Alrivel.Jade {
 
         protected override void OnEnabledChanged(EventArgs e) {
             base.OnEnabledChanged(e);
-
             this.OnPropertyChanged("Enabled");
-
-            if (this.CanUseRenderer) {
-                if (this.Enabled) {
-                    this.Renderer.RemoveRenderState(JadeRenderState.Disabled);
-                } else {
-                    this.Renderer.AddRenderState(JadeRenderState.Disabled);
-                }
-                this.Invalidate();
-            }
         }
 
-        protected override void OnParentChanged(System.EventArgs e) {
-            base.OnParentChanged(e);
-            // The handler is removed from the previous parent before the new one is subscribed, so
-            // moving the control between parents leaves exactly one subscription and the old
-            // parent holds no reference to it.
-            if (this.CanUseRenderer) {
-                if (this._lastParentControl != null) {
-                    this._lastParentControl.EnabledChanged -= new EventHandler(this.Parent_EnabledChanged);
-                }
-                this._lastParentControl = this.Parent;
-                if (this._lastParentControl != null) {
-                    this._lastParentControl.EnabledChanged += new EventHandler(this.Parent_EnabledChanged);
-                }
-            }
-        }
-
-        /// <summary>
-        /// A parent's Enabled change only repaints; the Disabled render state follows this
-        /// control's own Enabled only.
-        /// </summary>
-        private void Parent_EnabledChanged(object sender, System.EventArgs e) {
+        protected override void OnCheckStateChanged(EventArgs e) {
+            base.OnCheckStateChanged(e);
+            this.OnPropertyChanged("CheckState");
             this.Invalidate();
-        }
-
-        protected override void OnMouseEnter(EventArgs e) {
-            base.OnMouseEnter(e);
-
-            if (this.CanUseRenderer) {
-                this.Renderer.AddRenderState(JadeRenderState.Hovered);
-                this.Invalidate();
-            }
-        }
-
-        protected override void OnMouseLeave(EventArgs e) {
-            base.OnMouseLeave(e);
-
-            if (this.CanUseRenderer) {
-                this.Renderer.RemoveRenderState(JadeRenderState.Hovered);
-                this.Invalidate();
-            }
-        }
-
-        /// <summary>
-        /// Any mouse button sets Pushed, and only a MouseUp on this control clears it.
-        /// </summary>
-        protected override void OnMouseDown(MouseEventArgs e) {
-            base.OnMouseDown(e);
-
-            if (this.CanUseRenderer) {
-                this.Renderer.AddRenderState(JadeRenderState.Pushed);
-                this.Invalidate();
-            }
-        }
-
-        protected override void OnMouseUp(MouseEventArgs e) {
-            base.OnMouseUp(e);
-
-            if (this.CanUseRenderer) {
-                this.Renderer.RemoveRenderState(JadeRenderState.Pushed);
-                this.Invalidate();
-            }
-        }
-
-        /// <summary>
-        /// Keyboard focus is shown through the Selected render state.
-        /// </summary>
-        protected override void OnGotFocus(System.EventArgs e) {
-            base.OnGotFocus(e);
-
-            if (this.CanUseRenderer) {
-                this.Renderer.AddRenderState(JadeRenderState.Selected);
-                this.Invalidate();
-            }
-        }
-
-        protected override void OnLostFocus(System.EventArgs e) {
-            base.OnLostFocus(e);
-
-            if (this.CanUseRenderer) {
-                this.Renderer.RemoveRenderState(JadeRenderState.Selected);
-                this.Invalidate();
-            }
         }
 
         /// <summary>

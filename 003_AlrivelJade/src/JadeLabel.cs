@@ -28,6 +28,7 @@ namespace Alrivel.Jade {
             this.ResetBackColorStyle();
             this.ResetBorderColorStyle();
             this.ResetForeColorStyle();
+            JadeRenderStates.Track(this, () => this.Renderer, false);
         }
 
         [Category("Jade")]
@@ -149,15 +150,6 @@ namespace Alrivel.Jade {
         protected override void OnEnabledChanged(EventArgs e) {
             base.OnEnabledChanged(e);
             this.OnPropertyChanged("Enabled");
-
-            if (this.CanUseRenderer) {
-                if (this.Enabled) {
-                    this.Renderer.RemoveRenderState(JadeRenderState.Disabled);
-                } else {
-                    this.Renderer.AddRenderState(JadeRenderState.Disabled);
-                }
-                this.Invalidate();
-            }
         }
 
         /// <summary>
