@@ -80,5 +80,9 @@ namespace Alrivel.Jade.Pebbles.Container {
 
         public string TitleText { get; set; }
         public IPreferenceEntry Entry { get; set; }
+        /// <summary>
+        /// The control NavigationPanelControl shows while this node is selected.
+        /// </summary>
+        public Control ContentControl { get; set; }
     }
 }
