@@ -226,6 +226,11 @@ namespace Alrivel.Jade.Pebbles.Object
             }
         }
 
+        public void SetLicence(AlrivelLicense license)
+        {
+            SetLicense(license);
+        }
+
         /// <summary>
         /// Call this before Load. If the text is still empty at Load, the license page is removed,
         /// and the LicenseText setter never adds it back.

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Alrivel.Menhir.Native;
-using Alrivel.Menhir.Native.Win32Struct;
+using static Alrivel.Menhir.Native.Win32Struct;
 
 namespace Alrivel.Jade.Pebbles.Object {
     /// <summary>

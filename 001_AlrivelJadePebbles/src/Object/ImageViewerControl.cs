@@ -9,7 +9,7 @@ using Alrivel.Menhir.Log;
 // ReSharper disable LocalizableElement
 namespace Alrivel.Jade.Pebbles.Object
 {
-    public class ImageViewerControl : JadeUserControl
+    public partial class ImageViewerControl : JadeUserControl
     {
         private string _imageFile;
         private Image _image;

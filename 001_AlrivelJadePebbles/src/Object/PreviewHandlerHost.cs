@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Alrivel.Menhir.Log;
-using Alrivel.Menhir.Native.Win32Struct;
+using static Alrivel.Menhir.Native.Win32Struct;
 
 namespace Alrivel.Jade.Pebbles.Object
 {

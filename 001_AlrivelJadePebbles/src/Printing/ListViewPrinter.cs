@@ -47,7 +47,7 @@ namespace Alrivel.Jade.Pebbles.Printing
             _printDialog.Document = _printDoc;
             // On 64-bit Windows the extended print dialog is used. The classic one may not appear
             // there.
-            if(Computer.OperationSystem.Architecture == PlatformKind.x64)
+            if(Computer.OperationSystem.Architecture == PlatformKind.X64)
             {
                 _printDialog.UseEXDialog = true;
             }
