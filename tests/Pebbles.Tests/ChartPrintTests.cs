@@ -1,0 +1,143 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Alrivel.Jade.Pebbles.Chart;
+using Alrivel.Jade.Pebbles.Printing;
+using Xunit;
+
+namespace Pebbles.Tests
+{
+    /// <summary>
+    /// A CUPS daemon of the test's own in a temp folder, with one queue "Preview" that is the
+    /// default printer: Mono makes print previews only for an installed printer. Its socket is
+    /// handed to libcups through CUPS_SERVER.
+    /// </summary>
+    internal sealed class PrivateCups : IDisposable
+    {
+        private readonly string _dir = Path.Combine(Path.GetTempPath(), "pebbles-cups-" + Guid.NewGuid().ToString("N"));
+        private readonly Process _daemon;
+
+        public PrivateCups()
+        {
+            foreach (string folder in new[] { "spool", "tmp", "cache", "state" })
+                Directory.CreateDirectory(Path.Combine(_dir, folder));
+            string socket = Path.Combine(_dir, "cups.sock");
+            File.WriteAllText(Path.Combine(_dir, "cups-files.conf"), string.Join("\n",
+                "ServerRoot " + _dir, "RequestRoot " + _dir + "/spool", "TempDir " + _dir + "/tmp", "CacheDir " + _dir + "/cache",
+                "StateDir " + _dir + "/state", "AccessLog " + _dir + "/access_log", "ErrorLog " + _dir + "/error_log", "PageLog " + _dir + "/page_log") + "\n");
+            File.WriteAllText(Path.Combine(_dir, "cupsd.conf"), "Listen " + socket + "\nBrowsing No\n<Location />\nOrder allow,deny\nAllow all\n</Location>\n");
+            File.WriteAllText(Path.Combine(_dir, "printers.conf"), "<DefaultPrinter Preview>\nDeviceURI file:///dev/null\nState Idle\nAccepting Yes\n</DefaultPrinter>\n");
+            _daemon = Process.Start(new ProcessStartInfo("cupsd", "-f -c " + _dir + "/cupsd.conf -s " + _dir + "/cups-files.conf") { UseShellExecute = false });
+            for (int i = 0; i < 100 && !File.Exists(socket); i++)
+                Thread.Sleep(100);
+            Environment.SetEnvironmentVariable("CUPS_SERVER", socket);
+        }
+
+        public void Dispose()
+        {
+            _daemon.Kill();
+            _daemon.WaitForExit();
+            Directory.Delete(_dir, true);
+        }
+    }
+
+    public class ChartPrintTests
+    {
+        private static bool IsNear(Color expected, Color actual)
+        {
+            return Math.Abs(expected.R - actual.R) + Math.Abs(expected.G - actual.G) + Math.Abs(expected.B - actual.B) < 30;
+        }
+
+        private static Bitmap Draw(SimpleChart chart)
+        {
+            var bitmap = new Bitmap(chart.Width, chart.Height);
+            chart.DrawToBitmap(bitmap, new Rectangle(Point.Empty, chart.Size));
+            return bitmap;
+        }
+
+        private static SimpleChart CreateChart(params float[] values)
+        {
+            var colors = new[] { Color.Red, Color.Lime, Color.Blue };
+            var chart = new SimpleChart { Size = new Size(200, 150), BackColor = Color.White, ValueText = SimpleChart.FigureTextType.None };
+            for (int i = 0; i < values.Length; i++)
+                chart.Values.Add(new SimpleChartDataValue { Value = values[i], Label = "V" + i, FillColor = colors[i] });
+            return chart;
+        }
+
+        [Fact]
+        public void SimpleChartDrawsBarsScaledToTheLargestValue()
+        {
+            using (SimpleChart chart = CreateChart(10, 20, 40))
+            using (Bitmap bitmap = Draw(chart))
+            {
+                // Slots are 64 wide from x = 5; the chart is 140 high above the baseline at 145.
+                Assert.True(IsNear(Color.Red, bitmap.GetPixel(35, 130)));
+                Assert.True(IsNear(Color.White, bitmap.GetPixel(35, 100)));
+                Assert.True(IsNear(Color.Lime, bitmap.GetPixel(99, 90)));
+                Assert.True(IsNear(Color.White, bitmap.GetPixel(99, 60)));
+                Assert.True(IsNear(Color.Blue, bitmap.GetPixel(163, 10)));
+            }
+        }
+
+        [Fact]
+        public void SimpleChartDrawsPieSlicesByShare()
+        {
+            using (SimpleChart chart = CreateChart(1, 1, 2))
+            {
+                chart.ChartType = SimpleChart.ChartTypeType.PieChart;
+                using (Bitmap bitmap = Draw(chart))
+                {
+                    // Slices run clockwise from 3 o'clock: a quarter, a quarter, then the top half.
+                    Assert.True(IsNear(Color.Red, bitmap.GetPixel(130, 100)));
+                    Assert.True(IsNear(Color.Lime, bitmap.GetPixel(70, 100)));
+                    Assert.True(IsNear(Color.Blue, bitmap.GetPixel(100, 40)));
+                }
+            }
+        }
+
+        [Fact]
+        public void DataGridViewPrinterMakesAPrintPreviewDocument()
+        {
+            using (new PrivateCups())
+            using (var form = new Form { ClientSize = new Size(300, 200) })
+            {
+                var grid = new DataGridView { Dock = DockStyle.Fill };
+                grid.Columns.Add("Name", "Name");
+                grid.Columns.Add("Value", "Value");
+                for (int i = 0; i < 100; i++)
+                    grid.Rows.Add("row " + i, i);
+                // Mono leaves the grid's font out of a column's InheritedStyle; the printer
+                // measures the header with it.
+                foreach (DataGridViewColumn column in grid.Columns)
+                    column.DefaultCellStyle.Font = grid.Font;
+                form.Controls.Add(grid);
+                form.Show();
+                PreviewPageInfo[] pages = null;
+                Gui.WhenShown<PrintPreviewDialog>(dialog =>
+                {
+                    var controller = new PreviewPrintController();
+                    dialog.Document.PrintController = controller;
+                    dialog.Document.Print();
+                    pages = controller.GetPreviewPageInfo();
+                    dialog.Close();
+                });
+
+                new DataGridViewPrinter(grid, "Report", true).PrintPreview();
+
+                // About 40 rows fit on a page; each page starts with the shaded header row at the
+                // top margin (100).
+                Assert.Equal(3, pages.Length);
+                foreach (PreviewPageInfo page in pages)
+                {
+                    Assert.Equal(Color.LightGray.ToArgb(), ((Bitmap)page.Image).GetPixel(105, 105).ToArgb());
+                    Assert.Equal(Color.White.ToArgb(), ((Bitmap)page.Image).GetPixel(105, 95).ToArgb());
+                }
+            }
+        }
+    }
+}
