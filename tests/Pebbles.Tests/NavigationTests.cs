@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using Alrivel.Jade.Pebbles.Container;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Alrivel.Jade.Pebbles.Tests
 {
     public class NavigationTests
