@@ -56,7 +56,7 @@ namespace Alrivel.Updater
         protected override void DownloadFile(string source, string target)
         {
             // URLs use forward slashes, so the path is normalized with Linux separators.
-            source = IOManager.NormalizeFilePath(source, IOManager.PathType.Linux);
+            source = IOManager.NormalizeFilePath(source, IOManager.PathType.Web);
 
             _client.DownloadFile(source, target);
 

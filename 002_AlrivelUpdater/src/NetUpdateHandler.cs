@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Alrivel.Menhir.Base;
 using Alrivel.Menhir.IO;
-using Alrivel.Menhir.Native.Win32Enum;
+using static Alrivel.Menhir.Native.Win32Enum;
 using System.Security.Principal;
 using Alrivel.Menhir.Env;
 using Alrivel.Menhir.Native;
@@ -26,7 +26,7 @@ namespace Alrivel.Updater
             : base(settings)
         {
             // Every product shares this one root, because GetRootLocation ignores the product.
-            _rootLocation = IOManager.NormalizeFolderPath(settings.GetUpdateServer(), IOManager.PathType.Windows);
+            _rootLocation = IOManager.NormalizeFolderPath(settings.GetUpdateServer(), IOManager.PathType.Drive);
         }
 
         private bool UseImpersonation
@@ -77,8 +77,8 @@ namespace Alrivel.Updater
         /// <param name="target">The target.</param>
         protected override void DownloadFile(string source, string target)
         {
-            source = IOManager.NormalizeFilePath(source, IOManager.PathType.Windows);
-            target = IOManager.NormalizeFilePath(target, IOManager.PathType.Windows);
+            source = IOManager.NormalizeFilePath(source, IOManager.PathType.Drive);
+            target = IOManager.NormalizeFilePath(target, IOManager.PathType.Drive);
 
             if (UseImpersonation)
             {
@@ -101,7 +101,7 @@ namespace Alrivel.Updater
         /// <returns></returns>
         protected override string DownloadString(string source)
         {
-            source = IOManager.NormalizeFilePath(source, IOManager.PathType.Windows);
+            source = IOManager.NormalizeFilePath(source, IOManager.PathType.Drive);
 
             string fileContent = null;
 

@@ -10,7 +10,6 @@ using Alrivel.Menhir.IO;
 using Alrivel.Menhir.Log;
 using Alrivel.Menhir.Utils;
 using Alrivel.Updater.Properties;
-using Alrivel.Updater.Services;
 
 namespace Alrivel.Updater
 {
@@ -204,7 +203,7 @@ namespace Alrivel.Updater
 				}
 				else if (_cmdLine.HasFlag(ExecuteCliFlag)) // independent, not a temporary copy of Updater
 				{
-					if (OsInfo.Instance.IsVistaOrHigher && !_cmdLine.HasFlag(ElevatedCliFlag) && !UpdaterSettings.Instance.DeactivateElevation && !Log.Debugging.IsDebuggerMode)
+					if (OsInfo.Instance.IsVistaOrHigher && !_cmdLine.HasFlag(ElevatedCliFlag) && !UpdaterSettings.Instance.DeactivateElevation && !Debugging.IsDebuggerMode)
 					{
 						var parentPid = Process.GetCurrentProcess().Id.ToString();
 						if (_cmdLine.HasFlagValue(WaitpidCliFlag))

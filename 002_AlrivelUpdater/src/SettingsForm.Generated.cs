@@ -94,36 +94,36 @@ namespace Alrivel.Updater
             // is added before any binding so that it is already in place when the three
             // SelectedItem bindings below are registered.
             _bindingAgent.EventMappings.Add(new Alrivel.Menhir.Binding.BindingEventMapping(typeof(System.Windows.Forms.ComboBox), "SelectedItem", "SelectedIndexChanged"));
-            _bindingAgent.Add(_controller, "Version", versionTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "SoftwareName", softwareNamTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "Platform", platformTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "UpdateServer", updateServerTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "UserUpdateServer", userUpdateServerTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "SecureCommunicationEnabled", useSecureCommunicationCheckBox, "Checked", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "UpdateDefinitionLink", updateDefinitionLinkTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "InstallBase", installBaseTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "ExecutableName", exeNameTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
+            _bindingAgent.Add(_controller, "Version", versionTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "SoftwareName", softwareNamTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "Platform", platformTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "UpdateServer", updateServerTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "UserUpdateServer", userUpdateServerTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "SecureCommunicationEnabled", useSecureCommunicationCheckBox, "Checked", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "UpdateDefinitionLink", updateDefinitionLinkTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "InstallBase", installBaseTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "ExecutableName", exeNameTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
             // This is the only binding that passes no BindingWay, so it takes the agent's default.
             // The text box accepts Return, so the value can span several lines.
             _bindingAgent.Add(_controller, "InterruptedServices", interruptedServicesTextBox, "Text");
-            _bindingAgent.Add(_controller, "DeactivateElevation", deactivateElevationCheckBox, "Checked", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "SuppressUserUpdateServer", SuppressUserUpdateServerCheckBox, "Checked", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
+            _bindingAgent.Add(_controller, "DeactivateElevation", deactivateElevationCheckBox, "Checked", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "SuppressUserUpdateServer", SuppressUserUpdateServerCheckBox, "Checked", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
 
-            _bindingAgent.Add(_controller, "Authentification", authenticationComboBox, "SelectedItem", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "CredentialUser", credentialUserTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "CredentialPassword", credentialPasswordTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "UseImpersonation", useImpersonationCheckBox, "Checked", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
+            _bindingAgent.Add(_controller, "Authentification", authenticationComboBox, "SelectedItem", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "CredentialUser", credentialUserTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "CredentialPassword", credentialPasswordTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "UseImpersonation", useImpersonationCheckBox, "Checked", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
 
-            _bindingAgent.Add(_controller, "ProxySelection", proxySelectionComboBox, "SelectedItem", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "ProxyHost", proxyHostTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
+            _bindingAgent.Add(_controller, "ProxySelection", proxySelectionComboBox, "SelectedItem", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "ProxyHost", proxyHostTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
             // NumericUpDown.Value is a decimal limited to 0..65535 here (the Maximum is set in
             // InitializeComponent, and the Minimum stays at its default of 0). A stored port of
             // 8080 shows as 8080, while one outside that range is rejected by the control.
-            _bindingAgent.Add(_controller, "ProxyPort", proxyPortNumericUpDown, "Value", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "ProxyScript", proxyScriptTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "ProxyAuthentification", proxyAuthenticationComboBox, "SelectedItem", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "ProxyUser", proxyUserTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
-            _bindingAgent.Add(_controller, "ProxyPassword", proxyPasswordTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.ModelOnly);
+            _bindingAgent.Add(_controller, "ProxyPort", proxyPortNumericUpDown, "Value", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "ProxyScript", proxyScriptTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "ProxyAuthentification", proxyAuthenticationComboBox, "SelectedItem", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "ProxyUser", proxyUserTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
+            _bindingAgent.Add(_controller, "ProxyPassword", proxyPasswordTextBox, "Text", Alrivel.Menhir.Binding.BindingWay.Bidirectional);
         }
 
         private void SettingsForm_Load(object sender, System.EventArgs e)

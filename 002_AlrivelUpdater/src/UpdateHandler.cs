@@ -75,8 +75,7 @@ namespace Alrivel.Updater
         }
         public static string CreateFileHash(string filepath)
         {
-            var hashEngine = new HashAlgorithmEngine(HashAlgorithmEngine.HashType.MD5);
-            return hashEngine.Calculate(filepath);
+            return IOManager.CreateFileHash(filepath);
         }
 
         private ProductNode FindProductNode(UpdateDefinition definition)
