@@ -33,28 +33,28 @@ namespace Menhir.Tests
         }
 
         [Fact]
-        public void AgentCarriesChangesBothWaysAndOnlyFromTheModelForModelOnly()
+        public void AgentCarriesChangesBothWaysAndOnlyIntoTheModelForModelOnly()
         {
             var model = new Model { Name = "Anna" };
+            var other = new Model { Name = "Eva" };
             var view = new View();
             var modelOnlyView = new View();
             using (var agent = new BindingAgent())
             {
                 agent.Add(model, "Name", view, "Text");
-                agent.Add(model, "Name", modelOnlyView, "Text", BindingWay.ModelOnly);
+                agent.Add(other, "Name", modelOnlyView, "Text", BindingWay.ModelOnly);
                 Assert.Equal("Anna", view.Text);
-                Assert.Equal("Anna", modelOnlyView.Text);
+                Assert.Equal("Eva", modelOnlyView.Text);
 
                 view.Text = "Beat";
                 Assert.Equal("Beat", model.Name);
-                Assert.Equal("Beat", modelOnlyView.Text);
-
-                modelOnlyView.Text = "Chris";
-                Assert.Equal("Beat", model.Name);
-
                 model.Name = "Dora";
                 Assert.Equal("Dora", view.Text);
-                Assert.Equal("Dora", modelOnlyView.Text);
+
+                modelOnlyView.Text = "Chris";
+                Assert.Equal("Chris", other.Name);
+                other.Name = "Fritz";
+                Assert.Equal("Chris", modelOnlyView.Text);
             }
         }
     }

@@ -145,16 +145,17 @@ namespace Alrivel.Menhir.Binding {
         }
 
         /// <summary>
-        /// Manual change notice. Copies source to target where entry is the source, and copies back
-        /// only for bidirectional bindings where entry is the target.
+        /// Manual change notice. Copies source to target where entry is the source (except for
+        /// model-only bindings), and copies back where entry is the target (except for
+        /// unidirectional bindings).
         /// </summary>
         public void Changed(object entry, string entryProperty) {
-            List<BindingEntry> bindings = _bindings.FindAll(binding => binding.Source == entry && binding.SourceProperty == entryProperty);
+            List<BindingEntry> bindings = _bindings.FindAll(binding => binding.Source == entry && binding.SourceProperty == entryProperty && binding.Direction != BindingWay.ModelOnly);
             if(bindings.Count!=0) {
                 bindings.ForEach(binding => ExecuteAndEvaluateBindingFunction(binding, binding.TransferSourceToTarget));
             }
 
-            List<BindingEntry> bidirecetionalbindings = _bindings.FindAll(binding => binding.Target == entry && binding.TargetProperty == entryProperty && binding.Direction == BindingWay.Bidirectional);
+            List<BindingEntry> bidirecetionalbindings = _bindings.FindAll(binding => binding.Target == entry && binding.TargetProperty == entryProperty && binding.Direction != BindingWay.Unidirectional);
             if(bidirecetionalbindings.Count!=0) {
                 bidirecetionalbindings.ForEach(binding => ExecuteAndEvaluateBindingFunction(binding, binding.TransferTargetToSource));
             }

@@ -243,26 +243,26 @@ namespace Alrivel.Menhir.Binding {
             // An event already being raised can still reach a disposed entry. The handler then
             // does nothing instead of throwing from the transfer.
             if(_disposed) return;
-            if(sender == Source)
+            if(sender == Source && Direction != BindingWay.ModelOnly)
                 TransferSourceToTarget();
         }
 
         void Target_Common_Changed(object sender, EventArgs e) {
             if(_disposed) return;
-            // Target changes copy back only for bidirectional bindings.
-            if(sender == Target && Direction == BindingWay.Bidirectional)
+            // Target changes copy back except for unidirectional bindings.
+            if(sender == Target && Direction != BindingWay.Unidirectional)
                 TransferTargetToSource();
         }
 
         void Source_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             if(_disposed) return;
-            if(sender == Source && e.PropertyName == SourceProperty)
+            if(sender == Source && e.PropertyName == SourceProperty && Direction != BindingWay.ModelOnly)
                 TransferSourceToTarget();
         }
 
         void Target_PropertyChanged(object sender, PropertyChangedEventArgs e) {
             if(_disposed) return;
-            if(sender == Target && e.PropertyName == TargetProperty && Direction == BindingWay.Bidirectional)
+            if(sender == Target && e.PropertyName == TargetProperty && Direction != BindingWay.Unidirectional)
                 TransferTargetToSource();
         }
 
@@ -304,8 +304,8 @@ namespace Alrivel.Menhir.Binding {
             if(_disposed)
                 throw new ObjectDisposedException(nameof(BindingEntry));
 
-            // One-way bindings never write to the source.
-            if(Direction != BindingWay.Bidirectional)
+            // Unidirectional bindings never write to the source.
+            if(Direction == BindingWay.Unidirectional)
                 return TransferResult.NotNeeded;
 
             TransferResult result = ExecuteTransfer(Target, TargetPropertyInfo, Source, SourcePropertyInfo, SourceValueManipulator, SourceCallRedirector);

@@ -9,7 +9,8 @@ namespace Alrivel.Menhir.Binding
         Bidirectional,
         /// <summary>Source to target only.</summary>
         Unidirectional,
-        /// <summary>From the model (the source) to the target only.</summary>
+        /// <summary>The target fills from the model (the source) once; then only the target's
+        /// changes are carried, into the model.</summary>
         ModelOnly
     }
 }
