@@ -174,6 +174,7 @@ namespace Alrivel.MailNotifyer
           //nothing to report
           return;
         }
+        _lastMessagesCount = messagesCount;
 
         if (messagesCount != 0)
         {
@@ -202,12 +203,13 @@ namespace Alrivel.MailNotifyer
       {
         ShowException(ex);
       }
-
-      // The menu items are re-enabled on every path except the early return above, which leaves
-      // them disabled.
-      checkNowToolStripMenuItem.Enabled = true;
-      settingsToolStripMenuItem.Enabled = true;
-      aboutToolStripMenuItem.Enabled = true;
+      finally
+      {
+        // The menu items are re-enabled on every path, the silent early return above included.
+        checkNowToolStripMenuItem.Enabled = true;
+        settingsToolStripMenuItem.Enabled = true;
+        aboutToolStripMenuItem.Enabled = true;
+      }
     }
 
     private void ShowException(Exception ex)
