@@ -213,5 +213,16 @@ namespace MailNotifyer.Tests
             Assert.Equal(Resources.Error, Field<NotifyIcon>(form, "notifyIcon").Text);
             Assert.False(Field<Timer>(form, "intervalTimer").Enabled);
         }
+
+        [Fact]
+        public void AboutShowsProductVersionAndCopyrightInThePopup()
+        {
+            MainForm form = Start();
+            Field<ToolStripMenuItem>(form, "aboutToolStripMenuItem").PerformClick();
+            NotifyForm popup = Field<NotifyForm>(form, "_popup");
+            Assert.True(popup.Visible);
+            Assert.StartsWith("MailNotifyer " + typeof(MainForm).Assembly.GetName().Version, popup.Message);
+            Assert.Contains("Copyright", popup.Message);
+        }
     }
 }
