@@ -114,6 +114,8 @@ namespace Alrivel.PortTracer
                 Trace.Listeners.Add(new Alrivel.Menhir.Log.ColoredConsoleTraceListener());
                 if (_cmdLine.HasFlagValue("file"))
                 {
+                    // Flushed after each write: server mode only ends by Ctrl+C.
+                    Trace.AutoFlush = true;
                     Trace.Listeners.Add(new TextWriterTraceListener(File.Create(_cmdLine.GetFlagValue<String>("file"))));
                 }
 
