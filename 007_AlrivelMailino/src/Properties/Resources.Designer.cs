@@ -51,6 +51,16 @@ namespace Alrivel.Mailino.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap AlrivelAboutLogo {
+            get {
+                object obj = ResourceManager.GetObject("AlrivelAboutLogo", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to I accept the licence agreement.
         /// </summary>
         internal static string LicenceAccept {
@@ -120,6 +130,16 @@ namespace Alrivel.Mailino.Properties {
         internal static string SentMailInfo {
             get {
                 return ResourceManager.GetString("SentMailInfo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized resource of type System.Drawing.Bitmap.
+        /// </summary>
+        internal static System.Drawing.Bitmap thought {
+            get {
+                object obj = ResourceManager.GetObject("thought", resourceCulture);
+                return ((System.Drawing.Bitmap)(obj));
             }
         }
     }
