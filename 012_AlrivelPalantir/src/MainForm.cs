@@ -22,7 +22,7 @@ namespace Alrivel.Palantir
 	/// Main window: it configures and opens one serial port, sends text, values or a newline, and
 	/// logs traffic and line changes newest first.
 	/// </summary>
-	public class MainForm : JadeForm, ILicenseExpirationWarning
+	public class MainForm : JadeForm, ILicenceExpirationWarning
     {
         #region Form Control Event Handlers
         private void connectButton_Click(object sender, EventArgs e)
@@ -50,13 +50,21 @@ namespace Alrivel.Palantir
                     _serialPort.DataBits = Convert.ToInt32(dataBitsNumeric.Value);
                     _serialPort.DtrEnable = dtrEnableCheck.Checked;
                     _serialPort.RtsEnable = rtsEnableCheck.Checked;
-                    _serialPort.DiscardNull = discardNullCheck.Checked;
                     _serialPort.ReadBufferSize = Convert.ToInt32(readBufferSizeNumeric.Value);
                     _serialPort.ReadTimeout = Convert.ToInt32(readTimeoutNumeric.Value);
                     _serialPort.WriteBufferSize = Convert.ToInt32(writeBufferSizeNumeric.Value);
                     _serialPort.WriteTimeout = Convert.ToInt32(writeTimeoutNumeric.Value);
-                    _serialPort.ParityReplace = Convert.ToByte(parityReplaceNumeric.Value);
-                    _serialPort.ReceivedBytesThreshold = Convert.ToInt32(receivedBytesThresholNumeric.Value);
+                    try
+                    {
+                        _serialPort.DiscardNull = discardNullCheck.Checked;
+                        _serialPort.ParityReplace = Convert.ToByte(parityReplaceNumeric.Value);
+                        _serialPort.ReceivedBytesThreshold = Convert.ToInt32(receivedBytesThresholNumeric.Value);
+                    }
+                    catch (NotImplementedException)
+                    {
+                        // Mono's SerialPort has none of these three settings (each setter throws);
+                        // there the port opens without them.
+                    }
                     // Enum.Parse needs the combo text to match an enum name exactly; the combos
                     // are filled from Enum.GetNames on load.
                     _serialPort.Handshake = (Handshake)Enum.Parse(typeof(Handshake), handshakeCombo.Text);
@@ -438,7 +446,7 @@ namespace Alrivel.Palantir
             }
         }
 
-        public void ShowLicenseWarning(TimeSpan delta)
+        public void ShowLicenceWarning(TimeSpan delta)
         {
             expirationMessageStatusItem.Visible = true;
             // TotalDays is truncated, so 2.9 days shows as "2 days".
