@@ -130,12 +130,14 @@ namespace Palantir.Tests
                 using (Process child = Process.Start(info))
                 {
                     var error = child.StandardError.ReadToEndAsync();
-                    string output = child.StandardOutput.ReadToEnd();
+                    var output = child.StandardOutput.ReadToEndAsync();
+                    if (!child.WaitForExit(300000))
+                        child.Kill();
                     child.WaitForExit();
                     if (!File.Exists(xml))
-                        return new XDocument(new XElement("assemblies", new XAttribute("output", output + error.Result)));
+                        return new XDocument(new XElement("assemblies", new XAttribute("output", output.Result + error.Result)));
                     XDocument results = XDocument.Load(xml);
-                    results.Root.SetAttributeValue("output", output + error.Result);
+                    results.Root.SetAttributeValue("output", output.Result + error.Result);
                     return results;
                 }
             }
