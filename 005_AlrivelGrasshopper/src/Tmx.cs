@@ -80,6 +80,14 @@ namespace Alrivel.Grasshopper
         public TmxDataType Value;
     }
 
+    /// <summary>
+    /// One map element of a user defined encoding (ude). Nothing reads its unicode, code, ent or
+    /// subst attributes yet.
+    /// </summary>
+    public struct TmxMap
+    {
+    }
+
     public struct TmxUserDefinedEncoding
     {
         public String Name;

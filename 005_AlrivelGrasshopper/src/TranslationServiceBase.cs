@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace Alrivel.Grasshopper {
     /// <summary>
-    /// Members get numbers in declaration order, so AutoDetect sits between Dutch and English.
-    /// Inserting a member shifts every later value.
-    /// </summary>
-    public enum TranslationLanguage { Arabic, Bulgarian, Catalan, Chinese, ChineseSimplified, ChineseTraditional, Croatian, Czech, Danish, Dutch, AutoDetect, English, Estonian, Filipino, Finnish, French, Galacian, German, Greek, Hebrew, Hindi, Hungarian, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Maltese, Norwegian, Polish, Portugese, Romanian, Russian, Serbian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukranian, Vietnamese }
-
-    /// <summary>
     /// Base class for services that build a link to a translation page, not a translation.
     /// </summary>
     public abstract class TranslationServiceBase {
