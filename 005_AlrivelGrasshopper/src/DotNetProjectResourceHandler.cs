@@ -118,7 +118,7 @@ namespace Alrivel.Grasshopper {
             List<String> loadedResourceFiles = new List<String>();
 
             String projectPath = _project.FullFileName;
-            projectPath = Path.GetDirectoryName(projectPath) + '\\';
+            projectPath = Path.GetDirectoryName(projectPath) + Path.DirectorySeparatorChar;
 
             String documentExtension = String.Empty;
             String fileName = String.Empty;
@@ -144,7 +144,7 @@ namespace Alrivel.Grasshopper {
                             if (fileName == String.Empty) {
                                 fileName = Path.GetFileNameWithoutExtension(_project.FullFileName);
                             }
-                            String assembly = Path.Combine(Path.Combine(Path.GetDirectoryName(_project.FullFileName), property.Value), fileName + documentExtension);
+                            String assembly = Path.Combine(Path.Combine(Path.GetDirectoryName(_project.FullFileName), property.Value.Replace('\\', Path.DirectorySeparatorChar)), fileName + documentExtension);
                             // One entry per distinct path, so configurations sharing an output
                             // path add it once.
                             if (!_outputAssemblies.Contains(assembly)) { _outputAssemblies.Add(assembly); }
@@ -160,7 +160,7 @@ namespace Alrivel.Grasshopper {
                         // "Form1.resx" is taken, while "Form1.de.resx" is skipped.
                         String[] document = item.Include.Split('.');
                         if (document.Length == 2 && document[1].ToLower() == "resx") {
-                            loadedResourceFiles.Add(Path.Combine(projectPath, item.Include));
+                            loadedResourceFiles.Add(Path.Combine(projectPath, item.Include.Replace('\\', Path.DirectorySeparatorChar)));
                         }
                     } else if (item.Name == "Reference") {
                         // The Include text is parsed as an assembly display name, such as

@@ -234,8 +234,11 @@ namespace Alrivel.Grasshopper {
 						if ( column.ExtendedProperties.ContainsKey( "IsLanguage" ) ) {
 							var resLanguage = (string)column.ExtendedProperties["ResLanguage"];
 							if ( !row.IsNull( column ) && !string.IsNullOrEmpty( (string)row[column] ) ) {
+								// the new node keeps the comment of the entry it replaces.
+								ResXDataNode oldNode;
+								_loadedNodes[resLanguage].TryGetValue( row.Name, out oldNode );
 								_loadedNodes[resLanguage][row.Name] =
-									new ResXDataNode( row.Name, row[column] );
+									new ResXDataNode( row.Name, row[column] ) { Comment = oldNode != null ? oldNode.Comment : null };
 							}
 
 							//remove node if we have a empty of null value, we don't want empty nodes.

@@ -113,7 +113,8 @@ namespace Alrivel.Grasshopper
 		{
 			Dictionary<string, List<string>> fileNodes = new Dictionary<string, List<string>>();
 			
-			// Containers merge before single files, and on a duplicate key the earlier entry wins.
+			// Containers merge first, and on a duplicate key the earlier entry wins.
+			// Single files all come under the key "SingleResources", so their lists are joined.
 			foreach (string file in _containerFileList)
 			{
 				ResourceType type = ResourceInfo.EvalResourceType(file);
@@ -124,7 +125,17 @@ namespace Alrivel.Grasshopper
 			{
 				ResourceType type = ResourceInfo.EvalResourceType(file);
 				ResourceHandlerBase handler = ResourceInfo.CreateHandler(type);
-				fileNodes = UnionDictionary(fileNodes, handler.CreateNavigationTree(file));
+				foreach (KeyValuePair<string, List<string>> pair in handler.CreateNavigationTree(file))
+				{
+					if (fileNodes.ContainsKey(pair.Key))
+					{
+						fileNodes[pair.Key].AddRange(pair.Value);
+					}
+					else
+					{
+						fileNodes.Add(pair.Key, pair.Value);
+					}
+				}
 			}
 			return fileNodes;
 		}

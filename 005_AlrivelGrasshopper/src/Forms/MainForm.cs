@@ -1086,7 +1086,8 @@ namespace Alrivel.Grasshopper.Forms
                   //NOTE: Only override Tralsition Data
                   foreach (DataColumn column in handler.LoadedDataSet.StringData.Columns)
                   {
-                     if (!data.Columns.Contains(column.ColumnName))
+                     // The export leaves Comment out, so it is not asked for here.
+                     if (column.ColumnName != @"Comment" && !data.Columns.Contains(column.ColumnName))
                      {
                         throw new Exception(@"CSV is inconsitent. Missing column " + column.ColumnName);
                      }
@@ -1249,8 +1250,9 @@ namespace Alrivel.Grasshopper.Forms
             var likeText = EscapeLikeValue(escapedText);
 
             // Builds one OR condition per column of the table, so a row matches when any column
-            // contains or equals the text. Text "ab" on Name and Default gives "Name like '%ab%'
-            // OR Default like '%ab%'".
+            // contains or equals the text. Text "ab" on Name and Default gives "[Name] like '%ab%'
+            // OR [Default] like '%ab%'". The brackets keep culture column names such as
+            // "German (Switzerland)" whole.
             foreach (DataColumn column in view.Table.Columns)
             {
                 if (result != string.Empty)
@@ -1261,15 +1263,15 @@ namespace Alrivel.Grasshopper.Forms
                 // an exact match, whose literal the DataView must convert to the column type.
                 if (column.DataType.Equals(typeof(string)) || column.DataType.Equals(typeof(Guid)))
                 {
-                    result += string.Format(@"{0} like '%{1}%'", column.ColumnName, likeText);
+                    result += string.Format(@"[{0}] like '%{1}%'", column.ColumnName, likeText);
                 }
                 else if (column.DataType.Equals(typeof(DateTime)))
                 {
-                    result += string.Format(@"{0} = '{1}'", column.ColumnName, escapedText);
+                    result += string.Format(@"[{0}] = '{1}'", column.ColumnName, escapedText);
                 }
                 else
                 {
-                    result += string.Format(@"{0} = '{1}'", column.ColumnName, escapedText);
+                    result += string.Format(@"[{0}] = '{1}'", column.ColumnName, escapedText);
                 }
             }
 
