@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Data;
 using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Printing;
@@ -21,10 +20,6 @@ using Xunit;
 
 namespace Grasshopper.Tests
 {
-    /// <summary>
-    /// Drives MainForm as Program starts it, behind the licence check with the private-use answer.
-    /// Modal dialogs (file dialogs, options, exception form) are answered once the loop is idle.
-    /// </summary>
     /// <summary>
     /// Keeps the user settings (the private-use answer, the options) in a temp folder; Mono
     /// fixes their path on first use.
@@ -47,6 +42,10 @@ namespace Grasshopper.Tests
         }
     }
 
+    /// <summary>
+    /// Drives MainForm as Program starts it, behind the licence check with the private-use answer.
+    /// Modal dialogs (file dialogs, options, exception form) are answered once the loop is idle.
+    /// </summary>
     public class MainFormTests : IClassFixture<SettingsFolder>, IDisposable
     {
         private const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
@@ -238,10 +237,11 @@ namespace Grasshopper.Tests
             Assert.Equal(new[] { "okButton" }, Column(Field<DataGridView>("formDataGrid"), "Value"));
             Assert.Equal(new[] { "Margin" }, Column(Field<DataGridView>("othersDataGrid"), "Name"));
             Assert.Equal(new[] { "Logo" }, Field<ListView>("imagesListView").Items.Cast<ListViewItem>().Select(i => i.Text));
+            // The problems tab is shown for this resource; its grid fills once it is selected.
+            Assert.Contains(Field<TabPage>("problemPage"), Field<TabControl>("contentTabControl").TabPages.Cast<TabPage>());
             Field<TabControl>("contentTabControl").SelectedTab = Field<TabPage>("problemPage");
             Application.DoEvents();
             Assert.Equal(new[] { "Broken" }, Column(Field<DataGridView>("problemDataGrid"), "Name"));
-            Assert.Contains(Field<TabPage>("problemPage"), Field<TabControl>("contentTabControl").TabPages.Cast<TabPage>());
         }
 
         [Fact]
