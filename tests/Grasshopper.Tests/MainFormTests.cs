@@ -362,10 +362,6 @@ namespace Grasshopper.Tests
         public void PrintPreviewBuildsItsDocument()
         {
             OpenResources(false);
-            // Mono leaves the grid's font out of a column's InheritedStyle; the printer measures
-            // with it.
-            foreach (DataGridViewColumn column in Strings.Columns)
-                column.DefaultCellStyle.Font = Strings.Font;
             using (new PrivateCups())
             {
                 PreviewPageInfo[] pages = null;

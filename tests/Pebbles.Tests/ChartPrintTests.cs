@@ -111,10 +111,6 @@ namespace Pebbles.Tests
                 grid.Columns.Add("Value", "Value");
                 for (int i = 0; i < 100; i++)
                     grid.Rows.Add("row " + i, i);
-                // Mono leaves the grid's font out of a column's InheritedStyle; the printer
-                // measures the header with it.
-                foreach (DataGridViewColumn column in grid.Columns)
-                    column.DefaultCellStyle.Font = grid.Font;
                 form.Controls.Add(grid);
                 form.Show();
                 PreviewPageInfo[] pages = null;

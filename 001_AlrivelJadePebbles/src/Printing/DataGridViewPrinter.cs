@@ -176,7 +176,7 @@ namespace Alrivel.Jade.Pebbles.Printing
                         }
                         // Each visible column overwrites this value, so the header height is that
                         // of the last column measured, plus 11.
-                        _headerHeight = (int)(e.Graphics.MeasureString(GridCol.HeaderText, GridCol.InheritedStyle.Font, tmpWidth).Height) + 11;
+                        _headerHeight = (int)(e.Graphics.MeasureString(GridCol.HeaderText, (GridCol.InheritedStyle.Font ?? _control.Font), tmpWidth).Height) + 11;
                         _columnLefts.Add(iLeftMax);
                         _columnWidths.Add(tmpWidth);
                         _columnTypes.Add(GridCol.GetType());
@@ -238,7 +238,7 @@ namespace Alrivel.Jade.Pebbles.Printing
                             {
                                 e.Graphics.FillRectangle(new SolidBrush(Color.LightGray), new Rectangle((int)_columnLefts[i], tmpTop, (int)_columnWidths[i], _headerHeight));
                                 e.Graphics.DrawRectangle(Pens.Black, new Rectangle((int)_columnLefts[i], tmpTop, (int)_columnWidths[i], _headerHeight));
-                                e.Graphics.DrawString(GridCol.HeaderText, GridCol.InheritedStyle.Font, new SolidBrush(GridCol.InheritedStyle.ForeColor), new RectangleF((int)_columnLefts[i], tmpTop, (int)_columnWidths[i], _headerHeight), _stringFormat);
+                                e.Graphics.DrawString(GridCol.HeaderText, (GridCol.InheritedStyle.Font ?? _control.Font), new SolidBrush(GridCol.InheritedStyle.ForeColor), new RectangleF((int)_columnLefts[i], tmpTop, (int)_columnWidths[i], _headerHeight), _stringFormat);
                                 i++;
                             }
                         }
@@ -252,7 +252,7 @@ namespace Alrivel.Jade.Pebbles.Printing
                         {
                             if(_columnTypes[i].Equals(typeof(DataGridViewTextBoxColumn)) || _columnTypes[i].Equals(typeof(DataGridViewLinkColumn)))
                             {
-                                e.Graphics.DrawString(Convert.ToString(Cel.Value), Cel.InheritedStyle.Font, new SolidBrush(Cel.InheritedStyle.ForeColor), new RectangleF((int)_columnLefts[i], tmpTop, (int)_columnWidths[i], _cellHeight), _stringFormat);
+                                e.Graphics.DrawString(Convert.ToString(Cel.Value), (Cel.InheritedStyle.Font ?? _control.Font), new SolidBrush(Cel.InheritedStyle.ForeColor), new RectangleF((int)_columnLefts[i], tmpTop, (int)_columnWidths[i], _cellHeight), _stringFormat);
 
                             }
                             else if(_columnTypes[i].Equals(typeof(DataGridViewButtonColumn)))
@@ -285,7 +285,7 @@ namespace Alrivel.Jade.Pebbles.Printing
                                 e.Graphics.DrawImage(bmp, new Point((int)_columnLefts[i], tmpTop));
                                 // The text is inset by 1 and made 16 narrower, so it doesn't cover
                                 // the drop-down arrow.
-                                e.Graphics.DrawString(Convert.ToString(Cel.Value), Cel.InheritedStyle.Font, new SolidBrush(Cel.InheritedStyle.ForeColor), new RectangleF((int)_columnLefts[i] + 1, tmpTop, (int)_columnWidths[i] - 16, _cellHeight), _stringFormatComboBox);
+                                e.Graphics.DrawString(Convert.ToString(Cel.Value), (Cel.InheritedStyle.Font ?? _control.Font), new SolidBrush(Cel.InheritedStyle.ForeColor), new RectangleF((int)_columnLefts[i] + 1, tmpTop, (int)_columnWidths[i] - 16, _cellHeight), _stringFormatComboBox);
 
                             }
                             else if(_columnTypes[i].Equals(typeof(DataGridViewImageColumn)))
