@@ -12,12 +12,6 @@ namespace Alrivel.Mailino {
             this.InitializeComponent();
         }
 
-        /// <summary>
-        /// Overloads without canSend default it to true.
-        /// </summary>
-        public ExceptionForm(Exception ex)
-            : this(ex, true) {
-        }
 
         /// <summary>
         /// If the inspector marks the exception as not for sending, the checkbox stays hidden

@@ -15,11 +15,6 @@ namespace Alrivel.Palantir
             InitializeComponent();
         }
 
-        public ExceptionForm(Exception ex)
-            : this(ex, true)
-        {
-        }
-
         /// <summary>
         /// The send box starts unchecked; it stays hidden for exceptions the inspector never sends.
         /// </summary>

@@ -309,29 +309,38 @@ namespace Updater.Tests
                 .SetValue(null, new CommandLineParameter(args));
             string answer = null;
             Exception failure = null;
-            var driver = new Thread(() =>
+            bool driven = false;
+            MethodInfo method = typeof(DomainRunner).Assembly.GetTypes().Select(t => t.GetMethod(driverMethod, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)).First(m => m != null);
+            // Idle comes on the UI thread once the form is shown and its Load has run, so the
+            // driver never races the form's own start.
+            EventHandler idle = null;
+            idle = (sender, e) =>
             {
+                Form form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == formTypeName && f.IsHandleCreated && f.Visible);
+                if (form == null || driven)
+                    return;
+                driven = true;
+                Application.Idle -= idle;
                 try
                 {
-                    Form form = null;
-                    for (var end = DateTime.Now.AddSeconds(30); form == null; Thread.Sleep(100))
-                    {
-                        if (DateTime.Now > end)
-                            throw new TimeoutException("No " + formTypeName + " was shown.");
-                        form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == formTypeName && f.IsHandleCreated && f.Visible);
-                    }
-                    MethodInfo method = typeof(DomainRunner).Assembly.GetTypes().Select(t => t.GetMethod(driverMethod, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)).First(m => m != null);
-                    form.Invoke((MethodInvoker)(() => answer = (string)method.Invoke(null, new object[] { form })));
+                    answer = (string)method.Invoke(null, new object[] { form });
                 }
                 catch (Exception ex)
                 {
                     failure = ex;
                     Application.OpenForms.Cast<Form>().ToList().ForEach(f => f.BeginInvoke((MethodInvoker)f.Close));
                 }
-            }) { IsBackground = true };
-            driver.Start();
+            };
+            Application.Idle += idle;
+            var watchdog = new System.Threading.Timer(_ =>
+            {
+                if (driven) return;
+                failure = new TimeoutException("No " + formTypeName + " was shown.");
+                Application.OpenForms.Cast<Form>().ToList().ForEach(f => f.BeginInvoke((MethodInvoker)f.Close));
+            }, null, 30000, Timeout.Infinite);
             exitCode = AppDomain.CurrentDomain.ExecuteAssembly(exe);
-            driver.Join(5000);
+            watchdog.Dispose();
+            Application.Idle -= idle;
             if (failure != null)
                 throw new Exception("Driving the form failed: " + failure);
             return answer;

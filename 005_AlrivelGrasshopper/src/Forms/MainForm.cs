@@ -1590,7 +1590,7 @@ namespace Alrivel.Grasshopper.Forms
         {
             try
             {
-                Program.UpgradeLicence();
+                if (Program.UpgradeLicence()) StopAdvertising();
             }
             catch (Exception ex)
             {
