@@ -17,7 +17,6 @@ using Alrivel.Menhir.IO;
 using Alrivel.Menhir.Utils;
 using Alrivel.Jade.Pebbles.Object;
 using Alrivel.Menhir;
-using Alrivel.Menhir.Updating;
 using Alrivel.Menhir.Base;
 
 

@@ -28,7 +28,7 @@ namespace Alrivel.TransformerPad
                 // Computer and user names are trimmed of surrounding spaces. The password is
                 // passed exactly as typed, since spaces may belong to it.
                 dic["Computer"] = remoteComputerTb.Text.Trim();
-                dic["AuthorityLevel"] = authorityCombo.Text;
+                dic["Authority"] = authorityCombo.Text;
                 dic["Username"] = remoteUsernameTb.Text.Trim();
                 dic["Password"] = remotePasswordTb.Text;
                 dic["AuthenticationLevel"] = authenticationLevelCombo.Text;
