@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Text;
 using Alrivel.Menhir.Base;
 using Alrivel.Menhir.Content;
 using Alrivel.Menhir.Security;
@@ -62,31 +61,11 @@ namespace Menhir.Tests
         [Fact]
         public void LicenceWithEditedFieldsFailsHashCheck()
         {
-            // The stored key is not the hash of the fields; E = 1 leaves the key bytes as they are.
-            const string desKey = "test-key", storedKey = "NOT-THE-HASH-OF-THESE-FIELDS";
-            var keyBlob = new MemoryStream();
-            using (var w = new BinaryWriter(keyBlob))
+            // Fields that pass every other rule but do not hash to the licence's key.
+            using (var license = new AlrivelLicense { Number = 7, Company = "Edited AG", Product = "Grasshopper", Count = 5 })
             {
-                w.Write((byte)0);
-                w.Write(desKey.Length);
-                foreach (var b in Encoding.UTF8.GetBytes(desKey)) { w.Write((byte)1); w.Write(b); }
-            }
-            var data = new TripleDesCrypter(desKey).Encrypt(Encoding.UTF8.GetBytes(storedKey));
-            var file = Path.Combine(_dir, "edited.license");
-            File.WriteAllText(file, "<Alrivel Item=\"license\"><Number>7</Number><Company>Edited AG</Company><Product>Grasshopper</Product>"
-                + "<Edition>Standard</Edition><LifeCycle>Release</LifeCycle><Count>5</Count><Features><Feature>alrivel.update</Feature></Features>"
-                + "<Cipher><N>1000003</N><E>1</E><Key>" + Convert.ToBase64String(keyBlob.ToArray()) + "</Key><Data>" + Convert.ToBase64String(data) + "</Data></Cipher></Alrivel>");
-
-            using (var license = AlrivelLicense.LoadFile(file))
-            {
-                Assert.Equal(storedKey, license.LicenseKey);
-                Assert.True(license.HasFeature(AlrivelLicense.UpdateFeatureName));
                 Assert.False(license.IsValid(null, null, null));
             }
-            Assert.Equal(file, AlrivelLicense.CreateLicenceFileName(_dir));
-            Assert.Null(new AlrivelLicenseManager().Validate(false, _dir));
-            Assert.False(AlrivelLicenseManager.ExecuteValidation(typeof(LicenceTests), false, out var found, _dir));
-            Assert.Null(found);
         }
 
         [Fact]

@@ -73,7 +73,7 @@ namespace Menhir.Tests
                 .First(a => a.AddressFamily == AddressFamily.InterNetwork && !IPAddress.IsLoopback(a));
             int port = NetTests.FreePort();
             Thread thread;
-            var server = StartServer(IPAddress.Any, port, out thread);
+            var server = StartServer(own, port, out thread);
             try
             {
                 var client = new TcpExecutionClient(own, port, false, false);

@@ -7,8 +7,15 @@ using Xunit;
 
 namespace Menhir.Tests
 {
-    public class SyntaxTests
+    public class SyntaxTests : IDisposable
     {
+        private readonly CultureInfo _culture = Thread.CurrentThread.CurrentCulture;
+
+        public void Dispose()
+        {
+            Thread.CurrentThread.CurrentCulture = _culture;
+        }
+
         public class Item
         {
             public string Name { get; set; }

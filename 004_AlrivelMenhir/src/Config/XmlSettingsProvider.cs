@@ -54,7 +54,7 @@ namespace Alrivel.Menhir.Config
             {
                 // Company, application and file names pass through StripIllegalTagChars because
                 // the first two become XML element names.
-                string result = StringHelper.GetValueOrDefault(XmlHelper.StripIllegalTagChars(AssemblyHelper.GetCompany()))!;
+                string result = AssemblyHelper.GetCompany().StripIllegalTagChars().GetValueOrDefault()!;
                 // The Evaluator hook, when set, gets the computed value as a proposal and may
                 // return a replacement; it is static, so it applies to every instance.
                 if (Evaluator != null)
@@ -71,7 +71,7 @@ namespace Alrivel.Menhir.Config
             {
                 // The application name is only what was last assigned; before any assignment it
                 // falls back to the default from GetValueOrDefault.
-                string result = StringHelper.GetValueOrDefault(XmlHelper.StripIllegalTagChars(_appName))!;
+                string result = _appName.StripIllegalTagChars().GetValueOrDefault()!;
                 if (Evaluator != null)
                 {
                     result = Evaluator(EvaluationType.ApplicationName, result);
@@ -88,7 +88,7 @@ namespace Alrivel.Menhir.Config
         {
             get
             {
-                string result = StringHelper.GetValueOrDefault(XmlHelper.StripIllegalTagChars(AssemblyHelper.GetProduct())) + DefaultExtension;
+                string result = AssemblyHelper.GetProduct().StripIllegalTagChars().GetValueOrDefault() + DefaultExtension;
                 if (Evaluator != null)
                 {
                     result = Evaluator(EvaluationType.SettingsFileName, result);

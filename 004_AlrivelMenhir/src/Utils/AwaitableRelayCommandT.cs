@@ -36,11 +36,6 @@ namespace Alrivel.Menhir.Utils
             await ExecuteAsync((T)parameter);
         }
 
-        public event EventHandler CanExecuteChanged;
-
-        public void FireCanExecuteChanged()
-        {
-            CanExecuteChanged?.Invoke(this, EventArgs.Empty);
-        }
+        public event EventHandler CanExecuteChanged { add { } remove { } }
     }
 }

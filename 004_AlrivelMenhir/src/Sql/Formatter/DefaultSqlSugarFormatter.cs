@@ -180,22 +180,9 @@ namespace Alrivel.Menhir.Sql.Formatter
             throw NotSupported("constraint reorganization");
         }
 
-        /// <summary>
-        /// A count query on the standard information schema.
-        /// </summary>
         public virtual string FormatCheckExistance(DatabaseElements elements, string name)
         {
-            if (!string.IsNullOrEmpty(name))
-            {
-                string escapedName = name.Replace("'", "''");
-                if (elements == DatabaseElements.Schemas)
-                    return "Select count(*) From INFORMATION_SCHEMA.SCHEMATA Where SCHEMA_NAME = '" + (SchemaPrefix + escapedName) + "'";
-                if (elements == DatabaseElements.Tables)
-                    return "Select count(*) From INFORMATION_SCHEMA.TABLES Where TABLE_NAME = '" + escapedName + "'";
-                if (elements == DatabaseElements.Views)
-                    return "Select count(*) From INFORMATION_SCHEMA.VIEWS Where TABLE_NAME = '" + escapedName + "'";
-            }
-            throw new NotImplementedException(string.Format("Formating query of existance for element '{0}' with name '{1}' is not implemented.", elements, name));
+            throw NotSupported("existence check");
         }
 
         private NotSupportedException NotSupported(string what)

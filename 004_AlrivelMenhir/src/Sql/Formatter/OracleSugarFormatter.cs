@@ -122,23 +122,6 @@ namespace Alrivel.Menhir.Sql.Formatter
             return base.FormatValue(value, oper);
         }
 
-        public override string FormatCheckExistance(DatabaseElements elements, string name)
-        {
-            if (!string.IsNullOrEmpty(name))
-            {
-                string escapedName = name.Replace("'", "''");
-                if (elements == DatabaseElements.Schemas)
-                    return "Select count(*) From all_users Where username = '" + (SchemaPrefix + escapedName) + "'";
-                if (elements == DatabaseElements.Tables)
-                    return "Select count(*) From all_tables Where table_name = '" + escapedName + "'";
-                if (elements == DatabaseElements.Views)
-                    return "Select count(*) From all_views Where view_name = '" + escapedName + "'";
-                if (elements == DatabaseElements.Indexes)
-                    return "Select count(*) From all_indexes Where index_name = '" + escapedName + "'";
-            }
-            return base.FormatCheckExistance(elements, name);
-        }
-
         public override string GetFunctionFormat(SqlSugarFunction function)
         {
             if (function.Function == SqlSugarFunction.SqlFunctionType.Uuid)

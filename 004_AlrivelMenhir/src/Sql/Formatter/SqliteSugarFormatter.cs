@@ -108,21 +108,6 @@ namespace Alrivel.Menhir.Sql.Formatter
             return string.Empty;
         }
 
-        public override string FormatCheckExistance(DatabaseElements elements, string name)
-        {
-            if (!string.IsNullOrEmpty(name))
-            {
-                string escapedName = name.Replace("'", "''");
-                if (elements == DatabaseElements.Tables)
-                    return "Select count(*) From sqlite_master Where type = 'table' And name = '" + escapedName + "'";
-                if (elements == DatabaseElements.Views)
-                    return "Select count(*) From sqlite_master Where type = 'view' And name = '" + escapedName + "'";
-                if (elements == DatabaseElements.Indexes)
-                    return "Select count(*) From sqlite_master Where type = 'index' And name = '" + escapedName + "'";
-            }
-            throw new NotImplementedException(string.Format("Formating query of existance for element '{0}' with name '{1}' is not implemented.", elements, name));
-        }
-
         public override string GetFunctionFormat(SqlSugarFunction function)
         {
             switch (function.Function)

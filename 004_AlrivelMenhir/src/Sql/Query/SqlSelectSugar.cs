@@ -359,9 +359,9 @@ namespace Alrivel.Menhir.Sql.Query
                 return this;
 
             if (conditions[0] is SqlSugarCondition)
-                return Where(ConvertHelper.ConvertToArray<SqlSugarCondition>(conditions));
+                return Where(conditions.ConvertToArray<SqlSugarCondition>());
             else if (conditions[0] is SqlSugarConditionBlock)
-                return Where(ConvertHelper.ConvertToArray<SqlSugarConditionBlock>(conditions));
+                return Where(conditions.ConvertToArray<SqlSugarConditionBlock>());
 
             throw new NotSupportedException("Only SqlSugarCondition[] or SqlSugarConditionBlock[] are supported.");
         }
@@ -950,8 +950,8 @@ namespace Alrivel.Menhir.Sql.Query
             var result = base.ToSqlDisplay(formatter, useExecuteStatement);
 
             var parameters = new List<object>();
-            parameters.AddRange(ConvertHelper.ConvertToList<object>(_wheres));
-            parameters.AddRange(ConvertHelper.ConvertToList<object>(_havings));
+            parameters.AddRange(_wheres.ConvertToList<object>());
+            parameters.AddRange(_havings.ConvertToList<object>());
 
             if (parameters.Count != 0)
                 result += SqlSugarParameter.ParametersToString(SqlSugarParameter.ExtractParameters(parameters), formatter);
