@@ -10,7 +10,7 @@ passed=0; failed=0; status=0
 for proj in tests/*.Tests; do
     name=$(basename "$proj")
     dll="$proj/bin/Release/net48/$name.dll"
-    xvfb-run -a mono "$runner" "$dll" -noshadow -xml "test-output/$name.xml" || status=1
+    timeout 1200 xvfb-run -a mono "$runner" "$dll" -noshadow -xml "test-output/$name.xml" || status=1
     [ -f "test-output/$name.xml" ] || { status=1; continue; }
     p=$(grep -o 'passed="[0-9]*"' "test-output/$name.xml" | head -1 | tr -dc 0-9)
     f=$(grep -o 'failed="[0-9]*"' "test-output/$name.xml" | head -1 | tr -dc 0-9)
