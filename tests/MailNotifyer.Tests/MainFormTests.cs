@@ -8,6 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using Alrivel.MailNotifyer;
 using Alrivel.MailNotifyer.Properties;
+using Security.Tests.Shared;
 using Xunit;
 
 namespace MailNotifyer.Tests

@@ -6,15 +6,15 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 
-namespace MailNotifyer.Tests
+namespace Security.Tests.Shared
 {
     /// <summary>
     /// Debian's dovecot serving POP3 boxes (user, password, mails) from a temp folder on 127.0.0.1
-    /// and a free port; the approach of Menhir.Tests' NetMailTests.
+    /// and a free port; linked into the Menhir and MailNotifyer tests.
     /// </summary>
     internal sealed class DovecotPop3Server : IDisposable
     {
-        private readonly string _folder = Path.Combine(Path.GetTempPath(), "notifyer-pop3-" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        private readonly string _folder = Path.Combine(Path.GetTempPath(), "pop3-" + Guid.NewGuid().ToString("N").Substring(0, 8));
         private readonly Process _process;
 
         public DovecotPop3Server(params (string User, string Password, string[] Mails)[] boxes)
