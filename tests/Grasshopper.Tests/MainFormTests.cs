@@ -14,6 +14,7 @@ using Alrivel.Grasshopper;
 using Alrivel.Grasshopper.Forms;
 using Alrivel.Grasshopper.Properties;
 using Alrivel.Jade.Pebbles.Object;
+using Security.Tests.Shared;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -391,37 +392,6 @@ namespace Grasshopper.Tests
             Assert.Single(_exceptions);
             Assert.True(_form.Visible);
             Assert.Equal(0, Strings.Rows.Count);
-        }
-    }
-
-    /// <summary>
-    /// A CUPS daemon of the test's own with one default queue: Mono previews only for an
-    /// installed printer. libcups finds it through CUPS_SERVER.
-    /// </summary>
-    internal sealed class PrivateCups : IDisposable
-    {
-        private readonly string _root = Path.Combine(Path.GetTempPath(), "grasshopper-cups-" + Guid.NewGuid().ToString("N"));
-        private readonly Process _cupsd;
-
-        public PrivateCups()
-        {
-            Directory.CreateDirectory(Path.Combine(_root, "spool"));
-            string socket = Path.Combine(_root, "cups.sock");
-            string[] files = { "RequestRoot spool", "TempDir spool", "CacheDir spool", "StateDir spool", "AccessLog log", "ErrorLog log", "PageLog log" };
-            File.WriteAllLines(Path.Combine(_root, "files.conf"), new[] { "ServerRoot " + _root }.Concat(files.Select(l => l.Replace(" ", " " + _root + "/"))));
-            File.WriteAllText(Path.Combine(_root, "cupsd.conf"), "Listen " + socket + "\nBrowsing No\n<Location />\nOrder allow,deny\nAllow all\n</Location>\n");
-            File.WriteAllText(Path.Combine(_root, "printers.conf"), "<DefaultPrinter Grid>\nDeviceURI file:///dev/null\nState Idle\nAccepting Yes\n</DefaultPrinter>\n");
-            _cupsd = Process.Start(new ProcessStartInfo("cupsd", "-f -c " + _root + "/cupsd.conf -s " + _root + "/files.conf") { UseShellExecute = false });
-            for (int i = 0; i < 100 && !File.Exists(socket); i++)
-                Thread.Sleep(100);
-            Environment.SetEnvironmentVariable("CUPS_SERVER", socket);
-        }
-
-        public void Dispose()
-        {
-            _cupsd.Kill();
-            _cupsd.WaitForExit();
-            Directory.Delete(_root, true);
         }
     }
 }
