@@ -480,24 +480,43 @@ namespace Alrivel.Palantir
         {
             try
             {
-                // Only character events are read; end-of-file events are ignored. The buffer is
-                // sized from BytesToRead at this moment.
-                if (e.EventType == SerialData.Chars && _serialPort.IsOpen)
+                // Only character events are read; end-of-file events are ignored.
+                if (e.EventType == SerialData.Chars)
                 {
-                    if (_serialPort.BytesToRead > 0)
-                    {
-                        byte[] data = new byte[_serialPort.BytesToRead];
-                        _serialPort.Read(data, 0, data.Length);
+                    string received = ReadReceivedData();
 
+                    if (received != null)
+                    {
                         // The port raises this event on a worker thread, so the log write is
                         // marshalled to the UI thread. Invoke blocks until the entry is written.
-                        Invoke(new WriteLogSafe(WriteLog), FormatDataForLog("Received data", data));
+                        Invoke(new WriteLogSafe(WriteLog), received);
                     }
                 }
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Reads the bytes waiting at the port as a "Received data" log entry, or null when none
+        /// wait. The DataReceived handler and the serial state timer (Mono never raises
+        /// DataReceived) both call it; the lock keeps one from reading what the other counted.
+        /// </summary>
+        private string ReadReceivedData()
+        {
+            lock (_serialPort)
+            {
+                // The buffer is sized from BytesToRead at this moment.
+                if (!_serialPort.IsOpen || _serialPort.BytesToRead == 0)
+                {
+                    return null;
+                }
+
+                byte[] data = new byte[_serialPort.BytesToRead];
+                _serialPort.Read(data, 0, data.Length);
+                return FormatDataForLog("Received data", data);
             }
         }
 
@@ -586,6 +605,13 @@ namespace Alrivel.Palantir
                     ctsStatusLabel.Text = String.Format("CTS:{0}", ConvertBooleanToYesNo(_serialPort.CtsHolding));
                     // CDHolding reports the DCD line.
                     dcdStatusLabel.Text = String.Format("DCD:{0}", ConvertBooleanToYesNo(_serialPort.CDHolding));
+
+                    string received = ReadReceivedData();
+
+                    if (received != null)
+                    {
+                        WriteLog(received);
+                    }
                 }
                 else
                 {

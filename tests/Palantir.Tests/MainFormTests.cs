@@ -182,18 +182,16 @@ namespace Palantir.Tests
                 MainForm form = OpenPort();
                 try
                 {
-                    SerialPort port = Field<SerialPort>(form, "_serialPort");
                     _port.FarEnd.Write(new byte[] { 0x4F, 0x4B, 0x20, 0x0D, 0x0A }, 0, 5);
-                    PumpUntil(() => port.BytesToRead == 5);
-
-                    // Mono never raises DataReceived, so the handler runs as the port would run it.
-                    var args = (SerialDataReceivedEventArgs)typeof(SerialDataReceivedEventArgs)
-                        .GetConstructor(BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(SerialData) }, null)
-                        .Invoke(new object[] { SerialData.Chars });
-                    typeof(MainForm).GetMethod("serialPort_DataReceived", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { port, args });
-
+                    PumpUntil(() => Log(form).Contains("Received data"));
                     Assert.EndsWith("Received data: OK... (4F 4B 20 0D 0A)", LastEntry(form));
-                    Assert.Equal(0, port.BytesToRead);
+
+                    // The next bytes make one new entry; the first ones are not logged again.
+                    _port.FarEnd.Write("AB");
+                    PumpUntil(() => LastEntry(form).Contains("Received data: AB"));
+                    Assert.EndsWith("Received data: AB (41 42)", LastEntry(form));
+                    Assert.Equal(2, Log(form).Split(new[] { "Received data" }, StringSplitOptions.None).Length - 1);
+                    Assert.Equal(0, Field<SerialPort>(form, "_serialPort").BytesToRead);
                 }
                 finally
                 {
