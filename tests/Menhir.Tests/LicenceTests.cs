@@ -59,6 +59,33 @@ namespace Menhir.Tests
         }
 
         [Fact]
+        public void UpgradeWithAFileThatIsNoLicenceIsRefused()
+        {
+            // As Help > Upgrade licence does it: copy the chosen file, then check for commercial use.
+            string chosen = Path.Combine(_dir, "chosen.licence");
+            File.WriteAllText(chosen, "no licence");
+            string common = AssemblyHelper.GetCommonAppPath(false);
+            string top = Path.GetDirectoryName(common);
+            bool hadTop = Directory.Exists(top), hadCommon = Directory.Exists(common);
+            string target = AlrivelLicense.CreateLicenceFileName();
+            try
+            {
+                File.Copy(chosen, target, true);
+                bool accepted = true, commercial = true;
+                Assert.False(AlrivelLicenseManager.ExecuteValidation(typeof(LicenceTests), new Agreement { IsCommercialUse = true }, ref accepted, ref commercial, false, out var license));
+                Assert.Null(license);
+            }
+            finally
+            {
+                File.Delete(target);
+                if (!hadCommon && Directory.Exists(common))
+                    Directory.Delete(common);
+                if (!hadTop && Directory.Exists(top))
+                    Directory.Delete(top);
+            }
+        }
+
+        [Fact]
         public void LicenceWithEditedFieldsFailsHashCheck()
         {
             // Fields that pass every other rule but do not hash to the licence's key.

@@ -51,6 +51,15 @@ namespace Menhir.Tests
         }
 
         [Fact]
+        public void MailMessageDecodesQEncodedSubjectWithSpacesAndCharsets()
+        {
+            const string mail = "Subject: =?utf-8?Q?Offerte_f=C3=BCr?= =?iso-8859-1?Q?_Z=FCrich?=\r\n\r\nbody\r\n";
+            var message = new Pop3MailMessage(new MemoryStream(Encoding.ASCII.GetBytes(mail)));
+
+            Assert.Equal("Offerte für Zürich", message.Subject);
+        }
+
+        [Fact]
         public void Pop3ClientListsTheMailsAndFailsOnAWrongPassword()
         {
             using (var server = new DovecotPop3Server(("anna", "secret", new[] { MultipartMail, "Subject: two\r\n\r\nsecond\r\n" })))

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -117,6 +118,19 @@ namespace Menhir.Tests
                 if (Directory.Exists(folder))
                     Directory.Delete(folder, true);
             }
+        }
+
+        [Fact]
+        public void JsonEnvelopOfAListRoundTrips()
+        {
+            var envelop = new ObjectContentEnvelop { SessionId = "s1" };
+            envelop.Set(new List<string> { "one", "two" });
+
+            byte[] json = ObjectContentEnvelop.Serialize(envelop, Encoding.UTF8, ObjectContentEnvelop.Format.Json);
+            var read = ObjectContentEnvelop.Deserialize(json, Encoding.UTF8, ObjectContentEnvelop.Format.Json);
+
+            Assert.Equal("s1", read.SessionId);
+            Assert.Equal(new List<string> { "one", "two" }, read.Get());
         }
     }
 }

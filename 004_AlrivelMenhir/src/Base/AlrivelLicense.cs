@@ -182,6 +182,8 @@ namespace Alrivel.Menhir.Base
 
         public static string CreateLicenceFileName(params string[] licensePathes)
         {
+            // The programs copy an upgraded licence to this name: the common folder is made first.
+            AssemblyHelper.GetCommonAppPath(true);
             return CreateLicenseFileName(licensePathes);
         }
 

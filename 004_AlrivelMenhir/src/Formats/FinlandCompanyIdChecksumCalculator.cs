@@ -29,8 +29,8 @@ namespace Alrivel.Menhir.Formats
         public override UInt16 Calculate(string str)
         {
             var total = CalculateMultipliers(str, _multipliers).Sum();
-            // A total divisible by 11 gives 11 here, which no single digit can match.
-            return (UInt16)(Modulo - (total % Modulo));
+            // A total divisible by 11 gives 0.
+            return (UInt16)((Modulo - (total % Modulo)) % Modulo);
         }
     }
 }

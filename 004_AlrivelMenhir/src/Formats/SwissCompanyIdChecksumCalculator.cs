@@ -60,9 +60,9 @@ namespace Alrivel.Menhir.Formats
             }
 
             // For example, digits 12345678 give 5+8+9+8+35+36+35+32 = 168. Then 168 % 11 = 3, so
-            // the result is 11 - 3 = 8.
+            // the result is 11 - 3 = 8. A sum divisible by 11 gives 0.
             var temp = product % Modulo;
-            return (ushort)(Modulo - temp);
+            return (ushort)((Modulo - temp) % Modulo);
         }
     }
 }

@@ -57,6 +57,7 @@ namespace Alrivel.Menhir.Net
                     else
                         throw new NotSupportedException(string.Format("Format '{0}' is not supported.", format));
 
+                    writer.Flush();
                     ms.Position = 0;
                     return ms.ToArray();
                 }

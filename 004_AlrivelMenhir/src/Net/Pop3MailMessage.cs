@@ -172,8 +172,8 @@ namespace Alrivel.Menhir.Net
                         }
                         else if (transferEncodingAbbreviation == "q")
                         {
-                            // The Q branch ignores the charset found in the encoded word.
-                            subject += QuotedPrintableConverter.Decode(content, null);
+                            // RFC 2047: in the Q encoding "_" stands for a space.
+                            subject += QuotedPrintableConverter.Decode(content.Replace('_', ' '), encoding);
                         }
 
                         // Resumes after "?=". A word whose terminator is missing gives contentEnd

@@ -53,10 +53,9 @@ namespace Alrivel.Menhir.Sql
                 }
                 catch (SqlException ex)
                 {
-                    // Only deadlock victims (error 1205) are retried; any other SQL error is
-                    // thrown at once. If the last try also deadlocks, the loop ends and the error
-                    // is swallowed.
-                    if (ex.Number == 1205 && retryCount > 0) // 死锁错误代码
+                    // Only deadlock victims (error 1205) are retried; any other SQL error, and a
+                    // deadlock on the last try, is thrown.
+                    if (ex.Number == 1205 && retryCount > 1) // 死锁错误代码
                     {
                         TraceLog.IgnoreException(ex);
                         retryCount--;
