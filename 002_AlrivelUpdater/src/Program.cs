@@ -450,7 +450,10 @@ namespace Alrivel.Updater
 							{
 								actionHandler.Invoke(waitProcess);
 							}
-							waitProcess.WaitForExit();
+							while (!waitProcess.HasExited) // under Mono WaitForExit returns at once for a process that is not a child
+							{
+								Thread.Sleep(100);
+							}
 						}
 					}
 					catch (ArgumentException aexception)

@@ -303,7 +303,7 @@ namespace Alrivel.Updater
         public void InterruptServices()
         {
             var interruptedServiceList = _settings.InterruptedServices?.Split(',');
-            if (interruptedServiceList != null && interruptedServiceList.Length > 0)
+            if (!string.IsNullOrWhiteSpace(_settings.InterruptedServices))
             {
                 var progress = new ProgressEventArgs(string.Format(Resources.InterruptingServices, string.Join(", ", interruptedServiceList)), 0, interruptedServiceList.Length, 0);
                 OnProgress(progress);
@@ -314,7 +314,7 @@ namespace Alrivel.Updater
         public void RestartServices()
         {
             var interruptedServiceList = _settings.InterruptedServices?.Split(',');
-            if (interruptedServiceList != null && interruptedServiceList.Length > 0)
+            if (!string.IsNullOrWhiteSpace(_settings.InterruptedServices))
             {
                 var progress = new ProgressEventArgs(string.Format(Resources.RestartingServices, string.Join(", ", interruptedServiceList)), 0, interruptedServiceList.Length, 0);
                 OnProgress(progress);

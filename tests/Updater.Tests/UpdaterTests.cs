@@ -132,6 +132,53 @@ namespace Updater.Tests
         }
 
         [Fact]
+        public void WaitpidReplacesNoFileBeforeTheProgramHasEnded()
+        {
+            using (var setup = new UpdaterSetup())
+            {
+                setup.WriteServerFile("files/changed.txt", "new");
+                File.WriteAllText(Path.Combine(setup.AppFolder, "changed.txt"), "old");
+                string server = setup.StartHttpServer();
+                setup.WriteServerFile(Link, Definition("1.2.0.0", server + "/files", "<File Url=\"changed.txt\" />"));
+                setup.WriteSettings(Settings(server, "1.0.0.0"));
+                var program = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sh", "-c \"sleep 8; cat changed.txt > seen.txt\"") { UseShellExecute = false, WorkingDirectory = setup.AppFolder });
+
+                Assert.Equal(0, setup.Run("-waitpid:" + program.Id, "-silent"));
+
+                Assert.True(program.HasExited, "the Updater ended before the program");
+                Assert.Equal("old", File.ReadAllText(Path.Combine(setup.AppFolder, "seen.txt")).Trim());
+                Assert.Equal("new", File.ReadAllText(Path.Combine(setup.AppFolder, "changed.txt")));
+                Assert.Equal("1.2.0.0", setup.ReadSetting("Version"));
+            }
+        }
+
+        [Fact]
+        public void ExecuteInstallsAfterTheSettingsWereSaved()
+        {
+            using (var setup = new UpdaterSetup())
+            {
+                setup.WriteServerFile("files/changed.txt", "new");
+                File.WriteAllText(Path.Combine(setup.AppFolder, "changed.txt"), "old");
+                string server = setup.StartHttpServer();
+                setup.WriteServerFile(Link, Definition("1.2.0.0", server + "/files", "<File Url=\"changed.txt\" />"));
+                setup.WriteSettings(Settings(server, "1.0.0.0"));
+                int exitCode;
+                setup.RunInDomain(new[] { "-settings" }, "SettingsForm", nameof(SaveSettings), out exitCode);
+
+                Assert.Equal(0, setup.Run(ExecuteFlags(setup)));
+
+                Assert.Equal("new", File.ReadAllText(Path.Combine(setup.AppFolder, "changed.txt")));
+                Assert.Equal("1.2.0.0", setup.ReadSetting("Version"));
+            }
+        }
+
+        private static string SaveSettings(Form form)
+        {
+            ((Button)form.Controls.Find("saveCloseButton", true).Single()).PerformClick();
+            return null;
+        }
+
+        [Fact]
         public void InfoShowsTheServerAndLocalVersion()
         {
             using (var setup = new UpdaterSetup())
