@@ -40,31 +40,40 @@ namespace Alrivel.ParrotServices
 				while( !serviceParams.Aborting )
 				{
 					acceptedSocket = serviceParams.Listener.AcceptSocket();
-					// A client that sends nothing makes Receive throw a SocketException after 30
-					// seconds.
-					acceptedSocket.ReceiveTimeout = 30000;
-					// The cap is checked only between reads of up to 1024 bytes, so the echo can
-					// pass it by up to 1023 bytes: with a cap of 1500, two full reads echo 2048.
-					int maxBytes = Settings.Default.EchoServiceMaxBytes;
-					byte[] received = new byte[1024];
-					int receivedBytes;
-					do
+					try
 					{
-						// Returns 0 once the peer has closed; a zero-length send then follows and
-						// the loop ends.
-						receivedBytes = acceptedSocket.Receive( received );
-						TraceLog.Information( "Alrivel:EchoService: Received {0} byte(s) from '{1}'",
-							receivedBytes,
-							acceptedSocket.RemoteEndPoint );
-						maxBytes -= receivedBytes;
-						acceptedSocket.Send( received, 0, receivedBytes, SocketFlags.None );
-						TraceLog.Information( "Alrivel:EchoService: Sent {0} byte(s) back to '{1}'",
-							receivedBytes,
-							acceptedSocket.RemoteEndPoint );
-					}
-					while( acceptedSocket.Available > 0 && maxBytes > 0 );
+						// A client that sends nothing makes Receive throw a SocketException after 30
+						// seconds.
+						acceptedSocket.ReceiveTimeout = 30000;
+						// The cap is checked only between reads of up to 1024 bytes, so the echo can
+						// pass it by up to 1023 bytes: with a cap of 1500, two full reads echo 2048.
+						int maxBytes = Settings.Default.EchoServiceMaxBytes;
+						byte[] received = new byte[1024];
+						int receivedBytes;
+						do
+						{
+							// Returns 0 once the peer has closed; a zero-length send then follows and
+							// the loop ends.
+							receivedBytes = acceptedSocket.Receive( received );
+							TraceLog.Information( "Alrivel:EchoService: Received {0} byte(s) from '{1}'",
+								receivedBytes,
+								acceptedSocket.RemoteEndPoint );
+							maxBytes -= receivedBytes;
+							acceptedSocket.Send( received, 0, receivedBytes, SocketFlags.None );
+							TraceLog.Information( "Alrivel:EchoService: Sent {0} byte(s) back to '{1}'",
+								receivedBytes,
+								acceptedSocket.RemoteEndPoint );
+						}
+						while( acceptedSocket.Available > 0 && maxBytes > 0 );
 
-					acceptedSocket.Close();
+						acceptedSocket.Close();
+					}
+					catch( SocketException exclient )
+					{
+						// One client's socket error ends only its connection; the listener goes on.
+						TraceLog.IgnoreException( "Alrivel:EchoService: Client connection failed", exclient );
+						acceptedSocket.Close();
+					}
 
 					// Counted after the echo, so the connection that crosses the limit is still
 					// served before the suspension.

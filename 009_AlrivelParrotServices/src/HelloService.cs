@@ -47,12 +47,21 @@ namespace Alrivel.ParrotServices
 					// Blocks until a client connects; Stop ends the wait by stopping the listener,
 					// which surfaces as a SocketException.
 					acceptedSocket = serviceParams.Listener.AcceptSocket();
-					acceptedSocket.Send( received );
-					// Logs the configured text, not the encoded bytes that were sent.
-					TraceLog.Information( "Alrivel:HelloService: Sent data '{0}' to '{1}'",
-						Settings.Default.HelloServiceMessage,
-						acceptedSocket.RemoteEndPoint );
-					acceptedSocket.Close();
+					try
+					{
+						acceptedSocket.Send( received );
+						// Logs the configured text, not the encoded bytes that were sent.
+						TraceLog.Information( "Alrivel:HelloService: Sent data '{0}' to '{1}'",
+							Settings.Default.HelloServiceMessage,
+							acceptedSocket.RemoteEndPoint );
+						acceptedSocket.Close();
+					}
+					catch( SocketException exclient )
+					{
+						// One client's socket error ends only its connection; the listener goes on.
+						TraceLog.IgnoreException( "Alrivel:HelloService: Client connection failed", exclient );
+						acceptedSocket.Close();
+					}
 
 					// Counted after the reply, so the connection that crosses the limit is still
 					// answered before the suspension.

@@ -50,11 +50,20 @@ namespace Alrivel.ParrotServices
 					string sendString = DateTimeOffset.Now.ToString( timeFormatPattern );
 					// ASCII encoding turns characters outside ASCII into '?'.
 					byte[] received = Encoding.ASCII.GetBytes( sendString );
-					acceptedSocket.Send( received );
-					TraceLog.Information( "Alrivel:TimeService: Sent data '{0}' to '{1}'",
-						sendString,
-						acceptedSocket.RemoteEndPoint );
-					acceptedSocket.Close();
+					try
+					{
+						acceptedSocket.Send( received );
+						TraceLog.Information( "Alrivel:TimeService: Sent data '{0}' to '{1}'",
+							sendString,
+							acceptedSocket.RemoteEndPoint );
+						acceptedSocket.Close();
+					}
+					catch( SocketException exclient )
+					{
+						// One client's socket error ends only its connection; the listener goes on.
+						TraceLog.IgnoreException( "Alrivel:TimeService: Client connection failed", exclient );
+						acceptedSocket.Close();
+					}
 
 					// Counted after the reply, so the connection that crosses the limit is still
 					// answered before the suspension.

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Globalization;
+using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Xunit;
@@ -52,6 +53,29 @@ namespace ParrotServices.Tests
                 Assert.Equal("Hello", ParrotProcess.Ask(parrot.HelloPort, wait: true));
                 Assert.InRange(pause.Elapsed.TotalSeconds, 1, 10);
                 Assert.Contains("Warning: Alrivel:HelloService: Suspended", parrot.ReadTrace("Re-Started listener"));
+            }
+        }
+
+        [Fact]
+        public void ClientsThatResetTheirConnectionLeaveTheServicesAnswering()
+        {
+            using (var parrot = new ParrotProcess(false, null))
+            {
+                Assert.Equal("Hello", ParrotProcess.Ask(parrot.HelloPort, wait: true));
+                for (int i = 0; i < 3; i++)
+                    foreach (int port in new[] { parrot.HelloPort, parrot.TimePort, parrot.EchoPort })
+                        using (var client = new TcpClient())
+                        {
+                            client.Connect(IPAddress.Loopback, port);
+                            // Closing with a zero linger time resets the connection.
+                            client.LingerState = new LingerOption(true, 0);
+                        }
+
+                Assert.Equal("Hello", ParrotProcess.Ask(parrot.HelloPort));
+                Assert.NotEmpty(ParrotProcess.Ask(parrot.TimePort));
+                Assert.Equal("again", ParrotProcess.Ask(parrot.EchoPort, "again"));
+                Assert.Contains("Warning: Ignored Exception because Alrivel:EchoService: Client connection failed",
+                    parrot.ReadTrace("EchoService: Client connection failed"));
             }
         }
     }
