@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Pebbles.Tests
 {
-    public class ChartPrintTests
+    public class ChartPrintTests : IClassFixture<PrivateCups>
     {
         private static bool IsNear(Color expected, Color actual)
         {
@@ -67,18 +67,15 @@ namespace Pebbles.Tests
             }
         }
 
-        [Fact]
-        public void DataGridViewPrinterMakesAPrintPreviewDocument()
+        /// <summary>
+        /// Shows the control's print preview and renders its pages as the dialog does.
+        /// </summary>
+        private static Bitmap[] PreviewPages(Control control, Action preview)
         {
-            using (new PrivateCups())
             using (var form = new Form { ClientSize = new Size(300, 200) })
             {
-                var grid = new DataGridView { Dock = DockStyle.Fill };
-                grid.Columns.Add("Name", "Name");
-                grid.Columns.Add("Value", "Value");
-                for (int i = 0; i < 100; i++)
-                    grid.Rows.Add("row " + i, i);
-                form.Controls.Add(grid);
+                control.Dock = DockStyle.Fill;
+                form.Controls.Add(control);
                 form.Show();
                 PreviewPageInfo[] pages = null;
                 Gui.WhenShown<PrintPreviewDialog>(dialog =>
@@ -89,17 +86,65 @@ namespace Pebbles.Tests
                     pages = controller.GetPreviewPageInfo();
                     dialog.Close();
                 });
+                preview();
+                return pages.Select(p => (Bitmap)p.Image).ToArray();
+            }
+        }
 
-                new DataGridViewPrinter(grid, "Report", true).PrintPreview();
+        /// <summary>
+        /// True when the area holds dark pixels, that is printed text.
+        /// </summary>
+        private static bool HasText(Bitmap page, Rectangle area)
+        {
+            for (int x = area.Left; x < area.Right; x++)
+                for (int y = area.Top; y < area.Bottom; y++)
+                    if (page.GetPixel(x, y).GetBrightness() < 0.5f)
+                        return true;
+            return false;
+        }
 
-                // About 40 rows fit on a page; each page starts with the shaded header row at the
-                // top margin (100).
-                Assert.Equal(3, pages.Length);
-                foreach (PreviewPageInfo page in pages)
-                {
-                    Assert.Equal(Color.LightGray.ToArgb(), ((Bitmap)page.Image).GetPixel(105, 105).ToArgb());
-                    Assert.Equal(Color.White.ToArgb(), ((Bitmap)page.Image).GetPixel(105, 95).ToArgb());
-                }
+        [Fact]
+        public void DataGridViewPrinterMakesAPrintPreviewDocument()
+        {
+            var grid = new DataGridView();
+            grid.Columns.Add("Name", "Name");
+            grid.Columns.Add("Value", "Value");
+            for (int i = 0; i < 100; i++)
+                grid.Rows.Add("row " + i, i);
+
+            Bitmap[] pages = PreviewPages(grid, () => new DataGridViewPrinter(grid, "Report", true).PrintPreview());
+
+            // About 40 rows fit on a page; each page starts with the shaded header row at the
+            // top margin (100), which holds the headings, and the rows follow below it.
+            Assert.Equal(3, pages.Length);
+            foreach (Bitmap page in pages)
+            {
+                Assert.Equal(Color.LightGray.ToArgb(), page.GetPixel(105, 105).ToArgb());
+                Assert.Equal(Color.White.ToArgb(), page.GetPixel(105, 95).ToArgb());
+                Assert.True(HasText(page, new Rectangle(102, 102, 40, 21)));
+                Assert.True(HasText(page, new Rectangle(102, 128, 40, 17)));
+            }
+        }
+
+        [Fact]
+        public void ListViewPrinterPrintsHeaderAndRows()
+        {
+            var list = new ListView { View = View.Details };
+            list.Columns.Add("Name", 150);
+            list.Columns.Add("Value", 100);
+            for (int i = 0; i < 60; i++)
+                list.Items.Add(new ListViewItem(new[] { "row " + i, i.ToString() }));
+
+            Bitmap[] pages = PreviewPages(list, () => new ListViewPrinter(list, "Report", true).PrintPreview());
+
+            // 40 rows fit on a page; below the title the shaded header row holds the headings and
+            // the first row follows at 164.
+            Assert.Equal(2, pages.Length);
+            foreach (Bitmap page in pages)
+            {
+                Assert.Equal(Color.LightGray.ToArgb(), page.GetPixel(105, 130).ToArgb());
+                Assert.True(HasText(page, new Rectangle(102, 128, 40, 34)));
+                Assert.True(HasText(page, new Rectangle(102, 166, 40, 18)));
             }
         }
     }

@@ -8,9 +8,10 @@ namespace Security.Tests.Shared
     /// <summary>
     /// A CUPS daemon of the test's own in a temp folder, with one queue "Preview" that is the
     /// default printer: Mono makes print previews only for an installed printer. Its socket is
-    /// handed to libcups through CUPS_SERVER. Linked into the Pebbles and Grasshopper tests.
+    /// handed to libcups through CUPS_SERVER, which libcups reads once: one daemon per test run.
+    /// Linked into the Pebbles and Grasshopper tests.
     /// </summary>
-    internal sealed class PrivateCups : IDisposable
+    public sealed class PrivateCups : IDisposable
     {
         private readonly string _dir = Path.Combine(Path.GetTempPath(), "cups-" + Guid.NewGuid().ToString("N"));
         private readonly Process _daemon;

@@ -238,7 +238,7 @@ namespace Alrivel.Jade.Pebbles.Printing
                             {
                                 e.Graphics.FillRectangle(new SolidBrush(Color.LightGray), new Rectangle((int)_columnLefts[i], tmpTop, (int)_columnWidths[i], _headerHeight));
                                 e.Graphics.DrawRectangle(Pens.Black, new Rectangle((int)_columnLefts[i], tmpTop, (int)_columnWidths[i], _headerHeight));
-                                e.Graphics.DrawString(GridCol.HeaderText, (GridCol.InheritedStyle.Font ?? _control.Font), new SolidBrush(GridCol.InheritedStyle.ForeColor), new RectangleF((int)_columnLefts[i], tmpTop, (int)_columnWidths[i], _headerHeight), _stringFormat);
+                                e.Graphics.DrawString(GridCol.HeaderText, (GridCol.InheritedStyle.Font ?? _control.Font), new SolidBrush(GridCol.HeaderCell.InheritedStyle.ForeColor), new RectangleF((int)_columnLefts[i], tmpTop, (int)_columnWidths[i], _headerHeight), _stringFormat);
                                 i++;
                             }
                         }

@@ -167,10 +167,7 @@ namespace Alrivel.Jade.Pebbles.Printing
             rect = new RectangleF(rect.X / scale, rect.Y / scale, rect.Width / scale, rect.Height / scale);
             clip = new RectangleF(clip.X / scale, clip.Y / scale, clip.Width / scale, clip.Height / scale);
             g.ScaleTransform(scale, scale);
-            // From here on, units are hundredths of an inch, matching _columnsWidth. The title and
-            // page number above were drawn before this change.
-            g.PageUnit = GraphicsUnit.Inch;
-            g.PageScale = 1f / 100f;
+            // Print graphics work in hundredths of an inch, matching _columnsWidth.
 
             stopColumn = 0;
             top = clip.Top;
