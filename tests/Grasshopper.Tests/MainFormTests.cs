@@ -382,6 +382,19 @@ namespace Grasshopper.Tests
         }
 
         [Fact]
+        public void AddingAFileThatIsNoResourceLeavesTheTree()
+        {
+            OpenResources(false);
+            string[] before = Texts(Field<TreeView>("resourceViewTree").Nodes);
+            string notes = Path.Combine(_dir, "notes.txt");
+            File.WriteAllText(notes, "no resources");
+            ClickWithFile("addToolStripMenuItem", "openFileDialog", notes);
+
+            Assert.Empty(_exceptions);
+            Assert.Equal(before, Texts(Field<TreeView>("resourceViewTree").Nodes));
+        }
+
+        [Fact]
         public void UnreadableFileEndsInTheExceptionDialog()
         {
             string file = Path.Combine(_dir, "Unreadable.resx");

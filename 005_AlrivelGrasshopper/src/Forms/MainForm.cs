@@ -201,7 +201,7 @@ namespace Alrivel.Grasshopper.Forms
                     structure = globalHandler.CreateNavigationTree(fileName);
                 }
 
-                List<TreeNode> nodes = this.CreateNavigationTreeStructure(structure, globalHandler);
+                List<TreeNode> nodes = structure == null ? null : this.CreateNavigationTreeStructure(structure, globalHandler);
                 // A null or empty node list leaves the tree unchanged.
                 if (nodes != null && nodes.Count != 0)
                 {
