@@ -70,6 +70,8 @@ namespace Alrivel.Grasshopper.Forms
             this.messageDropDownButton.Visible = false;
             this.editValueSplitContainer.Panel2Collapsed = true;
             this.searchStripBox.Text = Resources.ToolbarSearch;
+            // Mono sizes a text box in a tool strip by its text; the minimum keeps its 150 px.
+            this.searchStripBox.TextBox.MinimumSize = new Size(150, 0);
             this.StopAdvertising();
             this.checkForUpdatesWorker.RunWorkerAsync();
         }
