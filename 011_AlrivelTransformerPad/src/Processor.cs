@@ -96,7 +96,6 @@ namespace Alrivel.TransformerPad
                         using (XmlReader r = XmlReader.Create(ms))
                         {
                             MemoryStream buffer = new MemoryStream();
-                            XmlWriter w = XmlWriter.Create(buffer);
                             buffer.Seek(0, SeekOrigin.Begin);
 
                             XPathDocument doc = new XPathDocument(source);
@@ -104,6 +103,9 @@ namespace Alrivel.TransformerPad
 
                             XslCompiledTransform xslt = new XslCompiledTransform();
                             xslt.Load(r);
+                            // Created after Load so that it takes the stylesheet's xsl:output
+                            // settings, such as method="text".
+                            XmlWriter w = XmlWriter.Create(buffer, xslt.OutputSettings);
                             xslt.Transform(navigator, w);
 
                             // Rewound so the reader starts at the beginning of the transform

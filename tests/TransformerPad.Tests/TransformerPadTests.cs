@@ -126,9 +126,19 @@ namespace TransformerPad.Tests
         [Fact]
         public void XslTransformsTheSource()
         {
-            string html = ExampleRun(Processor.ProcessorType.XSL);
+            // The html output method indents; the lines are joined without their indent.
+            string html = string.Concat(ExampleRun(Processor.ProcessorType.XSL).Split('\n').Select(l => l.Trim()));
             Assert.Contains("<td>Harry Potter</td><td>2005</td>", html);
             Assert.Contains("<td>Learning XML</td><td>2003</td>", html);
+        }
+
+        [Fact]
+        public void XslWithTextOutputGivesPlainText()
+        {
+            Choose(Processor.ProcessorType.XSL);
+            string text = Execute("<xsl:stylesheet version=\"1.0\" xmlns:xsl=\"http://www.w3.org/1999/XSL/Transform\"><xsl:output method=\"text\"/>"
+                + "<xsl:template match=\"/\"><xsl:for-each select=\"bookstore/book\"><xsl:value-of select=\"title\"/>; </xsl:for-each></xsl:template></xsl:stylesheet>");
+            Assert.Equal("Harry Potter; Learning XML; ", text);
         }
 
         [Fact]
