@@ -61,6 +61,9 @@ namespace Alrivel.TransformerPad
 
             this.mainProgressBar.Visible = false;
 
+            // Tools > Clean query does the job of the toolbar's Clean format button.
+            this.cleanQueryToolStripMenuItem.Click += new EventHandler(this.cleanFormatToolStripButton_Click);
+
             this.checkForUpdatesWorker.RunWorkerAsync();
 
             // The banner starts stopped and hidden. Only StartAdvertising shows it and
