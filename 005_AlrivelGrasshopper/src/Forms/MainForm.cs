@@ -70,6 +70,8 @@ namespace Alrivel.Grasshopper.Forms
             this.messageDropDownButton.Visible = false;
             this.editValueSplitContainer.Panel2Collapsed = true;
             this.searchStripBox.Text = Resources.ToolbarSearch;
+            // Mono sizes a text box in a tool strip by its text; the minimum keeps its 150 px.
+            this.searchStripBox.TextBox.MinimumSize = new Size(150, 0);
             this.StopAdvertising();
             this.checkForUpdatesWorker.RunWorkerAsync();
         }
@@ -201,7 +203,7 @@ namespace Alrivel.Grasshopper.Forms
                     structure = globalHandler.CreateNavigationTree(fileName);
                 }
 
-                List<TreeNode> nodes = this.CreateNavigationTreeStructure(structure, globalHandler);
+                List<TreeNode> nodes = structure == null ? null : this.CreateNavigationTreeStructure(structure, globalHandler);
                 // A null or empty node list leaves the tree unchanged.
                 if (nodes != null && nodes.Count != 0)
                 {
