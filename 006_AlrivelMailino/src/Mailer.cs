@@ -1,14 +1,15 @@
 using System;
-using System.Net;
-using System.Net.Mail;
+using MailKit.Net.Smtp;
+using MailKit.Security;
+using MimeKit;
 
 namespace Alrivel.Mailino
 {
     /// <summary>
-    /// Sends one plain mail over SMTP (System.Net.Mail). The console (006) and the window (007)
-    /// program build this one file. A user name brings credentials; SSL is the client's EnableSsl,
-    /// i.e. STARTTLS on the given port (System.Net.Mail has no implicit TLS as on port 465).
-    /// A null timeout keeps the client's default.
+    /// Sends one plain mail over SMTP (MailKit). The console (006) and the window (007)
+    /// program build this one file. A user name brings credentials when the server offers AUTH.
+    /// SSL is TLS from the first byte on port 465 (SMTPS) and STARTTLS on any other port;
+    /// without SSL the mail goes as plain SMTP. A null timeout keeps the client's default.
     /// </summary>
     public class Mailer
     {
@@ -31,15 +32,22 @@ namespace Alrivel.Mailino
 
         public void Send(string from, string to, string subject, string body)
         {
-            using (SmtpClient client = new SmtpClient(_host, _port))
+            MimeMessage message = new MimeMessage();
+            message.From.Add(MailboxAddress.Parse(from));
+            message.To.AddRange(InternetAddressList.Parse(to));
+            message.Subject = subject;
+            message.Body = new TextPart("plain") { Text = body };
+
+            using (SmtpClient client = new SmtpClient())
             {
-                client.EnableSsl = _useSsl;
-                if (!String.IsNullOrEmpty(_user))
-                    client.Credentials = new NetworkCredential(_user, _password);
                 if (_timeout.HasValue)
                     client.Timeout = _timeout.Value;
+                client.Connect(_host, _port, !_useSsl ? SecureSocketOptions.None : _port == 465 ? SecureSocketOptions.SslOnConnect : SecureSocketOptions.StartTls);
+                if (!String.IsNullOrEmpty(_user) && client.Capabilities.HasFlag(SmtpCapabilities.Authentication))
+                    client.Authenticate(_user, _password);
 
-                client.Send(from, to, subject, body);
+                client.Send(message);
+                client.Disconnect(true);
             }
         }
     }

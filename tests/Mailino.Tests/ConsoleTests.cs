@@ -78,37 +78,62 @@ namespace Mailino.Tests
         }
 
         /// <summary>
-        /// The whole program: the user accepts the agreement for private use at the prompt (with
-        /// its settings in a temp home), then the send to a port nobody listens on fails.
+        /// The whole program in a child process with its settings in the given home: the user accepts
+        /// the agreement for private use at the prompt, then the input goes on as given.
+        /// </summary>
+        private static string Run(string home, string args, string input)
+        {
+            var start = new ProcessStartInfo("mono", "\"" + typeof(ConsoleProgram).Assembly.Location + "\" " + args)
+            {
+                UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true
+            };
+            foreach (string name in new[] { "HOME", "XDG_DATA_HOME", "XDG_CONFIG_HOME" })
+                start.EnvironmentVariables[name] = name == "HOME" ? home : Path.Combine(home, name == "XDG_CONFIG_HOME" ? ".config" : ".local");
+            using (Process process = Process.Start(start))
+            {
+                process.StandardInput.Write("y\nn\n" + input);
+                process.StandardInput.Close();
+                string output = process.StandardOutput.ReadToEnd();
+                Assert.True(process.WaitForExit(60000));
+                Assert.Equal(0, process.ExitCode);
+                Assert.DoesNotContain("licence check failed", output);
+                return output;
+            }
+        }
+
+        /// <summary>
+        /// The send to a port nobody listens on fails.
         /// </summary>
         [Fact]
         public void RefusedConnectionIsWrittenAndTheProgramEnds()
         {
             string home = Path.Combine(Path.GetTempPath(), "mailino-home-" + Guid.NewGuid().ToString("N"));
-            var start = new ProcessStartInfo("mono", "\"" + typeof(ConsoleProgram).Assembly.Location + "\" " + string.Join(" ", Flags) + " -port:" + SmtpHost.FreePort() + " -subject:S -body:B")
-            {
-                UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true
-            };
-            foreach (string name in new[] { "HOME", "XDG_DATA_HOME", "XDG_CONFIG_HOME" })
-                start.EnvironmentVariables[name] = home;
             try
             {
-                using (Process process = Process.Start(start))
-                {
-                    process.StandardInput.Write("y\nn\n");
-                    process.StandardInput.Close();
-                    string output = process.StandardOutput.ReadToEnd();
-                    Assert.True(process.WaitForExit(60000));
+                string output = Run(home, string.Join(" ", Flags) + " -port:" + SmtpHost.FreePort() + " -subject:S -body:B", "");
 
-                    Assert.Equal(0, process.ExitCode);
-                    Assert.Matches(@"--- Exception ---\s+\S", output);
-                    Assert.DoesNotContain("licence check failed", output);
-                    Assert.DoesNotContain("Mail sent", output);
-                }
+                Assert.Matches(@"--- Exception ---\s+\S", output);
+                Assert.DoesNotContain("Mail sent", output);
             }
             finally
             {
                 if (Directory.Exists(home)) Directory.Delete(home, true);
+            }
+        }
+
+        /// <summary>
+        /// -usessl on another port than 465 is STARTTLS (the login follows it), with the certificate
+        /// trusted for the program's HOME.
+        /// </summary>
+        [Fact]
+        public void UseSslOnAnotherPortSendsThroughStartTls()
+        {
+            using (var host = new SmtpHost("tls"))
+            {
+                string output = Run(host.Home, "-server:localhost -user:jane -password:secret -port:" + host.Port + " -usessl -from:jane@sender.example -to:joe@receiver.example -subject:Greetings -body:Hello", "");
+
+                Assert.Contains("Mail sent at", output);
+                AssertMail(Assert.Single(host.Mails), "jane@sender.example", "joe@receiver.example", "Greetings", "Hello");
             }
         }
     }

@@ -57,6 +57,31 @@ namespace Mailino.Tests
             }
         }
 
+        /// <summary>
+        /// The SSL box sets 465, where the server speaks TLS from the first byte; its certificate is
+        /// trusted for the host's HOME, which Mono's certificate store finds through XDG_CONFIG_HOME.
+        /// </summary>
+        [Fact]
+        public void SslSendsOverSmtpsOnPort465()
+        {
+            string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            using (var host = new SmtpHost("smtps"))
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", System.IO.Path.Combine(host.Home, ".config"));
+                try
+                {
+                    Fill(25);
+                    Get<TextBox>("serverTextBox").Text = "localhost";
+                    Get<CheckBox>("useSslCheckBox").Checked = true;
+                    Get<Button>("sendButton").PerformClick();
+                }
+                finally { Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome); }
+
+                ConsoleTests.AssertMail(Assert.Single(host.Mails), "jane@sender.example", "joe@receiver.example", "Greetings", "See you at noon");
+                Assert.StartsWith("Mail from jane@sender.example", Get<TextBox>("logTextBox").Text);
+            }
+        }
+
         [Theory]
         [InlineData("serverTextBox", "Server must be defined.")]
         [InlineData("fromTextBox", "Sender must be defined.")]
