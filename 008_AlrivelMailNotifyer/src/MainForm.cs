@@ -262,8 +262,12 @@ namespace Alrivel.MailNotifyer
     private void cancelBtn_Click(object sender, EventArgs e)
     {
       // Reload discards edits the bindings already pushed into the settings with
-      // OnPropertyChanged.
+      // OnPropertyChanged. Mono raises no PropertyChanged on Reload, so the bound controls read
+      // the saved values back themselves.
       Properties.Settings.Default.Reload();
+      foreach (Control control in new Control[] { serverTb, portNumeric, useSslCheck, usernameTb, intervalNumeric, autoCloseCheck })
+        foreach (Binding binding in control.DataBindings)
+          binding.ReadValue();
       Hide();
     }
 

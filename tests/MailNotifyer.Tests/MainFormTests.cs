@@ -201,6 +201,26 @@ namespace MailNotifyer.Tests
         }
 
         [Fact]
+        public void CancelDiscardsTheEditAndTheSettingsShowTheSavedUserAgain()
+        {
+            MainForm form = Start();
+            Configure(form, "anna", "secret");
+            ToolStripMenuItem settings = Field<ToolStripMenuItem>(form, "settingsToolStripMenuItem");
+            settings.PerformClick();
+            Pump();
+            Control<TextBox>(form, "usernameTb").Text = "bert";
+            Control<Button>(form, "cancelBtn").PerformClick();
+            Pump();
+
+            settings.PerformClick();
+            Pump();
+            Assert.Equal("anna", Control<TextBox>(form, "usernameTb").Text);
+            Control<Button>(form, "okBtn").PerformClick();
+            Settings.Default.Reload();
+            Assert.Equal("anna", Settings.Default.Pop3User);
+        }
+
+        [Fact]
         public void WrongPasswordShowsTheErrorPopupAndStopsTheTimer()
         {
             MainForm form = Start();
