@@ -223,7 +223,7 @@ namespace Alrivel.Mailino
             try
             {
                 string manual = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "Manual.pdf");
-                Process.Start(manual);
+                ProcessManager.Start(manual);
             }
             catch (Exception ex) { ExceptionForm.ShowDialog(ex); }
         }

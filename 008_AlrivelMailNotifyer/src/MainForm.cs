@@ -351,7 +351,7 @@ namespace Alrivel.MailNotifyer
           Path.GetDirectoryName(Assembly.GetEntryAssembly().Location),
           "Manual.pdf");
         
-        Process.Start(manualPath);
+        Alrivel.Menhir.Utils.ProcessManager.Start(manualPath);
       }
       catch (Exception ex)
       {

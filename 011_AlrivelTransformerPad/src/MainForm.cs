@@ -774,7 +774,7 @@ namespace Alrivel.TransformerPad
             try
             {
                 string path = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "Manual.pdf");
-                Process.Start(path);
+                ProcessManager.Start(path);
             }
             catch (Exception ex)
             {

@@ -673,7 +673,7 @@ namespace Alrivel.Palantir
         {
             try
             {
-                Process.Start(Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "Manual.pdf"));
+                Alrivel.Menhir.Utils.ProcessManager.Start(Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), "Manual.pdf"));
             }
             catch (Exception ex)
             {

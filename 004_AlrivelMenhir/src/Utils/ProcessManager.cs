@@ -4,9 +4,16 @@ namespace Alrivel.Menhir.Utils
 {
     public static class ProcessManager
     {
+        /// <summary>
+        /// Opens a file with the program the desktop names for it. Mono does not hand a document
+        /// to the desktop, so on Unix xdg-open gets it.
+        /// </summary>
         public static void Start(string fileName)
         {
-            Process.Start(fileName);
+            if (System.Environment.OSVersion.Platform == System.PlatformID.Unix)
+                Process.Start("xdg-open", "\"" + fileName + "\"");
+            else
+                Process.Start(fileName);
         }
 
         public static void Start(string fileName, string arguments)

@@ -1563,7 +1563,7 @@ namespace Alrivel.Grasshopper.Forms
             try
             {
                 var filePath = Path.Combine(Path.GetDirectoryName(Assembly.GetEntryAssembly().Location), @"Manual.pdf");
-                Process.Start(filePath);
+                Alrivel.Menhir.Utils.ProcessManager.Start(filePath);
             }
             catch (Exception ex)
             {
