@@ -89,16 +89,24 @@ namespace Updater.Tests
             }
         }
 
+        /// <summary>
+        /// Version 1.2.0.0 over HTTP with changed.txt "new", where the program holds "old" at 1.0.0.0.
+        /// </summary>
+        private static void ServeChangedFile(UpdaterSetup setup, string attributes = "")
+        {
+            setup.WriteServerFile("files/changed.txt", "new");
+            File.WriteAllText(Path.Combine(setup.AppFolder, "changed.txt"), "old");
+            string server = setup.StartHttpServer();
+            setup.WriteServerFile(Link, Definition("1.2.0.0", server + "/files", "<File Url=\"changed.txt\" />", attributes));
+            setup.WriteSettings(Settings(server, "1.0.0.0"));
+        }
+
         [Fact]
         public void ExecuteRefusesALightProductWithoutLicence()
         {
             using (var setup = new UpdaterSetup())
             {
-                setup.WriteServerFile("files/changed.txt", "new");
-                File.WriteAllText(Path.Combine(setup.AppFolder, "changed.txt"), "old");
-                string server = setup.StartHttpServer();
-                setup.WriteServerFile(Link, Definition("1.2.0.0", server + "/files", "<File Url=\"changed.txt\" />", "Licensing=\"Light\""));
-                setup.WriteSettings(Settings(server, "1.0.0.0"));
+                ServeChangedFile(setup, "Licensing=\"Light\"");
 
                 setup.Run(ExecuteFlags(setup));
 
@@ -136,11 +144,7 @@ namespace Updater.Tests
         {
             using (var setup = new UpdaterSetup())
             {
-                setup.WriteServerFile("files/changed.txt", "new");
-                File.WriteAllText(Path.Combine(setup.AppFolder, "changed.txt"), "old");
-                string server = setup.StartHttpServer();
-                setup.WriteServerFile(Link, Definition("1.2.0.0", server + "/files", "<File Url=\"changed.txt\" />"));
-                setup.WriteSettings(Settings(server, "1.0.0.0"));
+                ServeChangedFile(setup);
                 var program = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("sh", "-c \"sleep 8; cat changed.txt > seen.txt\"") { UseShellExecute = false, WorkingDirectory = setup.AppFolder });
 
                 Assert.Equal(0, setup.Run("-waitpid:" + program.Id, "-silent"));
@@ -157,11 +161,7 @@ namespace Updater.Tests
         {
             using (var setup = new UpdaterSetup())
             {
-                setup.WriteServerFile("files/changed.txt", "new");
-                File.WriteAllText(Path.Combine(setup.AppFolder, "changed.txt"), "old");
-                string server = setup.StartHttpServer();
-                setup.WriteServerFile(Link, Definition("1.2.0.0", server + "/files", "<File Url=\"changed.txt\" />"));
-                setup.WriteSettings(Settings(server, "1.0.0.0"));
+                ServeChangedFile(setup);
                 int exitCode;
                 setup.RunInDomain(new[] { "-settings" }, "SettingsForm", nameof(SaveSettings), out exitCode);
 
