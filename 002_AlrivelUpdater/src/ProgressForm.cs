@@ -71,7 +71,7 @@ namespace Alrivel.Updater
 
         private void WebLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            Process.Start(((Uri)webLinkLabel.Tag).ToString());
+            Alrivel.Menhir.Utils.ProcessManager.Start(((Uri)webLinkLabel.Tag).ToString());
         }
     }
 }

@@ -231,7 +231,7 @@ namespace Alrivel.Mailino
         private void visitWebsiteToolStripMenuItem_Click(object sender, EventArgs e)
         {
             // show website
-            try { Process.Start("http://www.publisher.example/go.php?product=mailino"); }
+            try { ProcessManager.Start("http://www.publisher.example/go.php?product=mailino"); }
             catch (Exception ex) { ExceptionForm.ShowDialog(ex); }
         }
 

@@ -363,7 +363,7 @@ namespace Alrivel.MailNotifyer
     {
       try
       {
-        Process.Start(@"http://www.alrivel.ch/go.php?product=mailnotifyer");
+        Alrivel.Menhir.Utils.ProcessManager.Start(@"http://www.alrivel.ch/go.php?product=mailnotifyer");
       }
       catch (Exception ex)
       {

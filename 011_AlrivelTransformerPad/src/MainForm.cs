@@ -786,7 +786,7 @@ namespace Alrivel.TransformerPad
         {
             try
             {
-                Process.Start("http://www.publisher.example/go.php?product=transformerpad");
+                ProcessManager.Start("http://www.publisher.example/go.php?product=transformerpad");
             }
             catch (Exception ex)
             {

@@ -685,7 +685,7 @@ namespace Alrivel.Palantir
         {
             try
             {
-                Process.Start("http://www.vendor.example/go.php?product=palantir");
+                Alrivel.Menhir.Utils.ProcessManager.Start("http://www.vendor.example/go.php?product=palantir");
             }
             catch (Exception ex)
             {

@@ -318,7 +318,7 @@ namespace Alrivel.Jade.Pebbles.Object
         {
             // The link text is passed to the shell, so it opens with whatever handler is
             // registered for it.
-            Process.Start(e.LinkText);
+            Alrivel.Menhir.Utils.ProcessManager.Start(e.LinkText);
         }
 
         /// <summary>

@@ -231,7 +231,7 @@ namespace Alrivel.Jade.Pebbles.Object
                     var link = WebImages[_currentPos].LinkAddress;
                     if (IsWebLink(link))
                     {
-                        Process.Start(link.ToString());
+                        Alrivel.Menhir.Utils.ProcessManager.Start(link.ToString());
                     }
                 }
             }

@@ -1580,7 +1580,7 @@ namespace Alrivel.Grasshopper.Forms
         {
             try
             {
-                Process.Start(@"http://www.vendor.example/go.php?product=grasshopper");
+                Alrivel.Menhir.Utils.ProcessManager.Start(@"http://www.vendor.example/go.php?product=grasshopper");
             }
             catch (Exception ex)
             {
