@@ -32,9 +32,11 @@ namespace Alrivel.Mailino
 
         public void Send(string from, string to, string subject, string body)
         {
+            // MimeKit takes an address without a domain by default; such an address is refused here.
+            ParserOptions options = new ParserOptions { AllowAddressesWithoutDomain = false };
             MimeMessage message = new MimeMessage();
-            message.From.Add(MailboxAddress.Parse(from));
-            message.To.AddRange(InternetAddressList.Parse(to));
+            message.From.Add(MailboxAddress.Parse(options, from));
+            message.To.AddRange(InternetAddressList.Parse(options, to));
             message.Subject = subject;
             message.Body = new TextPart("plain") { Text = body };
 

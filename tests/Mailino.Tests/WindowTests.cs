@@ -1,5 +1,9 @@
 using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Alrivel.Mailino;
 using Xunit;
@@ -79,6 +83,56 @@ namespace Mailino.Tests
 
                 ConsoleTests.AssertMail(Assert.Single(host.Mails), "jane@sender.example", "joe@receiver.example", "Greetings", "See you at noon");
                 Assert.StartsWith("Mail from jane@sender.example", Get<TextBox>("logTextBox").Text);
+            }
+        }
+
+        [Fact]
+        public void ReceiverWithoutDomainIsLoggedAndNothingIsSent()
+        {
+            using (var host = new SmtpHost())
+            {
+                Fill(host.Port);
+                Get<TextBox>("toTextBox").Text = "not-an-address";
+                Get<Button>("sendButton").PerformClick();
+
+                Assert.Empty(host.Mails);
+                Assert.NotEqual("", Get<TextBox>("logTextBox").Text);
+                Assert.DoesNotContain("sent at", Get<TextBox>("logTextBox").Text);
+            }
+        }
+
+        /// <summary>
+        /// An xdg-open first on PATH notes what it is given; an exception window is noted and closed.
+        /// </summary>
+        [Fact]
+        public void VisitWebsiteHandsTheAddressToXdgOpen()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "mailino-xdg-" + Guid.NewGuid().ToString("N"));
+            string args = Path.Combine(dir, "args");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "xdg-open"), "#!/bin/sh\necho \"$@\" > \"" + args + ".tmp\" && mv \"" + args + ".tmp\" \"" + args + "\"\n");
+            Process.Start("chmod", "+x \"" + Path.Combine(dir, "xdg-open") + "\"").WaitForExit();
+            string path = Environment.GetEnvironmentVariable("PATH");
+            bool exceptionShown = false;
+            EventHandler closeExceptions = (s, e) =>
+            {
+                foreach (ExceptionForm shown in Application.OpenForms.OfType<ExceptionForm>().ToList()) { exceptionShown = true; shown.Close(); }
+            };
+            Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+            Application.Idle += closeExceptions;
+            try
+            {
+                Get<ToolStripMenuItem>("visitWebsiteToolStripMenuItem").PerformClick();
+                for (int i = 0; i < 100 && !File.Exists(args); i++) Thread.Sleep(100);
+
+                Assert.False(exceptionShown);
+                Assert.Equal("http://www.publisher.example/go.php?product=mailino\n", File.ReadAllText(args));
+            }
+            finally
+            {
+                Application.Idle -= closeExceptions;
+                Environment.SetEnvironmentVariable("PATH", path);
+                Directory.Delete(dir, true);
             }
         }
 
