@@ -312,12 +312,12 @@ namespace Alrivel.Jade.Pebbles.Chart
             if (MinValue <= 0 & MaxValue <= 0)
             {
                 maxValue = Math.Abs(MinValue);
-                baseline = this.Height - Frame - Math.Abs(MinValue);
+                baseline = this.Height - Frame - (Math.Abs(MinValue) / maxValue * (this.Height - (2 * Frame)));
             }
             else if (MinValue <= 0 & MaxValue >= 0)
             {
                 maxValue = Math.Abs(MinValue) + MaxValue;
-                baseline = this.Height - Frame - Math.Abs(MinValue);
+                baseline = this.Height - Frame - (Math.Abs(MinValue) / maxValue * (this.Height - (2 * Frame)));
             }
             else if (MinValue >= 0 & MaxValue >= 0)
             {
@@ -333,7 +333,7 @@ namespace Alrivel.Jade.Pebbles.Chart
                 float Value = i.Value / maxValue * (this.Height - (2 * Frame));
                 // An item whose scaled length is 1 pixel or less is skipped entirely: nothing is
                 // drawn and index does not advance, so the next item takes its slot.
-                if (Value <= 1)
+                if (Math.Abs(Value) <= 1)
                 {
                 }
                 else
@@ -470,12 +470,12 @@ namespace Alrivel.Jade.Pebbles.Chart
             if (MinValue <= 0 & MaxValue <= 0)
             {
                 maxValue = System.Math.Abs(MinValue);
-                baseline = this.Width - Frame - Math.Abs(MinValue);
+                baseline = this.Width - Frame - (Math.Abs(MinValue) / maxValue * (this.Width - (2 * Frame)));
             }
             else if (MinValue <= 0 & MaxValue >= 0)
             {
                 maxValue = Math.Abs(MinValue) + MaxValue;
-                baseline = this.Width - Frame - Math.Abs(MinValue);
+                baseline = this.Width - Frame - (Math.Abs(MinValue) / maxValue * (this.Width - (2 * Frame)));
             }
             else if (MinValue >= 0 & MaxValue >= 0)
             {
@@ -487,7 +487,7 @@ namespace Alrivel.Jade.Pebbles.Chart
             foreach (SimpleChartDataValue i in Values)
             {
                 float value = i.Value / maxValue * (this.Width - (2 * Frame));
-                if (value <= 1)
+                if (Math.Abs(value) <= 1)
                 {
                 }
                 else
@@ -565,7 +565,6 @@ namespace Alrivel.Jade.Pebbles.Chart
                         Align.LineAlignment = StringAlignment.Far;
                         break;
                     }
-                    // Only None, Index, Label and Value are handled here.
                     switch (ValueText) {
                     case FigureTextType.None: index++; break;
                     case FigureTextType.Index:
@@ -579,6 +578,10 @@ namespace Alrivel.Jade.Pebbles.Chart
                     case FigureTextType.Value:
                         index++;
                         e.DrawString(i.Value.ToString(), i.Font, fontBrush, Text, Align);
+                        break;
+                    case FigureTextType.LabelAndValue:
+                        index++;
+                        e.DrawString(string.Format("{0}\n({1})", i.Label, i.Value), i.Font, fontBrush, Text, Align);
                         break;
                     }
                 }
