@@ -33,6 +33,7 @@ namespace Alrivel.Jade.Pebbles.Container {
                 if (_mode == FadingMode.In) {
                     if (Opacity >= 1) {
                         _fadingTimer.Enabled = false;
+                        return;
                     } else {
                         Opacity += .1;
                     }
@@ -43,6 +44,7 @@ namespace Alrivel.Jade.Pebbles.Container {
                             Hide();
                         else
                             Close();
+                        return;
                     } else {
                         Opacity -= .1;
                     }
