@@ -142,6 +142,7 @@ namespace Alrivel.Jade.Pebbles.Container {
 
             // Fill the background
             context.FillRectangle(brush, bounds);
+            brush.Dispose();
 
             // Create the border rectangle
             Rectangle borderRect = new Rectangle(bounds.Location, new Size(bounds.Width - 1, bounds.Height - 1));
@@ -151,6 +152,7 @@ namespace Alrivel.Jade.Pebbles.Container {
 
             // Draw the border
             context.DrawRectangle(borderPen, borderRect);
+            borderPen.Dispose();
 
             // Paint the image
             var imageStartPoint = new Point(0, 0);
@@ -170,7 +172,8 @@ namespace Alrivel.Jade.Pebbles.Container {
                 textStartPoint.X += textPadding;
                 textStartPoint.X += image.Width;
             }
-            context.DrawString(node.Text, node.TreeView.Font, new SolidBrush(node.TreeView.ForeColor), textStartPoint);
+            using (var textBrush = new SolidBrush(node.TreeView.ForeColor))
+                context.DrawString(node.Text, node.TreeView.Font, textBrush, textStartPoint);
         }
 
         /// <summary>
