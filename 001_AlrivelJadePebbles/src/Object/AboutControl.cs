@@ -272,13 +272,21 @@ namespace Alrivel.Jade.Pebbles.Object
 
         public static string GetFormatedAssemblyInfo(Assembly assembly)
         {
+            // The About forms pass null for the program's own assembly.
+            if (assembly == null) assembly = AssemblyHelper.PeakAssembly;
             StringBuilder info = new StringBuilder();
             // The year comes from today's date at call time, not from the assembly.
-            AppendFormatedInfo(info, "Company", AssemblyHelper.GetCompany() + " © " + DateTime.Today.Year);
-            AppendFormatedInfo(info, "Product", AssemblyHelper.GetProduct());
-            AppendFormatedInfo(info, "Version", AssemblyHelper.GetVersion());
-            AppendFormatedInfo(info, "Description", AssemblyHelper.GetDescription());
+            AppendFormatedInfo(info, "Company", GetAssemblyAttribute<AssemblyCompanyAttribute>(assembly, a => a.Company) + " © " + DateTime.Today.Year);
+            AppendFormatedInfo(info, "Product", GetAssemblyAttribute<AssemblyProductAttribute>(assembly, a => a.Product));
+            AppendFormatedInfo(info, "Version", assembly.GetName().Version);
+            AppendFormatedInfo(info, "Description", GetAssemblyAttribute<AssemblyDescriptionAttribute>(assembly, a => a.Description));
             return info.ToString();
+        }
+
+        private static string GetAssemblyAttribute<T>(Assembly assembly, Func<T, string> selector) where T : Attribute
+        {
+            T attribute = (T)Attribute.GetCustomAttribute(assembly, typeof(T));
+            return attribute == null ? String.Empty : selector(attribute);
         }
 
         /// <summary>
