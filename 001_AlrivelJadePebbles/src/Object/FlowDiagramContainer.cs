@@ -567,9 +567,9 @@ namespace Alrivel.Jade.Pebbles.Object
 
 				public override void Paint(Graphics context, Point offset)
 				{
-						// Nothing is drawn while width and height are both zero, which is the
+						// Nothing is drawn while width or height is zero, which includes the
 						// state of a new element.
-						if (Size != Size.Empty) {
+						if (Size.Width != 0 && Size.Height != 0) {
               Rectangle rectangle = new Rectangle(Location, Size);
               // Vertical gradient: ContentColorBegin at the top edge, ContentColorEnd at the
               // bottom.
@@ -1100,7 +1100,7 @@ namespace Alrivel.Jade.Pebbles.Object
 
         public override void Paint(Graphics context, Point offset)
 				{
-						if (Size != Size.Empty) {
+						if (Size.Width != 0 && Size.Height != 0) {
               Rectangle rectangle = new Rectangle(Location, Size);
               Brush brush = new System.Drawing.Drawing2D.LinearGradientBrush(rectangle, _contentColorBegin, _contentColorEnd, System.Drawing.Drawing2D.LinearGradientMode.Vertical);
               context.FillEllipse(brush, rectangle);
