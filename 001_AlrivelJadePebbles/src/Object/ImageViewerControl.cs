@@ -98,10 +98,10 @@ namespace Alrivel.Jade.Pebbles.Object
         private void RefreshView()
         {
             _image = null;
-            // The stream is closed when this block ends while _image keeps using it; GDI+ images
+            // The file is copied into a memory stream that is left open for _image; GDI+ images
             // loaded from a stream may need that stream later, for example to select another
             // frame.
-            using (Stream stream = File.OpenRead(_imageFile))
+            Stream stream = new MemoryStream(File.ReadAllBytes(_imageFile));
             {
                 _image = Image.FromStream(stream);
                 try
