@@ -341,12 +341,12 @@ namespace Alrivel.Jade.Pebbles.Object
             // A negative delta means wheel toward the user, scrolling down.
             if (e.Delta < 0)
             {
-                if (this.verticalScroller.Value != this.verticalScroller.Maximum)
+                if (this.verticalScroller.Value < this.verticalScroller.Maximum - 1)
                 {
                     int value = this.verticalScroller.Value + OnMouseWheelChangeValue;
 
-                    if (value > this.verticalScroller.Maximum)
-                        value = this.verticalScroller.Maximum;
+                    if (value > this.verticalScroller.Maximum - 1)
+                        value = this.verticalScroller.Maximum - 1;
 
                     this.verticalScroller.Value = value;
                 }
