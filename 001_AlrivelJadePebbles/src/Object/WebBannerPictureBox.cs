@@ -186,6 +186,16 @@ namespace Alrivel.Jade.Pebbles.Object
             _switchTimer.Enabled = false;
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                _switchTimer.Stop();
+                _switchTimer.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         /// <summary>
         /// Downloads the web image.
         /// </summary>
@@ -200,7 +210,8 @@ namespace Alrivel.Jade.Pebbles.Object
             // An empty response gives null, which clears the shown image.
             if (bytes.Length != 0)
             {
-                using (MemoryStream stream = new MemoryStream(bytes, 0, bytes.Length))
+                // The stream is kept open because the image reads from it for its whole life.
+                MemoryStream stream = new MemoryStream(bytes, 0, bytes.Length);
                 {
                     // The stream already wraps the bytes, so this write leaves them unchanged.
                     // Position has to be reset to 0 before decoding.
