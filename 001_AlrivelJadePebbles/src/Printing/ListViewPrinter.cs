@@ -209,7 +209,7 @@ namespace Alrivel.Jade.Pebbles.Printing
                 }
                 else
                 {
-                    // If even the first column can't fit, singlePage stops any further row pages.
+                    // If even the first column can't fit, singlePage stops any further pages.
                     if(i == _startColumn) singlePage = true;
                     stopColumn = i;
                     break;
@@ -252,9 +252,9 @@ namespace Alrivel.Jade.Pebbles.Printing
                         format2.FormatFlags = StringFormatFlags.NoWrap;
                         format2.Trimming = StringTrimming.EllipsisCharacter;
                         // Column 0 comes from the item itself. The others come from SubItems by
-                        // column index, so each row needs that many subitems.
-                        string text = j == 0 ? item.Text : item.SubItems[j].Text;
-                        Font font = j == 0 ? item.Font : item.SubItems[j].Font;
+                        // column index; a missing subitem prints as empty text.
+                        string text = j == 0 ? item.Text : (j < item.SubItems.Count ? item.SubItems[j].Text : string.Empty);
+                        Font font = j == 0 ? item.Font : (j < item.SubItems.Count ? item.SubItems[j].Font : item.Font);
                         RectangleF rect2 = new RectangleF(left + padding, top, columnWidth - 1 - padding * 2, rowHeight);
                         g.DrawString(text, font, Brushes.Black, rect2, format2);
                         left += columnWidth;
@@ -276,7 +276,7 @@ namespace Alrivel.Jade.Pebbles.Printing
             }
             _startColumn = stopColumn;
             _pageNumber++;
-            e.HasMorePages = (!singlePage && _startRow < itemsCount && _startRow > 0) || _startColumn > 0;
+            e.HasMorePages = !singlePage && ((_startRow < itemsCount && _startRow > 0) || _startColumn > 0);
             // Resetting here makes the next print or preview start again from page 1.
             if(!e.HasMorePages)
             {
