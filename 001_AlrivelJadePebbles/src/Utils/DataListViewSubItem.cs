@@ -17,7 +17,7 @@ namespace Alrivel.Jade.Pebbles.Utils
                 }
 
                 // The value is stored as object and cast back to T when read.
-                return (T)this._data;
+                return this._data == null ? default(T) : (T)this._data;
             }
 
             set
