@@ -354,6 +354,10 @@ namespace Alrivel.Updater
                         else if (cur is UpdateDefinition.WaitProcessNode)
                         {
                             ExecuteWaitCommand(out cancel, cur);
+                            if (cancel)
+                            {
+                                return;
+                            }
                         }
                         progress.Value++;
                         OnProgress(progress);
@@ -368,6 +372,11 @@ namespace Alrivel.Updater
                         if (MessageBox.Show("Error: " + ex.Message, Resources.Error, MessageBoxButtons.RetryCancel, MessageBoxIcon.Hand) == DialogResult.Retry)
                         {
                             retry = true;
+                        }
+                        else
+                        {
+                            cancel = true;
+                            return;
                         }
                     }
                 }
