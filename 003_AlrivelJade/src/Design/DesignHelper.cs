@@ -9,13 +9,13 @@ namespace Alrivel.Jade.Design
 		/// </summary>
 		public static bool IsDesignerHosted(Control control)
 		{
-			// The search stops at the first control without a Site, so a design-mode ancestor
-			// above it is not found.
+			// Controls without a Site are skipped, so a design-mode ancestor
+			// above them is still found.
 			for (Control p = control; p != null; p = p.Parent)
 			{
 				if (p.Site == null)
 				{
-					return false;
+					continue;
 				}
 				if (p.Site.DesignMode)
 				{
