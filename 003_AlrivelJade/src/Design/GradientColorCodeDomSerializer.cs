@@ -5,7 +5,7 @@ namespace Alrivel.Jade.Design
 {
     /// <summary>
     /// Writes a GradientColor property into designer code as one assignment that builds a new
-    /// GradientColor from twelve Color.FromArgb(r, g, b) calls.
+    /// GradientColor from twelve Color.FromArgb(a, r, g, b) calls.
     /// </summary>
     internal class GradientColorCodeDomSerializer : CodeDomSerializer
     {
@@ -15,10 +15,10 @@ namespace Alrivel.Jade.Design
             {
                 var gradientColor = value as GradientColor;
 
-                // Only R, G and B are written, so any alpha on the twelve colours is lost and
-                // reloads as fully opaque.
+                // A, R, G and B are all written, so the twelve colours reload with their alpha.
                 var normalStartArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(gradientColor.NormalStart.A),
                     new CodePrimitiveExpression(gradientColor.NormalStart.R),
                     new CodePrimitiveExpression(gradientColor.NormalStart.G),
                     new CodePrimitiveExpression(gradientColor.NormalStart.B),
@@ -26,6 +26,7 @@ namespace Alrivel.Jade.Design
 
                 var selectedStartArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(gradientColor.SelectedStart.A),
                     new CodePrimitiveExpression(gradientColor.SelectedStart.R),
                     new CodePrimitiveExpression(gradientColor.SelectedStart.G),
                     new CodePrimitiveExpression(gradientColor.SelectedStart.B),
@@ -33,6 +34,7 @@ namespace Alrivel.Jade.Design
 
                 var checkedStartArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(gradientColor.CheckedStart.A),
                     new CodePrimitiveExpression(gradientColor.CheckedStart.R),
                     new CodePrimitiveExpression(gradientColor.CheckedStart.G),
                     new CodePrimitiveExpression(gradientColor.CheckedStart.B),
@@ -40,6 +42,7 @@ namespace Alrivel.Jade.Design
 
                 var hoveredStartArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(gradientColor.HoveredStart.A),
                     new CodePrimitiveExpression(gradientColor.HoveredStart.R),
                     new CodePrimitiveExpression(gradientColor.HoveredStart.G),
                     new CodePrimitiveExpression(gradientColor.HoveredStart.B),
@@ -47,6 +50,7 @@ namespace Alrivel.Jade.Design
 
                 var pushedStartArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(gradientColor.PushedStart.A),
                     new CodePrimitiveExpression(gradientColor.PushedStart.R),
                     new CodePrimitiveExpression(gradientColor.PushedStart.G),
                     new CodePrimitiveExpression(gradientColor.PushedStart.B),
@@ -54,6 +58,7 @@ namespace Alrivel.Jade.Design
 
                 var disabledStartArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(gradientColor.DisabledStart.A),
                     new CodePrimitiveExpression(gradientColor.DisabledStart.R),
                     new CodePrimitiveExpression(gradientColor.DisabledStart.G),
                     new CodePrimitiveExpression(gradientColor.DisabledStart.B),
@@ -61,6 +66,7 @@ namespace Alrivel.Jade.Design
 
                 var normalEndArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(gradientColor.NormalEnd.A),
                     new CodePrimitiveExpression(gradientColor.NormalEnd.R),
                     new CodePrimitiveExpression(gradientColor.NormalEnd.G),
                     new CodePrimitiveExpression(gradientColor.NormalEnd.B),
@@ -68,6 +74,7 @@ namespace Alrivel.Jade.Design
 
                 var selectedEndArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(gradientColor.SelectedEnd.A),
                     new CodePrimitiveExpression(gradientColor.SelectedEnd.R),
                     new CodePrimitiveExpression(gradientColor.SelectedEnd.G),
                     new CodePrimitiveExpression(gradientColor.SelectedEnd.B),
@@ -75,6 +82,7 @@ namespace Alrivel.Jade.Design
 
                 var checkedEndArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(gradientColor.CheckedEnd.A),
                     new CodePrimitiveExpression(gradientColor.CheckedEnd.R),
                     new CodePrimitiveExpression(gradientColor.CheckedEnd.G),
                     new CodePrimitiveExpression(gradientColor.CheckedEnd.B),
@@ -82,6 +90,7 @@ namespace Alrivel.Jade.Design
 
                 var hoveredEndArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(gradientColor.HoveredEnd.A),
                     new CodePrimitiveExpression(gradientColor.HoveredEnd.R),
                     new CodePrimitiveExpression(gradientColor.HoveredEnd.G),
                     new CodePrimitiveExpression(gradientColor.HoveredEnd.B),
@@ -89,6 +98,7 @@ namespace Alrivel.Jade.Design
 
                 var pushedEndArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(gradientColor.PushedEnd.A),
                     new CodePrimitiveExpression(gradientColor.PushedEnd.R),
                     new CodePrimitiveExpression(gradientColor.PushedEnd.G),
                     new CodePrimitiveExpression(gradientColor.PushedEnd.B),
@@ -96,6 +106,7 @@ namespace Alrivel.Jade.Design
 
                 var disabledEndArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(gradientColor.DisabledEnd.A),
                     new CodePrimitiveExpression(gradientColor.DisabledEnd.R),
                     new CodePrimitiveExpression(gradientColor.DisabledEnd.G),
                     new CodePrimitiveExpression(gradientColor.DisabledEnd.B),

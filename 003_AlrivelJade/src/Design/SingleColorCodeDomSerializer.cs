@@ -5,7 +5,7 @@ namespace Alrivel.Jade.Design
 {
     /// <summary>
     /// Writes a SingleColor property into designer code as one assignment that builds a new
-    /// SingleColor from six Color.FromArgb(r, g, b) calls.
+    /// SingleColor from six Color.FromArgb(a, r, g, b) calls.
     /// </summary>
     internal class SingleColorCodeDomSerializer : CodeDomSerializer
     {
@@ -15,10 +15,10 @@ namespace Alrivel.Jade.Design
             {
                 var singleColor = value as SingleColor;
 
-                // Only R, G and B are written, so any alpha on the colour is lost and reloads as
-                // fully opaque.
+                // A, R, G and B are all written, so the colour reloads with its alpha.
                 var normalArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(singleColor.Normal.A),
                     new CodePrimitiveExpression(singleColor.Normal.R),
                     new CodePrimitiveExpression(singleColor.Normal.G),
                     new CodePrimitiveExpression(singleColor.Normal.B)
@@ -26,6 +26,7 @@ namespace Alrivel.Jade.Design
 
                 var selectedArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(singleColor.Selected.A),
                     new CodePrimitiveExpression(singleColor.Selected.R),
                     new CodePrimitiveExpression(singleColor.Selected.G),
                     new CodePrimitiveExpression(singleColor.Selected.B)
@@ -33,6 +34,7 @@ namespace Alrivel.Jade.Design
 
                 var checkedArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(singleColor.Checked.A),
                     new CodePrimitiveExpression(singleColor.Checked.R),
                     new CodePrimitiveExpression(singleColor.Checked.G),
                     new CodePrimitiveExpression(singleColor.Checked.B)
@@ -40,6 +42,7 @@ namespace Alrivel.Jade.Design
 
                 var hoveredArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(singleColor.Hovered.A),
                     new CodePrimitiveExpression(singleColor.Hovered.R),
                     new CodePrimitiveExpression(singleColor.Hovered.G),
                     new CodePrimitiveExpression(singleColor.Hovered.B)
@@ -47,6 +50,7 @@ namespace Alrivel.Jade.Design
 
                 var pushedArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(singleColor.Pushed.A),
                     new CodePrimitiveExpression(singleColor.Pushed.R),
                     new CodePrimitiveExpression(singleColor.Pushed.G),
                     new CodePrimitiveExpression(singleColor.Pushed.B)
@@ -54,6 +58,7 @@ namespace Alrivel.Jade.Design
 
                 var disabledArgs = new CodeExpression[]
                 {
+                    new CodePrimitiveExpression(singleColor.Disabled.A),
                     new CodePrimitiveExpression(singleColor.Disabled.R),
                     new CodePrimitiveExpression(singleColor.Disabled.G),
                     new CodePrimitiveExpression(singleColor.Disabled.B)
