@@ -56,18 +56,13 @@ namespace Alrivel.Jade.Drawing
             var dx = ex - sx;
             var dy = ey - sy;
 
-            // A vertical (dy = 0) or horizontal (dx = 0) line makes one of these divisions
-            // infinite or NaN. Atan of an infinite value is ±π/2, but 0/0 gives NaN points.
-            var negativeSlope = (double)(dx / dy);
-            var slope = (double)(dy / dx);
-
             // length scales the arrow's own length, so 0.1 gives a head one tenth as long as the
             // arrow. alpha is in radians, yet because it is a short only whole radians can be
             // passed.
             var distance = Math.Sqrt(Math.Pow(ex - sx, 2) + Math.Pow(ey - sy, 2)) * length;
 
-            var thetaH = Math.Atan(slope) - alpha;
-            var thetaV = Math.Atan(negativeSlope) - alpha;
+            var thetaH = Math.Atan2(dy, dx) - alpha;
+            var thetaV = Math.Atan2(dx, dy) - alpha;
 
             var startX = ex - distance * Math.Cos(thetaH);
             var startY = ey - distance * Math.Sin(thetaH);
