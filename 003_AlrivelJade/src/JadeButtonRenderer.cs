@@ -28,6 +28,11 @@ namespace Alrivel.Jade
                 graphics.FillRectangle(new SolidBrush((Color)grounding), rect);
             }
 
+            if (rect.Width <= 0 || rect.Height <= 0)
+            {
+                return;
+            }
+
             // fill gradient brush
             LinearGradientBrush gradientBrush =
                 new LinearGradientBrush(rect, start, end, this.GradientAngle);

@@ -156,6 +156,11 @@ namespace Alrivel.Jade
                 graphics.FillRectangle(background, rect);
             }
 
+            if (rect.Width <= 0 || rect.Height <= 0)
+            {
+                return;
+            }
+
             LinearGradientBrush brush = new LinearGradientBrush(rect, start, end, GradientAngle);
             if (useRoundEdges)
             {
