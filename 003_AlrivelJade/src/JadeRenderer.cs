@@ -467,9 +467,11 @@ namespace Alrivel.Jade
         {
             // Rotation pivots on the center of size, so X and Y are offsets from that center in
             // the rotated frame. Integer halves drop the remainder.
+            GraphicsState state = graphics.Save();
             graphics.TranslateTransform(size.Width / 2, size.Height / 2);
             graphics.RotateTransform(angle);
             graphics.DrawString(s, font, brush, X, Y);
+            graphics.Restore(state);
         }
         #endregion
     }
