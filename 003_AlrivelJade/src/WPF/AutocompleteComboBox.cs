@@ -180,7 +180,7 @@ namespace Alrivel.Jade.WPF
 			}
 			// DisplayMemberPath is looked up as one property name on the item's type.
 			PropertyInfo displayMemberInfo = itemType.GetProperty(DisplayMemberPath);
-			return displayMemberInfo != null ? displayMemberInfo.GetValue(item, null).ToString() : item.ToString();
+			return displayMemberInfo != null ? (displayMemberInfo.GetValue(item, null)?.ToString() ?? string.Empty) : item.ToString();
 		}
 	}
 }
