@@ -54,12 +54,12 @@ namespace Alrivel.Menhir
             // Each value is Base64 of its bytes in sendEncoding, so the receiver must decode with
             // the same encoding. For example, "Hi" in UTF-8 gives "SGk=".
             var postData = string.Format("product={0}&subject={1}&message={2}&channel={3}&mail={4}&data={5}",
-                Convert.ToBase64String(sendEncoding.GetBytes(product)),
-                Convert.ToBase64String(sendEncoding.GetBytes(subject)),
-                Convert.ToBase64String(sendEncoding.GetBytes(message)),
-                Convert.ToBase64String(sendEncoding.GetBytes(channel)),
-                Convert.ToBase64String(sendEncoding.GetBytes(mail)),
-                Convert.ToBase64String(sendEncoding.GetBytes(data)));
+                WebUtility.UrlEncode(Convert.ToBase64String(sendEncoding.GetBytes(product))),
+                WebUtility.UrlEncode(Convert.ToBase64String(sendEncoding.GetBytes(subject))),
+                WebUtility.UrlEncode(Convert.ToBase64String(sendEncoding.GetBytes(message))),
+                WebUtility.UrlEncode(Convert.ToBase64String(sendEncoding.GetBytes(channel))),
+                WebUtility.UrlEncode(Convert.ToBase64String(sendEncoding.GetBytes(mail))),
+                WebUtility.UrlEncode(Convert.ToBase64String(sendEncoding.GetBytes(data))));
             // ContentLength must equal the number of bytes written below, or the request fails.
             var dataBytes = sendEncoding.GetBytes(postData);
 

@@ -24,12 +24,12 @@ namespace Alrivel.Jade.Pebbles.Tests
         }
 
         /// <summary>
-        /// The values are Base64 without URL encoding, so the body is split by hand.
+        /// The values are Base64, URL-encoded as a form server reads them.
         /// </summary>
         private static string Decode(string body, string name)
         {
             Dictionary<string, string> fields = body.Split('&').ToDictionary(x => x.Substring(0, x.IndexOf('=')), x => x.Substring(x.IndexOf('=') + 1));
-            return Encoding.UTF8.GetString(Convert.FromBase64String(fields[name]));
+            return Encoding.UTF8.GetString(Convert.FromBase64String(WebUtility.UrlDecode(fields[name])));
         }
 
         [Fact]
