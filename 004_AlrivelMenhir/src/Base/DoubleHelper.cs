@@ -26,7 +26,7 @@ namespace Alrivel.Menhir.Base
 
         /// <summary>
         /// Under de-CH and fr-CH, commas become dots; then the current culture's group separator is
-        /// removed, e.g. "1'234.5" becomes "1234.5".
+        /// removed unless it is the invariant decimal point, e.g. "1'234.5" becomes "1234.5".
         /// </summary>
         private static string Prepare(string value)
         {
@@ -36,7 +36,7 @@ namespace Alrivel.Menhir.Base
                 value = value.Replace(',', '.');
             }
             var groupSeparator = CultureInfo.CurrentCulture.NumberFormat.NumberGroupSeparator;
-            if (value.Contains(groupSeparator))
+            if (groupSeparator != CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator && value.Contains(groupSeparator))
             {
                 value = value.Replace(groupSeparator, string.Empty);
             }
