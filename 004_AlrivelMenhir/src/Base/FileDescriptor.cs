@@ -83,7 +83,7 @@ namespace Alrivel.Menhir.Base
             CreationTime = startOfWinEpoch.AddTicks(reader.ReadInt64());
             LastAccessTime = startOfWinEpoch.AddTicks(reader.ReadInt64());
             LastWriteTime = startOfWinEpoch.AddTicks(reader.ReadInt64());
-            FileSize = reader.ReadInt64();
+            FileSize = ((long)reader.ReadUInt32() << 32) | reader.ReadUInt32();
 
             // The name field always occupies MaxPath characters, so it is read last and consumed
             // in full even when the name is shorter.
