@@ -47,6 +47,7 @@ namespace Alrivel.Menhir.Base
                 return;
             propertyChanged(this, new PropertyChangedEventArgs("Status"));
             propertyChanged(this, new PropertyChangedEventArgs("IsCompleted"));
+            propertyChanged(this, new PropertyChangedEventArgs("Result"));
         }
     }
 }
