@@ -107,17 +107,25 @@ namespace Alrivel.Menhir.Base
                 successfulSet = true;
             }
             // Properties function on convertible objects
-            else if (prop.PropertyType.IsSubclassOf(typeof(IConvertible)) && valueToSet is IConvertible)
+            else if (typeof(IConvertible).IsAssignableFrom(prop.PropertyType) && valueToSet is IConvertible)
             {
                 // Obviously the property can't be set using either string or the object, so
                 // we need to run some conversion code and test for 'booliness'.
                 var converter = new TypeConverter();
 
                 // Can we go from string to prop type? Or goodness forbid, the value type to prop type?
-                if (converter.CanConvertFrom(valueToSet.GetType()) && converter.CanConvertTo(prop.PropertyType))
+                if (Type.GetTypeCode(prop.PropertyType) != TypeCode.Object)
                 {
                     // Go ahead and change the types
-                    object propVal = Convert.ChangeType(valueToSet, prop.PropertyType);
+                    object propVal;
+                    try
+                    {
+                        propVal = Convert.ChangeType(valueToSet, prop.PropertyType);
+                    }
+                    catch (Exception ex) when (ex is InvalidCastException || ex is FormatException || ex is OverflowException)
+                    {
+                        return false;
+                    }
 
                     // Finally - Success!
                     prop.SetValue(target, propVal, null);
