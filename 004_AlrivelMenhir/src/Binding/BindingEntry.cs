@@ -184,7 +184,7 @@ namespace Alrivel.Menhir.Binding {
                         bipcS.PropertyChanged -= Source_PropertyChanged;
                     else if(Source is INotifyPropertyChanged inpcS)
                         inpcS.PropertyChanged -= Source_PropertyChanged;
-                    else if (_commonSourceEvent != null) {
+                    if (_commonSourceEvent != null) {
                         foreach(KeyValuePair<EventInfo, Delegate> pair in _commonSourceEvent) {
                             pair.Key.RemoveEventHandler(Source, pair.Value);
                         }
@@ -195,7 +195,7 @@ namespace Alrivel.Menhir.Binding {
                         bipcT.PropertyChanged -= Target_PropertyChanged;
                     else if(Target is INotifyPropertyChanged inpcT)
                         inpcT.PropertyChanged -= Target_PropertyChanged;
-                    else if (_commonTargetEvent != null) {
+                    if (_commonTargetEvent != null) {
                         foreach(KeyValuePair<EventInfo, Delegate> pair in _commonTargetEvent) {
                             pair.Key.RemoveEventHandler(Target, pair.Value);
                         }
@@ -336,6 +336,10 @@ namespace Alrivel.Menhir.Binding {
                 // currently do nothing ignore
                 TraceLog.IgnoreException(e);
                 // Raised when the context's thread is gone. Other exceptions reach the caller.
+                result = TransferResult.ShouldRemove;
+            } catch(TargetInvocationException e) when (e.InnerException is ObjectDisposedException) {
+                // currently do nothing ignore
+                TraceLog.IgnoreException(e);
                 result = TransferResult.ShouldRemove;
             }
             return result;
