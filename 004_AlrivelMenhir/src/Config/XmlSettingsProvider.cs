@@ -164,6 +164,10 @@ namespace Alrivel.Menhir.Config
             // section under company and application.
             string region = context["SettingsKey"].ToString()!;
             XmlElement application = GetApplicationElement(doc);
+            if (string.IsNullOrEmpty(region))
+            {
+                return application;
+            }
             if (application[region] == null)
             {
                 application.AppendChild(doc.CreateElement(region));
