@@ -23,7 +23,7 @@ namespace Alrivel.Menhir
             Data.Add("RootExceptionStackTrace", ex.StackTrace);
             Data.Add("RootExceptionContent", ExceptionHelper.BuildMessage(ex));
             // Keys already present, including the five root keys, are skipped. A null value in
-            // ex.Data throws on ToString.
+            // ex.Data is copied as null.
             if (ex.Data != null && ex.Data.Count > 0)
             {
                 var dicEnum = ex.Data.GetEnumerator();
@@ -31,7 +31,7 @@ namespace Alrivel.Menhir
                 {
                     if (!Data.Contains(dicEnum.Key))
                     {
-                        Data.Add(dicEnum.Key, dicEnum.Value.ToString());
+                        Data.Add(dicEnum.Key, dicEnum.Value?.ToString());
                     }
                 }
             }
