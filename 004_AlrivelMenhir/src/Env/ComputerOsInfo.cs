@@ -37,14 +37,14 @@ namespace Alrivel.Menhir.Env
 		}
 
 		/// <summary>
-		/// True only when the token's owner SID equals its user SID.
+		/// True only when the token's owner SID differs from its user SID.
 		/// </summary>
 		public static bool IsElevatedUser
 		{
 			get
 			{
 				var identity = WindowsIdentity.GetCurrent();
-				return identity.Owner == identity.User;
+				return identity.Owner != identity.User;
 			}
 		}
 
