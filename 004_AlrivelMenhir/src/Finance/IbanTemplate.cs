@@ -155,7 +155,7 @@ namespace Alrivel.Menhir.Finance
                     Length = 16,
                     BankNumberPosition = 4,
                     BankNumberLength = 3,
-                    AccountNumberPosition = 8,
+                    AccountNumberPosition = 7,
                     AccountNumberLength = 9
                 }
             },
@@ -222,7 +222,7 @@ namespace Alrivel.Menhir.Finance
                     BankNumberPosition = 4,
                     BankNumberLength = 4,
                     AccountNumberPosition = 14,
-                    AccountNumberLength = 10
+                    AccountNumberLength = 8
                 }
             },
             {
@@ -244,7 +244,7 @@ namespace Alrivel.Menhir.Finance
                     BankNumberPosition = 4,
                     BankNumberLength = 4,
                     AccountNumberPosition = 8,
-                    AccountNumberLength = 12
+                    AccountNumberLength = 13
                 }
             },
             {
@@ -276,8 +276,8 @@ namespace Alrivel.Menhir.Finance
                     Length = 31,
                     BankNumberPosition = 4,
                     BankNumberLength = 4,
-                    AccountNumberPosition = 14,
-                    AccountNumberLength = 17
+                    AccountNumberPosition = 13,
+                    AccountNumberLength = 18
                 }
             },
             {
@@ -310,7 +310,7 @@ namespace Alrivel.Menhir.Finance
                     BankNumberPosition = 4,
                     BankNumberLength = 4,
                     AccountNumberPosition = 8,
-                    AccountNumberLength = 8
+                    AccountNumberLength = 7
                 }
             },
             {
