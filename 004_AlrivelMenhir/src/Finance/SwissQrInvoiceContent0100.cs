@@ -164,14 +164,14 @@ public class SwissQrInvoiceContent0100 : ISwissQrInvoiceContent // 0100
             yield return $"Due date must be greater than {DateTime.MinValue}";
         }
 
-        // The ultimate creditor is optional and is checked only when present.
-        if (UltmtCdtr != null)
+        // The ultimate debtor is optional and is checked only when present.
+        if (UltmtDbtr != null)
         {
-            if (!UltmtCdtr.IsValid())
+            if (!UltmtDbtr.IsValid())
             {
                 yield return "Debitor address is invalid.";
 
-                foreach (var error in UltmtCdtr.GetErrors())  // Return extra errors from the address
+                foreach (var error in UltmtDbtr.GetErrors())  // Return extra errors from the address
                 {
                     yield return error;
                 }
@@ -303,7 +303,7 @@ public class SwissQrInvoiceContent0100 : ISwissQrInvoiceContent // 0100
         {
             // Throws FormatException on text that is not a number; an empty line leaves Amt as it
             // was.
-            Amt = decimal.Parse(lines[16]);
+            Amt = decimal.Parse(lines[16], System.Globalization.CultureInfo.InvariantCulture);
         }
 
         // CH21
