@@ -148,7 +148,7 @@ public class SwissQrInvoiceContent0200 : ISwissQrInvoiceContent // 0200
         {
             yield return "Iban is empty.";
         }
-        else if (Iban.Length > IbanLength)
+        else if (Iban.Replace(" ", string.Empty).Length > IbanLength)
         {
             yield return $"Iban is longer than {IbanLength}";
         }
@@ -177,13 +177,13 @@ public class SwissQrInvoiceContent0200 : ISwissQrInvoiceContent // 0200
             yield return $"Currency must be CHF or EUR.";
         }
 
-        if (UltmtCdtr != null)
+        if (UltmtDbtr != null)
         {
-            if (!UltmtCdtr.IsValid())
+            if (!UltmtDbtr.IsValid())
             {
                 yield return "Debitor address is invalid.";
 
-                foreach (var error in UltmtCdtr.GetErrors())  // Return extra errors from the address
+                foreach (var error in UltmtDbtr.GetErrors())  // Return extra errors from the address
                 {
                     yield return error;
                 }
@@ -307,7 +307,7 @@ public class SwissQrInvoiceContent0200 : ISwissQrInvoiceContent // 0200
         if (!string.IsNullOrEmpty(lines[18]))
         {
             // Throws FormatException on non-numeric text.
-            Amt = decimal.Parse(lines[18]);
+            Amt = decimal.Parse(lines[18], System.Globalization.CultureInfo.InvariantCulture);
         }
 
         // CH21
