@@ -31,9 +31,9 @@ namespace Alrivel.Menhir.Formats
         public override UInt16 Calculate(string str)
         {
             var total = CalculateMultipliers(str, _multipliers).Sum();
-            // The weights are powers of two, from 256 down to 2; the remainder modulo 11 is the
-            // check value.
-            return (UInt16)(total % Modulo);
+            // The weights are powers of two, from 256 down to 2; the remainder modulo 11, taken
+            // modulo 10, is the check value.
+            return (UInt16)((total % Modulo) % 10);
         }
     }
 }
