@@ -33,7 +33,7 @@ namespace Alrivel.Menhir.Formats
             var total = CalculateMultipliers(str, _multipliers).Sum(x => x.GetDigitSum());
             // Each weighted digit is reduced to its digit sum, so a doubled 7 (14) counts as 5
             // before the total is taken modulo 10.
-            return (UInt16)(Modulo - (total % Modulo));
+            return (UInt16)((Modulo - (total % Modulo)) % Modulo);
         }
     }
 }
