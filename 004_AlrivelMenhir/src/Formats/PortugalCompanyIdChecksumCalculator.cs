@@ -29,8 +29,9 @@ namespace Alrivel.Menhir.Formats
         {
             str = Clean(str);
             var total = CalculateMultipliers(str, _multipliers).Sum();
-            // A total divisible by 11 gives 11, which no single digit matches.
-            return (UInt16)(Modulo - (total % Modulo));
+            // A remainder of 0 or 1 gives a check digit of 0.
+            var check = Modulo - (total % Modulo);
+            return (UInt16)(check >= 10 ? 0 : check);
         }
     }
 }
