@@ -68,7 +68,7 @@ namespace Menhir.Tests
             });
             block.Blocks.Add(taf.CreateComment("checked"));
 
-            Assert.Equal("{Bk AccId=1020 Date=24.12.2024 Text=\"Rent \"\"Dec\"\"\" Done=1\r\n  // checked}".Replace("\r\n", Environment.NewLine), block.ToText("  "));
+            Assert.Equal("{Bk AccId=1020 Date=24.12.2024 Text=\"Rent \"\"Dec\"\"\" Done=1\r\n  // checked\r\n}".Replace("\r\n", Environment.NewLine), block.ToText("  "));
             Assert.Equal("{Sys FmtD=dd.MM.yyyy}", taf.SysBlock.ToText(""));
         }
 

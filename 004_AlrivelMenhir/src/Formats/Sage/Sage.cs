@@ -190,6 +190,10 @@ namespace Alrivel.Menhir.Formats.Sage
                 result.Append(' ');
                 result.Append(CommentEnd);
             }
+            else
+            {
+                result.AppendLine();
+            }
             return result.ToString();
         }
     }
