@@ -33,8 +33,8 @@ namespace Alrivel.Menhir.Formats
         {
             var total = CalculateMultipliers(str, _multipliers).Sum(x => x.GetDigitSum());
             // The weighted digits are reduced to digit sums, as for Italy; a total divisible by 10
-            // gives 10, which no single digit matches.
-            return (UInt16)(Modulo - (total % Modulo));
+            // gives 0.
+            return (UInt16)((Modulo - (total % Modulo)) % Modulo);
         }
     }
 }
