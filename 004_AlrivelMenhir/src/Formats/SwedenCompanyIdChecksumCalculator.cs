@@ -35,7 +35,7 @@ namespace Alrivel.Menhir.Formats
             // Only the nine digits after the country code are weighted; a cleaned string shorter
             // than eleven characters throws.
             var total = CalculateMultipliers(str.Substring(2, 9), _multipliers).Sum(x => x.GetDigitSum());
-            return (UInt16)(Modulo - (total % Modulo));
+            return (UInt16)((Modulo - (total % Modulo)) % Modulo);
         }
     }
 }
