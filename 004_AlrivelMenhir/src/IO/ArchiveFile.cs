@@ -166,6 +166,9 @@ namespace Alrivel.Menhir.IO
 				if (sourceEntry.Name != entry.Name && sourceEntry.Name.StartsWith(entry.Name))
 				{
 					string targetPath = Path.Combine(target, sourceEntry.Name.Substring(entry.Name.Length).Replace('/', '\\'));
+					string targetRoot = Path.GetFullPath(target).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+					if (!Path.GetFullPath(targetPath).StartsWith(targetRoot, StringComparison.OrdinalIgnoreCase))
+						throw new Exception(string.Format("Entry {0} lies outside the target directory.", sourceEntry.Name));
 					if (sourceEntry.IsDirectory)
 					{
 						IOHelper.EnsureDirectoryExists(targetPath);
