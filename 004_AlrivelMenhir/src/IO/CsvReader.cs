@@ -294,12 +294,14 @@ namespace Alrivel.Menhir.IO
             bool isNeedBraket = false;
 
             string value = string.Empty;
+            char previous = '\0';
             foreach (var c in data)
             {
-                // Bracket characters are dropped and only toggle quoting. A doubled bracket
-                // toggles twice, so "a""b" reads as ab.
+                // Bracket characters toggle quoting and are dropped, except that a doubled bracket
+                // inside a bracketed field stands for one bracket, so "a""b" reads as a"b.
                 if (c == Braket)
                 {
+                    if (!isNeedBraket && previous == Braket) value += c;
                     if (isNeedBraket) isNeedBraket = false;
                     else isNeedBraket = true;
                 }
@@ -312,6 +314,7 @@ namespace Alrivel.Menhir.IO
                 {
                     value += c;
                 }
+                previous = c;
             }
             // The last field is added after the loop. A line that ends with a separator therefore
             // yields an extra empty element: "a;b;" gives three.

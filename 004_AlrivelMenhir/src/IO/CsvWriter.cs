@@ -337,10 +337,11 @@ namespace Alrivel.Menhir.IO
                 }
                 if (_useTrim) value = value.Trim();
                 if (_maxLength > 0 && value.Length > _maxLength) value = value.Substring(0, _maxLength);
-                // Only values that contain the separator are wrapped in the bracket character;
-                // with the defaults, a;b is written as "a;b".
-                if (value.Contains(_separator.ToString()))
-                    stb.AppendFormat("{0}{1}{0}{2}", _braket, value, _separator);
+                // Only values that contain the separator, the bracket character or a line break are
+                // wrapped in the bracket character, with the bracket doubled; with the defaults,
+                // a;b is written as "a;b".
+                if (value.IndexOfAny(new char[] { _separator, _braket, '\r', '\n' }) >= 0)
+                    stb.AppendFormat("{0}{1}{0}{2}", _braket, value.Replace(_braket.ToString(), new string(_braket, 2)), _separator);
                 else
                     stb.AppendFormat("{0}{1}", value, _separator);
                 col++;
