@@ -75,7 +75,7 @@ namespace Alrivel.Menhir.IO
 		}
 		public bool Contains(string entryName)
 		{
-			return _sourceFile.Entries.Any(x => x.Name == entryName);
+			return _sourceFile.Entries.Any(x => x.FullName == entryName.Replace('\\', '/'));
 		}
 		public static void ExtractAll(string archivePath, string target)
 		{
@@ -109,14 +109,17 @@ namespace Alrivel.Menhir.IO
 		}
 		protected void ExtractFile(ZipArchiveEntry entry, string target)
 		{
+			// Raised once per file, before its contents are copied.
+			if (!OnProgress(new ArchiveProgressCancelEventArgs(target)))
+			{
+				return;
+			}
 			// The parent folder is created and any existing target is removed before File.Create
 			// writes it.
 			IOManager.EnsureDirectoryExists(Path.GetDirectoryName(target));
 			IOManager.ForceDelete(target, false);
 			using (Stream archiveStream = entry.Open())
 			{
-				// Raised once per file, before its contents are copied.
-				OnProgress(new ArchiveProgressCancelEventArgs(target));
 				using (FileStream targetStream = File.Create(target))
 				{
 					if (archiveStream.CanRead && targetStream.CanWrite)
@@ -143,17 +146,17 @@ namespace Alrivel.Menhir.IO
 		}
 		private bool IsDirectoryEntry(ZipArchiveEntry entry)
 		{
-			return entry.Name.EndsWith("\\");
+			return entry.FullName.EndsWith("/") || entry.FullName.EndsWith("\\");
 		}
 		protected void ExtractDirectory(ZipArchiveEntry entry, string target)
 		{
 			foreach (ZipArchiveEntry childEntry in _sourceFile.Entries)
 			{
-				if (childEntry.Name != entry.Name && childEntry.Name.StartsWith(entry.Name))
+				if (childEntry.FullName != entry.FullName && childEntry.FullName.StartsWith(entry.FullName))
 				{
 					// The parent entry's name is removed from the child name, giving a path
 					// relative to the target folder.
-					string childTarget = Path.Combine(target, childEntry.Name.Replace(entry.Name, string.Empty).Replace('/', '\\'));
+					string childTarget = Path.Combine(target, childEntry.FullName.Substring(entry.FullName.Length).Replace('/', '\\'));
 					// Stops with an error when a resolved child path lies outside the target, for
 					// example a name containing "..".
 					if (!IsInsideFolder(target, childTarget))
@@ -203,22 +206,25 @@ namespace Alrivel.Menhir.IO
 		}
 		protected void AddFile(string path, string entryName)
 		{
-			OnProgress(new ArchiveProgressCancelEventArgs(path));
+			if (!OnProgress(new ArchiveProgressCancelEventArgs(path)))
+			{
+				return;
+			}
 			_sourceFile.CreateEntryFromFile(path, entryName);
 		}
 		protected void AddDirectory(string path, string entryName)
 		{
 			foreach (string childFile in Directory.GetFiles(path))
 			{
-				// Path.Combine joins nested entry names with backslashes.
-				string childEntryName = Path.Combine(entryName, Path.GetFileName(childFile));
+				// Path.Combine joins nested entry names with backslashes, which are turned into forward slashes.
+				string childEntryName = Path.Combine(entryName, Path.GetFileName(childFile)).Replace('\\', '/');
 				AddFile(childFile, childEntryName);
 			}
 			foreach (string childDirectory in Directory.GetDirectories(path))
 			{
-				string childEntryName = Path.Combine(entryName, Path.GetFileName(childDirectory));
+				string childEntryName = Path.Combine(entryName, Path.GetFileName(childDirectory)).Replace('\\', '/');
 				// Each subfolder gets its own entry, so empty folders are kept too.
-				_sourceFile.CreateEntry(childEntryName);
+				_sourceFile.CreateEntry(childEntryName + "/");
 				AddDirectory(childDirectory, childEntryName);
 			}
 		}
