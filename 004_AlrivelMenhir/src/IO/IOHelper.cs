@@ -352,6 +352,7 @@ namespace Alrivel.Menhir.IO
 
       if (isAccess)
       {
+        if (fileRule.AccessControlType == AccessControlType.Deny && (fileRule.FileSystemRights & rights) != 0) return false;
         bool isMatchRights = (fileRule.FileSystemRights & rights) == rights;
         if (isMatchRights)
         {
