@@ -190,10 +190,10 @@ namespace Alrivel.Menhir.IO {
                 // 20   A 32-bit, unsigned integer that contains the flags that specify
                 //      the presence of optional structures.
                 fs.Seek(20, SeekOrigin.Begin);
-                // The IsUnicode flag at header offset 20 chooses the reader encoding; with the
-                // flag clear, the system ANSI code page is used.
+                // LinkInfo strings are stored in the system ANSI code page whether or not the
+                // IsUnicode flag at header offset 20 is set.
                 if ((reader.ReadUInt32() & HeaderFlags_IsUnicode) == HeaderFlags_IsUnicode) {
-                    return IOManager.Latin1Encoding;
+                    return Encoding.Default;
                 }
             }
             return Encoding.Default;
@@ -284,12 +284,13 @@ namespace Alrivel.Menhir.IO {
                 //      excluding the ItemIDListSize field.
                 fs.Seek(0x4C, SeekOrigin.Begin);
                 // The item ID list is skipped by its own size, leaving the stream at the start of
-                // LinkInfo. This code assumes LinkInfo follows, even when the HasLinkInfo flag is
-                // clear.
+                // LinkInfo. When the HasLinkInfo flag is clear, no target path is returned.
                 if ((headerFlags & HeaderFlags_HasLinkTargetIDList) == HeaderFlags_HasLinkTargetIDList) {
                     uint itemIdListSize = reader.ReadUInt16();
                     fs.Seek(itemIdListSize, SeekOrigin.Current);
                 }
+                if ((headerFlags & HeaderFlags_HasLinkInfo) != HeaderFlags_HasLinkInfo)
+                    return null;
 
                 // FileLocationInfo
                 // [FileLocationInfo] S_FILE_LOCATION_INFO(variable)
