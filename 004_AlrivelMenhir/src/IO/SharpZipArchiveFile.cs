@@ -5,6 +5,7 @@ using System.Security.Permissions;
 using System.Security;
 using System.Security.AccessControl;
 using System.Collections;
+using System.Text.RegularExpressions;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
 
@@ -104,12 +105,12 @@ namespace Alrivel.Menhir.IO
         public static void Create(string directoryOrFile, string target)
         {
             string fileFilter = null;
-            // A path that is not a directory is treated as one file: its folder is zipped with the
-            // file name as filter. For example, "C:\data\log.txt" gives folder "C:\data" and
-            // filter "log.txt".
+            // A path that is not a directory is treated as one file: its folder is zipped with a
+            // filter that matches only that file's full path. For example, "C:\data\log.txt" gives
+            // folder "C:\data" and a filter for exactly "C:\data\log.txt".
             if (!Directory.Exists(directoryOrFile))
             {
-                fileFilter = Path.GetFileName(directoryOrFile);
+                fileFilter = "^" + Regex.Escape(Path.GetFullPath(directoryOrFile)).Replace(";", "\\;") + "$";
                 directoryOrFile = Path.GetDirectoryName(directoryOrFile);
             }
             Create(directoryOrFile, null, fileFilter, target);
@@ -208,6 +209,11 @@ namespace Alrivel.Menhir.IO
                 if (e.Name != entry.Name && e.Name.StartsWith(entry.Name))
                 {
                     string t = Path.Combine(target, e.Name.Substring(entry.Name.Length).Replace('/', '\\'));
+                    string fullTarget = Path.GetFullPath(target).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+                    if (!Path.GetFullPath(t).StartsWith(fullTarget, StringComparison.OrdinalIgnoreCase))
+                    {
+                        continue;
+                    }
 
                     if (e.IsDirectory)
                     {
