@@ -225,9 +225,8 @@ namespace Alrivel.Menhir.Log {
 		/// <para>Specifies the data to output.</para>
 		/// </param>
 		public override void WriteLine(object data) {
-			// data must not be null, since ToString is called on it directly; the other object
-			// overloads share this rule.
-			WriteLine(data.ToString());
+			if (data != null)
+				WriteLine(data.ToString());
 		}
 
 		/// <summary>
@@ -243,7 +242,8 @@ namespace Alrivel.Menhir.Log {
 		/// <para>Specifies the category to output.</para>
 		/// </param>
 		public override void WriteLine(object data, string category) {
-			WriteLine(data.ToString(), category);
+			if (data != null)
+				WriteLine(data.ToString(), category);
 		}
 
 		/// <summary>
@@ -255,7 +255,8 @@ namespace Alrivel.Menhir.Log {
 		/// <para>Specifies the data to output.</para>
 		/// </param>
 		public override void Write(object data) {
-			Write(data.ToString());
+			if (data != null)
+				Write(data.ToString());
 		}
 
 		/// <summary>
@@ -271,7 +272,8 @@ namespace Alrivel.Menhir.Log {
 		/// <para>Specifies the category to output.</para>
 		/// </param>
 		public override void Write(object data, string category) {
-			Write(data.ToString(), category);
+			if (data != null)
+				Write(data.ToString(), category);
 		}
 
 		/// <summary>

@@ -14,7 +14,7 @@ namespace Alrivel.Menhir.Log
     {
         // Fields
 
-        public int MaxEventLogTextLength = 32766;
+        public int MaxEventLogTextLength = 31839;
 
 
         // Initializes
@@ -117,7 +117,7 @@ namespace Alrivel.Menhir.Log
         /// <param name="data">String.<br />文字列。</param>
         public override void Write(object data)
         {
-            if (!IgnoreWriteCalls)
+            if (!IgnoreWriteCalls && data != null)
                 Write(data.ToString());
         }
 
@@ -140,7 +140,7 @@ namespace Alrivel.Menhir.Log
         /// <param name="category">Category.<br />カテゴリ。</param>
         public override void Write(object data, string category)
         {
-            if (!IgnoreWriteCalls)
+            if (!IgnoreWriteCalls && data != null)
                 Write(data.ToString(), category);
         }
 
@@ -172,7 +172,8 @@ namespace Alrivel.Menhir.Log
         {
             // WriteLine overloads do not check IgnoreWriteCalls, so Trace.WriteLine output always
             // gets through.
-            WriteLine(data.ToString());
+            if (data != null)
+                WriteLine(data.ToString());
         }
 
         /// <summary>
@@ -193,7 +194,8 @@ namespace Alrivel.Menhir.Log
         /// <param name="category">Category.<br />カテゴリ。</param>
         public override void WriteLine(object data, string category)
         {
-            WriteLine(data.ToString(), category);
+            if (data != null)
+                WriteLine(data.ToString(), category);
         }
 
         /// <summary>

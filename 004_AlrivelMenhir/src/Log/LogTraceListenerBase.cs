@@ -283,8 +283,8 @@ namespace Alrivel.Menhir.Log {
 		/// <para>Specifies the data to be archived.</para>
 		/// </param>
 		public override void Write(object data) {
-			// data must not be null, since ToString is called on it directly.
-			Write(data.ToString());
+			if (data != null)
+				Write(data.ToString());
 		}
 
 		/// <summary>
@@ -314,7 +314,8 @@ namespace Alrivel.Menhir.Log {
 		/// <para>Specifies the corresponding category.</para>
 		/// </param>
 		public override void Write(object data, string category) {
-			Write(data.ToString(), category);
+			if (data != null)
+				Write(data.ToString(), category);
 		}
 
 		/// <summary>
@@ -344,7 +345,8 @@ namespace Alrivel.Menhir.Log {
 		/// <para>Specifies the data to be archived.</para>
 		/// </param>
 		public override void WriteLine(object data) {
-			WriteLine(data.ToString());
+			if (data != null)
+				WriteLine(data.ToString());
 		}
 
 		/// <summary>
@@ -372,7 +374,8 @@ namespace Alrivel.Menhir.Log {
 		/// <para>Specifies the corresponding category.</para>
 		/// </param>
 		public override void WriteLine(object data, string category) {
-			WriteLine(data.ToString(), category);
+			if (data != null)
+				WriteLine(data.ToString(), category);
 		}
 
 		/// <summary>
