@@ -87,7 +87,11 @@ namespace Alrivel.Menhir.Log {
 			string message = this.AppendDateTime ? string.Format("{0:dd.MM.yyyy HH:mm:ss} : {1}", DateTime.Now, e.Message) : e.Message;
 
 			// Informieren falls bewusst
-			foreach (Action<string> informer in this._informers) {
+			Action<string>[] informers;
+			lock (_padlock) {
+				informers = this._informers.ToArray();
+			}
+			foreach (Action<string> informer in informers) {
 				// Informers run on the tracing thread before the message is stored, and outside
 				// the lock.
 				informer?.Invoke(message);
