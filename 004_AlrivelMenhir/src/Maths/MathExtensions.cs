@@ -305,7 +305,7 @@ namespace Alrivel.Menhir.Maths {
 			// b must not be zero: the remainder is taken before any check and throws
 			// DivideByZeroException.
 			if ((a % b) == 0) {
-				rest = a;
+				rest = b;
 			}
 			else {
 				long newX, newY;
@@ -348,7 +348,7 @@ namespace Alrivel.Menhir.Maths {
 			// The remainder is taken before any check; the steps mirror the long overload one for
 			// one.
 			if ((a % b) == (Int1024)0) {
-				rest = a;
+				rest = b;
 			}
 			else {
 				Int1024 newX, newY;
@@ -736,7 +736,7 @@ namespace Alrivel.Menhir.Maths {
 				return double.PositiveInfinity;
 			}
 			double percent = ((Math.Abs(value - compareValue) / value) * 100d);
-			return Math.Abs(100d - percent);
+			return Math.Abs(percent);
 		}
 
 		/// <summary>
