@@ -28,7 +28,7 @@ namespace Alrivel.Menhir.Net
 
             // Both values are Base64 encoded with the given encoding, so any text fits into the
             // form fields. For example, "ab" in UTF-8 becomes "YWI=".
-            var postData = string.Format("product={0}&data={1}", Convert.ToBase64String(sendEncoding.GetBytes(product)), Convert.ToBase64String(sendEncoding.GetBytes(data)));
+            var postData = string.Format("product={0}&data={1}", WebUtility.UrlEncode(Convert.ToBase64String(sendEncoding.GetBytes(product))), WebUtility.UrlEncode(Convert.ToBase64String(sendEncoding.GetBytes(data))));
             var byteArray = sendEncoding.GetBytes(postData);
             
             var request = (HttpWebRequest)WebRequest.Create(sendWebAddress);
