@@ -107,13 +107,39 @@ namespace Alrivel.Menhir.Net
 			return XmlReader.Create(uri, settings);
 		}
 
+		private static XmlReader CreateFeedReader(string uri, IWebProxy proxy)
+		{
+			XmlReaderSettings settings = new XmlReaderSettings();
+			settings.IgnoreComments = true;
+			XmlUrlResolver resolver = new XmlUrlResolver();
+			resolver.Proxy = proxy;
+			settings.XmlResolver = resolver;
+			return XmlReader.Create(uri, settings);
+		}
+
+		private static bool IsEntityName(string code)
+		{
+			if (code.Length == 0)
+			{
+				return false;
+			}
+			foreach (char c in code)
+			{
+				if (!char.IsLetterOrDigit(c))
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
 		protected XmlDocument LoadXmlFromFeed()
 		{
 			if (_feedDoc == null)
 			{
 				// Loaded only once; later ReadFeed calls reuse the cached document and do not
 				// fetch the feed again.
-				XmlReader reader = CreateFeedReader(_feed.AbsoluteUri);
+				XmlReader reader = CreateFeedReader(_feed.AbsoluteUri, _proxy);
 				_feedDoc = new XmlDocument();
 				_feedDoc.Load(reader);
 			}
@@ -178,24 +204,38 @@ namespace Alrivel.Menhir.Net
 					string code = data.Substring(i + 1, j - i - 1);
 					string replacement = null;
 
-					if (code[0] == '#')
+					if (code.Length > 1 && code[0] == '#')
 					{
-						// Only decimal numeric references are handled here, so "&#233;" becomes
-						// 'é'; a hex form such as "&#xE9;" makes int.Parse throw.
-						replacement = ((char)int.Parse(code.Substring(1))).ToString();
+						// Decimal and hex numeric references are handled here, so "&#233;" and
+						// "&#xE9;" become 'é'; a malformed number is left as text.
+						int number;
+						if (code[1] == 'x' || code[1] == 'X')
+						{
+							if (int.TryParse(code.Substring(2), NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out number))
+							{
+								replacement = ((char)number).ToString();
+							}
+						}
+						else if (int.TryParse(code.Substring(1), NumberStyles.None, CultureInfo.InvariantCulture, out number))
+						{
+							replacement = ((char)number).ToString();
+						}
 					}
 					else if (CodeTable.ContainsKey(code))
 					{
 						replacement = CodeTable[code].ToString();
 					}
-					else
+					else if (IsEntityName(code))
 					{
 						// An unknown entity name is replaced by its bare name, so "&nbsp;" becomes
 						// "nbsp".
 						replacement = code;
 					}
 
-					data = data.Replace("&" + code + ";", replacement);
+					if (replacement != null)
+					{
+						data = data.Replace("&" + code + ";", replacement);
+					}
 				}
 			}
 
