@@ -96,7 +96,7 @@ namespace Alrivel.Menhir.Net
             {
                 if (_contentTransferEncoding == ContentTransferEncoding.QuotedPrintable)
                 {
-                    return QuotedPrintableConverter.Decode(_rawData.ToString(), null);
+                    return QuotedPrintableConverter.Decode(_rawData.ToString(), _contentEncoding);
                 }
                 if (_contentTransferEncoding == ContentTransferEncoding.Base64)
                 {
