@@ -107,7 +107,7 @@ namespace Alrivel.Menhir.Net
             _recordVersion = record.Version;
 
             long totalReceived = 0;
-            int bytesReceived = Socket.Receive(buffer);
+            int bytesReceived = Socket.Receive(buffer, 0, (int)Math.Min(buffer.Length, record.Length - totalReceived), SocketFlags.None);
             result.AddRange(buffer.Take(bytesReceived));
             totalReceived += bytesReceived;
             _lastCall = DateTime.Now;
@@ -115,7 +115,7 @@ namespace Alrivel.Menhir.Net
             ulong receivedLessThanThresholdCounter = 0;
             while (totalReceived < record.Length)
             {
-                bytesReceived = Socket.Receive(buffer);
+                bytesReceived = Socket.Receive(buffer, 0, (int)Math.Min(buffer.Length, record.Length - totalReceived), SocketFlags.None);
                 if (bytesReceived == 0)
                 {
                     throw new Exception($"Tcp server: Received zero bytes form '{Socket.RemoteEndPoint}'. This conflics the record -> {record.ToDisplay()}");
