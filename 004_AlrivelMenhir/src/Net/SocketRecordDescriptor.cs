@@ -72,10 +72,15 @@ namespace Alrivel.Menhir.Net
         public void Receive(Socket socket)
         {
             var buffer = new byte[StructureLength];
-            var bytesReceived = socket.Receive(buffer, 0, buffer.Length, SocketFlags.None);
-            if (bytesReceived == 0)
+            var totalReceived = 0;
+            while (totalReceived < buffer.Length)
             {
-                throw new Exception("Received zero data");
+                var bytesReceived = socket.Receive(buffer, totalReceived, buffer.Length - totalReceived, SocketFlags.None);
+                if (bytesReceived == 0)
+                {
+                    throw new Exception("Received zero data");
+                }
+                totalReceived += bytesReceived;
             }
             Set(buffer);
         }
