@@ -275,23 +275,23 @@ namespace Alrivel.Menhir.Net
         /// If the pattern does not start (or end) with the wildcard character '*',
         /// then the matched string should be start (or end) exactly with the pattern.<br/>
         /// Characters like '\', '^', '$' and '.' are escaped,
-        /// and then the wildcard character '*' is replaced with "(.)",
+        /// and then the wildcard character '*' is replaced with "(.*)",
         /// and then wraps the pattern string with "^" at the beginning (unless the pattern starts with '*')
         /// and with "$" at the ending (unless the pattern ends with '*').<br/>
-        /// For example, the resulting regex pattern strings of "*Bullsh*T*" will be "(.)Bullsh(.)T(.)",
-        /// the resulting regex pattern strings of "*Bullsh*T" will be "(.)Bullsh(.)T$",
-        /// the resulting regex pattern strings of "Bullsh*T*" will be "^Bullsh(.)T(.)", and
-        /// the resulting regex pattern strings of "Bullsh*T" will be "^Bullsh(.)T$".
+        /// For example, the resulting regex pattern strings of "*Bullsh*T*" will be "(.*)Bullsh(.*)T(.*)",
+        /// the resulting regex pattern strings of "*Bullsh*T" will be "(.*)Bullsh(.*)T$",
+        /// the resulting regex pattern strings of "Bullsh*T*" will be "^Bullsh(.*)T(.*)", and
+        /// the resulting regex pattern strings of "Bullsh*T" will be "^Bullsh(.*)T$".
         /// </param>
         /// <returns>
         /// The regular expression pattern string.
         /// </returns>
         private static string ConvertToRegexPattern(string pattern)
         {
-            // Escapes the literal text, then turns each escaped star "\*" into "(.)". For example,
-            // "buy*now" becomes "^buy(.)now$" and "*free" becomes "(.)free$". Spaces are escaped
+            // Escapes the literal text, then turns each escaped star "\*" into "(.*)". For example,
+            // "buy*now" becomes "^buy(.*)now$" and "*free" becomes "(.*)free$". Spaces are escaped
             // too: "buy now" becomes "^buy\ now$".
-            string regexPattern = Regex.Escape(pattern).Replace(Regex.Escape("*"), "(.)");
+            string regexPattern = Regex.Escape(pattern).Replace(Regex.Escape("*"), "(.*)");
             if (!pattern.StartsWith('*'))
             {
                 regexPattern = regexPattern.Insert(0, "^");
@@ -315,9 +315,14 @@ namespace Alrivel.Menhir.Net
         /// </returns>
         private static string ConvertToPatternString(Regex regex)
         {
-            // Only used to build the Reason text of a match. For example, "^buy(.)now$" turns back
+            // Only used to build the Reason text of a match. For example, "^buy(.*)now$" turns back
             // into "buy*now".
-            return Regex.Unescape(regex.ToString().TrimStart('^').TrimEnd('$')).Replace($"(.)", "*");
+            string regexString = regex.ToString().TrimStart('^');
+            if (regexString.EndsWith('$'))
+            {
+                regexString = regexString.Substring(0, regexString.Length - 1);
+            }
+            return Regex.Unescape(regexString).Replace($"(.*)", "*");
         }
     }
 }
