@@ -263,6 +263,10 @@ namespace Alrivel.Menhir.Net
             catch (Exception ex)
             {
                 TraceLog.IgnoreException(ex);
+                if (acceptedSocket == null)
+                {
+                    _allDone.Set();
+                }
             }
             finally
             {
