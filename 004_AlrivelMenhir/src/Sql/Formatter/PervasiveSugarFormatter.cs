@@ -48,7 +48,7 @@ namespace Alrivel.Menhir.Sql.Formatter
                         new TypeMappingDefinition(typeof(string),"LONGVARCHAR"),
 
                         new TypeMappingDefinition(typeof(float),"BFLOAT4"),
-                        new TypeMappingDefinition(typeof(float),"BFLOAT8"),
+                        new TypeMappingDefinition(typeof(double),"BFLOAT8"),
                         new TypeMappingDefinition(typeof(float),"FLOAT"),
                         new TypeMappingDefinition(typeof(float),"REAL"),
 
