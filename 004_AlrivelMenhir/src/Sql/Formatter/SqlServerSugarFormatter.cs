@@ -175,7 +175,8 @@ namespace Alrivel.Menhir.Sql.Formatter
             sb.AppendLine("FETCH NEXT FROM db_cursor INTO @name");
             sb.AppendLine("WHILE @@FETCH_STATUS = 0");
             sb.AppendLine("BEGIN");
-            sb.AppendLine("DBCC SHRINKFILE (@name)");
+            sb.AppendFormat("EXEC sp_executesql N'USE [{0}]; DBCC SHRINKFILE (@name)', N'@name VARCHAR(255)', @name", database?.Replace("]", "]]").Replace("'", "''"));
+            sb.AppendLine();
             sb.AppendLine("FETCH NEXT FROM db_cursor INTO @name");
             sb.AppendLine("END");
             sb.AppendLine("CLOSE db_cursor");
