@@ -75,12 +75,8 @@ namespace Alrivel.Menhir.Sql.Query
             {
                 sb.AppendLine();
                 sb.Append("Where ");
-                // Blocks are written one after another with no joining word; any chaining between
-                // blocks must come from the formatter.
-                foreach (var condition in _wheres)
-                {
-                    sb.Append(formatter.FormatConditionBlock(condition));
-                }
+                // Blocks are written one after another, joined by And.
+                sb.Append(string.Join(" And ", _wheres.ConvertAll(condition => formatter.FormatConditionBlock(condition))));
             }
 
             // A single statement is returned; Trim strips the trailing line break when no clause
