@@ -870,10 +870,17 @@ namespace Alrivel.Menhir.Sql.Query
             {
                 sb.AppendLine();
                 sb.Append("Having ");
-                // Having blocks are concatenated with no separator between them; more than one
-                // Having block renders as adjacent text.
+                // Having blocks are joined by And, the same way as the where blocks.
+                var havingAnd = Environment.NewLine + " " + SqlSugarConditionBlock.ChainType.And + " ";
                 foreach (var cond in _havings)
-                    sb.Append(formatter.FormatConditionBlock(cond));
+                {
+                    if (cond.Conditions.Count != 0)
+                    {
+                        sb.Append(formatter.FormatConditionBlock(cond));
+                        sb.Append(havingAnd);
+                    }
+                }
+                sb.Remove(sb.Length - havingAnd.Length, havingAnd.Length);
             }
 
             // Order By
