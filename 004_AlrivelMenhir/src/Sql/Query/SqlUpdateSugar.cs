@@ -158,8 +158,13 @@ namespace Alrivel.Menhir.Sql.Query
             {
                 sb.AppendLine();
                 sb.Append("Where ");
+                var separator = string.Empty;
                 foreach (var wherecondition in _wheres)
+                {
+                    sb.Append(separator);
                     sb.Append(formatter.FormatConditionBlock(wherecondition));
+                    separator = " And ";
+                }
             }
             // Trim removes whitespace at either end.
             return new[] { sb.ToString().Trim() };
