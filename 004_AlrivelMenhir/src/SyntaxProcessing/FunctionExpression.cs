@@ -80,7 +80,7 @@ namespace Alrivel.Menhir.SyntaxProcessing
                 if (current == EndParamTag)
                     parameterStartTag--;
 
-                if (current == EndParamTag && parameterStartTag == 0)
+                if (functionStartTag != -1 && current == EndParamTag && parameterStartTag == 0)
                     functionEndTag = functionStart + 1;
 
                 functionStart++;
