@@ -113,14 +113,14 @@ namespace Alrivel.Menhir.SyntaxProcessing
 		}
 		
 		/// <summary>
-		/// Name must match a SyntaxConditionType value. A missing Condition attribute gives null,
+		/// Name, without its namespace prefix, must match a SyntaxConditionType value. A missing Condition attribute gives null,
 		/// which is what Else needs.
 		/// </summary>
 		public ISyntaxCondition ConvertToCondition()
 		{
 			return new DefaultSyntaxCondition()
 			{
-				Type = EnumHelper.ToEnum<SyntaxConditionType>(Name),
+				Type = EnumHelper.ToEnum<SyntaxConditionType>(Name.Substring(Name.IndexOf(':') + 1)),
 				Condition = Attributes.ContainsKey("Condition") ? Attributes["Condition"] : null
 			};
 		}
