@@ -21,9 +21,9 @@ namespace Alrivel.Menhir.SyntaxProcessing
 		/// </summary>
 		public TextExpression(string value)
 		{
-			// A value of length 1 that is just ' has quotes at both ends, so Substring(1, -1)
-			// throws.
-			if (value != null && value.Length > 0)
+			// A value of length 1 that is just ' is not a pair of quotes, so it is kept as it
+			// is.
+			if (value != null && value.Length > 1)
 			{
 				if (value[0] == '\'' && value[value.Length - 1] == '\'')
 				{
