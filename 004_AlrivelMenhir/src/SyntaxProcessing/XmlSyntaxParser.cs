@@ -186,6 +186,7 @@ namespace Alrivel.Menhir.SyntaxProcessing
 			{
 				throw new Exception("Syntax processor has no current element at the end. Something wrong with the nesting of instruction tags.");
 			}
+			contentBuilder.Append(tagBuilder);
 			
 			if (contentBuilder.Length > 0)
 			{
