@@ -85,14 +85,14 @@ namespace Alrivel.Menhir.Utils
 
         /// <summary>
         /// Listeners run inside the lock. On the delivering thread, registering or unregistering
-        /// changes the list being enumerated; other threads wait until delivery ends. An exception
+        /// does not affect the current delivery; other threads wait until delivery ends. An exception
         /// from one listener stops delivery to the rest.
         /// </summary>
         private object SendMessageInvoker(object[] args)
         {
             lock (_padlock)
             {
-                foreach (var item in _listeners)
+                foreach (var item in _listeners.ToList())
                 {
                     if (item.TryGetTarget(out var target))
                     {
