@@ -16,7 +16,7 @@ namespace Alrivel.Menhir.Base
 
         public static double ParseInvariant(object value)
         {
-            return double.Parse(Prepare(Convert.ToString(value)), NumberStyles.Any, CultureInfo.InvariantCulture);
+            return double.Parse(Prepare(Convert.ToString(value, CultureInfo.InvariantCulture)), NumberStyles.Any, CultureInfo.InvariantCulture);
         }
 
         public static string ToInvariantString(double value)

@@ -13,7 +13,7 @@ public static class ConvertHelper
     {
         // Null maps to 0; any other value is formatted and then parsed back with the invariant
         // parser.
-        return value == null ? 0 : DoubleHelper.ParseInvariant(Convert.ToString(value));
+        return value == null ? 0 : DoubleHelper.ParseInvariant(Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture));
     }
 
     public static string ConvertListToString<T>(List<T> list, char separator, char? bracket)
