@@ -62,7 +62,7 @@ namespace Alrivel.Menhir.Utils
             {
                 // The prefix search slides forward from startAt; once no prefix is found, no later
                 // match is possible.
-                var valuePrefix = PatternProcessor.ProcessAsSeries(input, startAt, prefixList);
+                var valuePrefix = prefixList.Count == 0 ? new PatternPosition(startAt, startAt, 0) : PatternProcessor.ProcessAsSeries(input, startAt, prefixList);
                 if (valuePrefix == null)
                     break;
                 
@@ -200,6 +200,9 @@ namespace Alrivel.Menhir.Utils
                     var pattern = patterns[index];
                     if (offset + localOffset >= input.Length)
                     {
+                        if (localOffset > 0)
+                            break;
+
                         if (index == patterns.Count - 1 && IsWhitespacePattern(pattern))
                             return new PatternPosition(offset, input.Length + 1, 1);
 
