@@ -96,12 +96,12 @@ namespace Alrivel.Menhir.Xml
         {
             if (value == null) return null;
             return value
-                .Replace("&amp;", "&")
                 .Replace("&lt;", "<")
                 .Replace("&gt;", ">")
                 .Replace("&quot;", "\"")
                 .Replace("&apos;", "\'")
-                .Replace("&#37;", "%");
+                .Replace("&#37;", "%")
+                .Replace("&amp;", "&");
         }
     }
 }
