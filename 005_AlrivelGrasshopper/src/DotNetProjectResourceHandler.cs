@@ -48,8 +48,8 @@ namespace Alrivel.Grasshopper {
         #region CleanUp
 
         /// <summary>
-        /// _project is not reset here. CreateNavigationTree loads a project only while _project is
-        /// null.
+        /// _project is not reset here. CreateNavigationTree loads a project while _project is
+        /// null or refers to a different file.
         /// </summary>
         public override void CleanUp() {
             base.CleanUp();
@@ -97,9 +97,9 @@ namespace Alrivel.Grasshopper {
         public override Dictionary<String, List<String>> CreateNavigationTree(String filepath) {
             Dictionary<String, List<String>> filesPerProject = new Dictionary<String, List<String>>();
 
-            // The project is loaded only on the first call. Later calls reuse it, but the result
-            // is still keyed by the filepath passed in.
-            if (_project == null) {
+            // The project is loaded on the first call and whenever a different file is passed.
+            // Later calls for the same file reuse it; the result is keyed by the filepath passed in.
+            if (_project == null || !String.Equals(_project.FullFileName, Path.GetFullPath(filepath), StringComparison.OrdinalIgnoreCase)) {
                 this.LoadProject(filepath);
             }
             List<String> resources = LoadProjectResourceFiles();
@@ -129,10 +129,10 @@ namespace Alrivel.Grasshopper {
             foreach (BuildPropertyGroup propertyGroup in _project.PropertyGroups) {
                 foreach (BuildProperty property in propertyGroup) {
                     if (property.Name == "OutputType") {
-                        // The literal placeholder value is skipped. Every type other than WinExe,
-                        // including Exe, maps to ".dll".
+                        // The literal placeholder value is skipped. WinExe and Exe map to ".exe",
+                        // every other type maps to ".dll".
                         if (property.Value != "$(TargetType)") {
-                            documentExtension = (property.Value == "WinExe") ? ".exe" : ".dll";
+                            documentExtension = (property.Value == "WinExe" || property.Value == "Exe") ? ".exe" : ".dll";
                         }
                     } else if (property.Name == "AssemblyName") {
                         if (property.Value != "$(MSBuildProjectName)") {
