@@ -124,5 +124,15 @@ namespace Alrivel.Grasshopper.Forms
 			this.DialogResult = DialogResult.Cancel;
 			this.Close();
 		}
+		
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			base.OnFormClosing(e);
+			// Any close other than OK (including the window's close box) discards bound edits.
+			if (!e.Cancel && this.DialogResult != DialogResult.OK)
+			{
+				Properties.Settings.Default.Reload();
+			}
+		}
 	}
 }
