@@ -108,13 +108,13 @@ namespace Alrivel.Grasshopper
                 // further cases.
                 if (match != null && match.Success && match.Captures.Count == 1)
 	            {
-                    // Moves the match index from the file name into the full path, adding one for
-                    // the directory separator.
-                    int idx = match.Index + Path.GetDirectoryName(file).Length + 1;
+                    // Moves the match index from the file name into the full path, adding the
+                    // length of everything before the file name.
+                    int idx = match.Index + file.Length - Path.GetFileName(file).Length;
                     var dotResx = file.Substring(0, idx);
                     dotResx += file.Substring(idx + match.Length);
 
-                    return Path.Combine(Path.GetDirectoryName(file), dotResx + Path.GetExtension(file));
+                    return dotResx + Path.GetExtension(file);
 		        }
 	        }
             
