@@ -43,8 +43,8 @@ namespace Alrivel.Grasshopper
 		{
 			while (_reader.Read())
 			{
-				// Matches by name only. Version stays null when the attribute is absent.
-				if (_reader.Name == "tmx")
+				// Matches the tmx element by name. Version stays null when the attribute is absent.
+				if (_reader.NodeType == System.Xml.XmlNodeType.Element && _reader.Name == "tmx")
 				{
 					Version = _reader.GetAttribute("version");
 					break;
@@ -175,7 +175,7 @@ namespace Alrivel.Grasshopper
 		public TmxProperty(System.Xml.XmlReader reader)
 		{
 			reader.Read();
-			Value = reader.ReadContentAsString();
+			Value = reader.ReadElementContentAsString();
 		}
 	}
 	
@@ -186,7 +186,7 @@ namespace Alrivel.Grasshopper
 		public TmxNote(System.Xml.XmlReader reader)
 		{
 			reader.Read();
-			Value = reader.ReadContentAsString();
+			Value = reader.ReadElementContentAsString();
 		}
 	}
 
