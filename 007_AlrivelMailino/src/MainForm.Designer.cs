@@ -403,6 +403,7 @@ namespace Alrivel.Mailino
             // checkForUpdatesWorker
             // 
             this.checkForUpdatesWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.checkForUpdatesWorker_DoWork);
+            this.checkForUpdatesWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.checkForUpdatesWorker_RunWorkerCompleted);
             // 
             // MainForm
             // 

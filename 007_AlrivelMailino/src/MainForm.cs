@@ -212,9 +212,15 @@ namespace Alrivel.Mailino
             // check new updates
             try
             {
-                if (this.HasNewUpdates()) this.ShowNewUpdateAvailableWarning();
+                e.Result = this.HasNewUpdates();
             }
             catch (Exception ex) { TraceLog.IgnoreException(ex); }
+        }
+
+        private void checkForUpdatesWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            // Runs on the UI thread, where the warning may change the form's controls.
+            if (e.Error == null && e.Result is true) this.ShowNewUpdateAvailableWarning();
         }
 
         private void manualToolStripMenuItem_Click(object sender, EventArgs e)

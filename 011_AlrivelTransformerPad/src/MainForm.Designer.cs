@@ -490,6 +490,7 @@ namespace Alrivel.TransformerPad
             // checkForUpdatesWorker
             // 
             this.checkForUpdatesWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.checkForUpdatesWorker_DoWork);
+            this.checkForUpdatesWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.checkForUpdatesWorker_RunWorkerCompleted);
             // 
             // MainForm
             // 

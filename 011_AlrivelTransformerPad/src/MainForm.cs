@@ -735,13 +735,18 @@ namespace Alrivel.TransformerPad
         {
             try
             {
-                if (HasNewUpdates())
-                    ShowNewUpdateAvailableWarning();
+                e.Result = HasNewUpdates();
             }
             catch (Exception ex)
             {
                 TraceLog.IgnoreException(ex);
             }
+        }
+
+        private void checkForUpdatesWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            // Runs on the UI thread, where the warning may change the form's controls.
+            if (e.Error == null && e.Result is true) ShowNewUpdateAvailableWarning();
         }
 
         private void newUpdatesAvailableStatusItem_Click(object sender, EventArgs e)

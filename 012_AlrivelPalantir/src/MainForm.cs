@@ -635,15 +635,18 @@ namespace Alrivel.Palantir
         {
             try
             {
-                if (HasNewUpdates())
-                {
-                    ShowNewUpdateAvailableWarning();
-                }
+                e.Result = HasNewUpdates();
             }
             catch (Exception ex)
             {
                 TraceLog.IgnoreException(ex);
             }
+        }
+
+        private void checkForUpdatesWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            // Runs on the UI thread, where the warning may change the form's controls.
+            if (e.Error == null && e.Result is true) ShowNewUpdateAvailableWarning();
         }
 
         private void newUpdatesAvailableStatusItem_Click(object sender, EventArgs e)
@@ -1495,6 +1498,7 @@ namespace Alrivel.Palantir
             // checkForUpdatesWorker
             // 
             this.checkForUpdatesWorker.DoWork += this.checkForUpdatesWorker_DoWork;
+            this.checkForUpdatesWorker.RunWorkerCompleted += this.checkForUpdatesWorker_RunWorkerCompleted;
             // 
             // MainForm
             // 

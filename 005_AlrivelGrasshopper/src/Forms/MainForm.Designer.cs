@@ -660,6 +660,7 @@ namespace Alrivel.Grasshopper.Forms
             // checkForUpdatesWorker
             // 
             this.checkForUpdatesWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.checkForUpdatesWorker_DoWork);
+            this.checkForUpdatesWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.checkForUpdatesWorker_RunWorkerCompleted);
             // 
             // webBanner
             // 

@@ -1637,15 +1637,18 @@ namespace Alrivel.Grasshopper.Forms
         {
             try
             {
-                if (this.HasNewUpdates())
-                {
-                    this.ShowNewUpdateAvailableWarning();
-                }
+                e.Result = this.HasNewUpdates();
             }
             catch (Exception exception)
             {
                 TraceLog.IgnoreException(exception);
             }
+        }
+
+        private void checkForUpdatesWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            // Runs on the UI thread, where the warning may change the form's controls.
+            if (e.Error == null && e.Result is true) this.ShowNewUpdateAvailableWarning();
         }
 
         private void newUpdatesAvailableStatusItem_Click(object sender, EventArgs e)
