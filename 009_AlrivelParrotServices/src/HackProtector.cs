@@ -100,6 +100,7 @@ namespace Alrivel.ParrotServices
 			// After Abort the listener stays stopped; otherwise counting starts fresh.
 			if( !this.Aborted )
 			{
+				this._resetEvent.Reset();
 				this.LastAnswer = DateTime.Now;
 				this.AnswerCounter = 0;
 				listener.Start();
