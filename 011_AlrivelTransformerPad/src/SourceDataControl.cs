@@ -59,6 +59,9 @@ namespace Alrivel.TransformerPad {
         /// </summary>
         private void EnsureHugeSourceIsOpen(bool forceReopen) {
             if (this._hugeSourceStream == null || !this._hugeSourceStream.CanRead || forceReopen) {
+                if (this._hugeSourceStream != null) {
+                    this._hugeSourceStream.Dispose();
+                }
                 this._hugeSourceStream = File.OpenRead(this._hugeSourcePath);
             }
         }
