@@ -14,8 +14,9 @@ namespace Menhir.Tests
             var table = new DataTable();
             table.Columns.Add("Name");
             table.Columns.Add("City");
-            table.Rows.Add("Anna", "Bern");
-            table.Rows.Add("Beat", "Chur;Ost");
+            table.Columns.Add("Note");
+            table.Rows.Add("Anna", "Bern", "Say \"hi");
+            table.Rows.Add("Beat", "Chur;Ost", "ok");
 
             var stream = new MemoryStream();
             var writer = new CsvWriter(new StreamWriter(stream, Encoding.UTF8));
@@ -29,6 +30,7 @@ namespace Menhir.Tests
                 Assert.Equal(2, read.Rows.Count);
                 Assert.Equal("Anna", read.Rows[0]["Name"]);
                 Assert.Equal("Chur;Ost", read.Rows[1]["City"]);
+                Assert.Equal(new object[] { "Bern", "Say \"hi" }, new[] { read.Rows[0]["City"], read.Rows[0]["Note"] });
             }
         }
     }

@@ -1,5 +1,7 @@
+using System.Globalization;
 using System.Linq;
 using System.Text;
+using System.Threading;
 using Alrivel.Menhir.Finance;
 using Xunit;
 
@@ -17,6 +19,7 @@ namespace Menhir.Tests
             built.Set("ch", "762", "11623852957");
             Assert.Equal("CH93 0076 2011 6238 5295 7", built.ToFormatted());
             Assert.Equal("00762", built.BankNumber);
+            Assert.Equal("007547034", Iban.TryParse("BE68539007547034").AccountNumber);
 
             var found = Iban.Detect("Bitte auf CH93 0076 2011 6238 5295 7 bis Freitag, nicht auf XCH9300762011623852957.").ToList();
             Assert.Equal(new[] { "CH9300762011623852957" }, found.Select(x => x.ToCode()));
@@ -49,6 +52,17 @@ namespace Menhir.Tests
             var code = new StringBuilder("SPC\r\n0200\r\n1\r\n");
             bill.ToCode(code);
             Assert.Equal(text, code.ToString());
+
+            var saved = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(1949.75m, SwissQrInvoice.TryParse(text).Amt);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = saved;
+            }
         }
 
         [Fact]
@@ -65,6 +79,17 @@ namespace Menhir.Tests
             Assert.True(bill.IsValid);
             Assert.Equal(new System.DateTime(2019, 10, 31), bill.ReqdExctnDt);
             Assert.Equal("Order 4711", bill.Ustrd);
+
+            var saved = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(199.95m, SwissQrInvoice.TryParse(string.Join("\n", lines)).Amt);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = saved;
+            }
 
             // The message is optional: a text that ends with the reference still parses.
             var shortBill = SwissQrInvoice.TryParse(string.Join("\n", lines.Take(27)));

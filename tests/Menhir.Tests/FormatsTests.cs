@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading;
 using Alrivel.Menhir.Formats;
 using Alrivel.Menhir.Formats.Sage;
+using Alrivel.Menhir.Utils;
 using Pain001 = Alrivel.Menhir.Formats.PaymentInitiation.CustomerCreditTransferInitiation.Pain001;
 using Xunit;
 
@@ -23,6 +24,11 @@ namespace Menhir.Tests
         [InlineData("DE136695977", "DE", false)]
         [InlineData("NL004495445B01", "NL", true)]
         [InlineData("NL004495446B01", "NL", false)]
+        [InlineData("EL100000090", "GR", true)]
+        [InlineData("IT07431101570", "IT", true)]
+        [InlineData("PT501964800", "PT", true)]
+        [InlineData("ESA28015980", "ES", true)]
+        [InlineData("SE556012579001", "SE", true)]
         public void CompanyIdChecksumsAreChecked(string text, string country, bool correct)
         {
             var id = CompanyIdentification.Parse(text);
@@ -50,6 +56,9 @@ namespace Menhir.Tests
                 Assert.Equal(new[] { new DateTime(2024, 12, 24) }, new DateDetector().Detect(text));
                 Assert.Equal(new[] { "info@example.ch", "support@example.com" }, EmailDetector.Detect(text).Select(x => x.Address));
                 Assert.Equal(new[] { 1234.50m }, new AmountDetector().Detect(text, new[] { "total" }));
+
+                Thread.CurrentThread.CurrentCulture = CultureInfo.GetCultureInfo("de-DE");
+                Assert.Equal(1234.5, ConvertHelper.ToDouble(1234.5));
             }
             finally
             {

@@ -1,8 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text;
 using Alrivel.Menhir.IO;
 using Alrivel.Menhir.Log;
+using ICSharpCode.SharpZipLib.Zip;
 using Xunit;
 
 namespace Menhir.Tests
@@ -38,6 +41,49 @@ namespace Menhir.Tests
             {
                 Assert.Equal("alpha", File.ReadAllText(Path.Combine(_dir, target, "a.txt")));
                 Assert.Equal("beta", File.ReadAllText(Path.Combine(_dir, target, "sub", "b.txt")));
+            }
+
+            File.WriteAllText(Path.Combine(source, "sub", "a.txt"), "other");
+            var single = Path.Combine(_dir, "single.zip");
+            SharpZipArchiveFile.Create(Path.Combine(source, "a.txt"), single);
+            using (var archive = new ZipFile(single))
+            {
+                Assert.Equal(new[] { "a.txt" }, archive.Cast<ZipEntry>().Select(x => x.Name));
+            }
+        }
+
+        [Fact]
+        public void ZipDirectoryEntryIsExtractedWithItsFiles()
+        {
+            var zip = Path.Combine(_dir, "docs.zip");
+            using (var stream = new ZipOutputStream(File.Create(zip)))
+            {
+                stream.PutNextEntry(new ZipEntry("docs/"));
+                stream.PutNextEntry(new ZipEntry("docs/a.txt"));
+                var bytes = Encoding.UTF8.GetBytes("alpha");
+                stream.Write(bytes, 0, bytes.Length);
+            }
+
+            using (var file = new DotNetZipArchiveFile(zip))
+            {
+                file.Extract("docs/", Path.Combine(_dir, "docs"));
+            }
+
+            Assert.Equal("alpha", File.ReadAllText(Path.Combine(_dir, "docs", "a.txt")));
+        }
+
+        [Fact]
+        public void LiveProtocolKeepsMessageWhenInformerRemovesItself()
+        {
+            using (var live = new LiveTraceProtocol())
+            {
+                Action<string> once = null;
+                once = message => live.RemoveInformer(once);
+                live.AddInformer(once);
+
+                Trace.WriteLine("informer gone");
+
+                Assert.Contains("informer gone", live.Protocol);
             }
         }
 

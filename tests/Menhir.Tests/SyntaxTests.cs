@@ -73,6 +73,10 @@ namespace Menhir.Tests
             var text = new XmlSyntaxProcessor(Evaluator(total)).Execute(parser.Elements);
 
             Assert.Equal("Hello Anna! " + branch + " [Pen=3.50][Book=12.00]", text);
+
+            var plain = new XmlSyntaxParser();
+            plain.Parse("Hello <Output>{_.Name}</Output>, a<b");
+            Assert.Equal("Hello Anna, a<b", new XmlSyntaxProcessor(Evaluator(total)).Execute(plain.Elements));
         }
 
         [Fact]
@@ -83,6 +87,7 @@ namespace Menhir.Tests
 
             Assert.Equal("Dear Anna of Alrivel, 50.00", Eval(ev, "Dear {_.Name} of {@Company}, {_.Total:0.00}"));
             Assert.Equal("Book", Eval(ev, "{_.Items.1.Name}"));
+            Assert.Equal("Anna'", Eval(ev, "{_.Name}'"));
             Assert.Equal("AN", Eval(ev, "$Upper($Substr({_.Name}, 0, 2))"));
             Assert.Equal("AnnaAnna", Eval(ev, "$Twice({_.Name})"));
             Assert.Equal(53.75m, Eval(ev, "$MathRound($MathMul({_.Total}, 1.075), 2)"));
@@ -91,6 +96,7 @@ namespace Menhir.Tests
             Assert.Equal("PEN,BOOK", Eval(ev, "$Join(',', $ForEach($Upper({_e.Name}), {_.Items}))"));
             Assert.Equal("yes", Eval(ev, "$IfElse($Eq({_.Name}, 'anna'), 'yes', 'no')"));
             Assert.Equal("CH93 0076 2011 6238 5295 7", Eval(ev, "$Element('first', $DetectIban({_.Note}))"));
+            Assert.Equal("12", Eval(ev, "$PatternEx('12 CHF', '@value@ CHF', 'first')"));
             Assert.Equal(true, Eval(ev, "$IsValid('iban', 'CH93 0076 2011 6238 5295 7')"));
             Assert.Equal(false, Eval(ev, "$IsValid('iban', 'CH94 0076 2011 6238 5295 7')"));
             Assert.Equal(true, Eval(ev, "$CanParse('spc', {_.Qr})"));
