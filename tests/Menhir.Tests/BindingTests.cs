@@ -32,6 +32,18 @@ namespace Menhir.Tests
             }
         }
 
+        private class Resource : IDisposable
+        {
+            private bool _disposed;
+
+            public string Name
+            {
+                get { if (_disposed) throw new ObjectDisposedException(nameof(Resource)); return "Anna"; }
+            }
+
+            public void Dispose() { _disposed = true; }
+        }
+
         [Fact]
         public void AgentCarriesChangesBothWaysAndOnlyIntoTheModelForModelOnly()
         {
@@ -55,6 +67,22 @@ namespace Menhir.Tests
                 Assert.Equal("Chris", other.Name);
                 other.Name = "Fritz";
                 Assert.Equal("Chris", modelOnlyView.Text);
+            }
+        }
+
+        [Fact]
+        public void AgentDropsTheBindingOfADisposedSourceOnChange()
+        {
+            var resource = new Resource();
+            var view = new View();
+            using (var agent = new BindingAgent())
+            {
+                agent.Add(resource, "Name", view, "Text");
+                Assert.Equal("Anna", view.Text);
+
+                resource.Dispose();
+                agent.Changed(resource, "Name");
+                Assert.False(agent.Contains(resource, "Name", view, "Text"));
             }
         }
     }

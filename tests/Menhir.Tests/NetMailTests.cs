@@ -53,10 +53,12 @@ namespace Menhir.Tests
         [Fact]
         public void MailMessageDecodesQEncodedSubjectWithSpacesAndCharsets()
         {
-            const string mail = "Subject: =?utf-8?Q?Offerte_f=C3=BCr?= =?iso-8859-1?Q?_Z=FCrich?=\r\n\r\nbody\r\n";
+            const string mail = "Subject: =?utf-8?Q?Offerte_f=C3=BCr?= =?iso-8859-1?Q?_Z=FCrich?=\r\n"
+                + "Content-Type: text/plain; charset=iso-8859-1\r\nContent-Transfer-Encoding: quoted-printable\r\n\r\nZ=FCrich\r\n";
             var message = new Pop3MailMessage(new MemoryStream(Encoding.ASCII.GetBytes(mail)));
 
             Assert.Equal("Offerte für Zürich", message.Subject);
+            Assert.Equal("Zürich", message.PayLoads[0].GetText().TrimEnd());
         }
 
         [Fact]

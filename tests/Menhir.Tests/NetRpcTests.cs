@@ -62,6 +62,37 @@ namespace Menhir.Tests
         }
 
         [Fact]
+        public void RecordHeaderSplitOverTwoSegmentsIsReadWhole()
+        {
+            int port = NetTests.FreePort();
+            Thread thread;
+            var server = StartServer(IPAddress.Loopback, port, out thread);
+            try
+            {
+                var envelop = new ObjectContentEnvelop { SessionId = "split" };
+                envelop.Set(ObjectServerCallRequest.Create("calc", "Add", new ParameterDefinition(2, typeof(int)), new ParameterDefinition(3, typeof(int))));
+                byte[] body = ObjectContentEnvelop.Serialize(envelop, TcpExecutionServer.ObjectEncoding, ObjectContentEnvelop.Format.Xml);
+                byte[] header = SocketRecordDescriptor.CreateRaw(body.Length).Get();
+                using (var client = new TcpClient("127.0.0.1", port) { NoDelay = true, ReceiveTimeout = 5000 })
+                {
+                    var stream = client.GetStream();
+                    stream.Write(header, 0, 3);
+                    Thread.Sleep(200);
+                    stream.Write(header.Skip(3).Concat(body).ToArray(), 0, header.Length - 3 + body.Length);
+
+                    byte[] answer = new SocketPacket(client.Client).Receive();
+                    var response = (ObjectServerResponse)ObjectContentEnvelop.Deserialize(answer, TcpExecutionServer.ObjectEncoding, ObjectContentEnvelop.Format.Xml).Get();
+                    Assert.Equal(5, response.Return);
+                }
+            }
+            finally
+            {
+                server.Stop();
+            }
+            thread.Join(5000);
+        }
+
+        [Fact]
         public void AddressOutsideTheWhiteListIsRefused()
         {
             // A client on the loopback is always let in, so the call comes from this machine's

@@ -60,7 +60,8 @@ namespace Menhir.Tests
                 string atomFile = Path.Combine(folder, "news.atom");
                 File.WriteAllText(atomFile, "<?xml version=\"1.0\"?><feed xmlns=\"http://www.w3.org/2005/Atom\"><id>urn:feed</id>"
                     + "<author><name>Anna</name></author><entry><id>urn:e1</id><title>Tom &amp;#233; Jerry</title>"
-                    + "<link href=\"http://example.test/e1\"/><summary>Short</summary></entry></feed>");
+                    + "<link href=\"http://example.test/e1\"/><summary>Short</summary></entry>"
+                    + "<entry><title>Caf&amp;#xE9; - Tom &amp; Jerry; fun</title></entry></feed>");
 
                 var rss = Assert.IsType<RssFeedReader>(FeedReader.Create(rssFile));
                 rss.ReadFeed();
@@ -75,6 +76,7 @@ namespace Menhir.Tests
                 Assert.Equal("Anna", atom.Author.Name);
                 Assert.Equal("Tom é Jerry", atom.Entries[0].Title);
                 Assert.Equal("http://example.test/e1", atom.Entries[0].Link);
+                Assert.Equal("Café - Tom & Jerry; fun", atom.Entries[1].Title);
                 Assert.Equal("Short", atom.ToDataTable().Rows[0]["EntrySummary"]);
             }
             finally
@@ -108,8 +110,12 @@ namespace Menhir.Tests
                 // a reset forgets patterns as well as samples
                 var patterns = new DetectionConfiguration { UsePatternFilter = true, UseContentFilter = true };
                 reloaded.BadPatterns.Add("*casino*");
+                reloaded.BadPatterns.Add("buy*now");
+                reloaded.BadPatterns.Add("*5$");
                 reloaded.Save(CancellationToken.None);
                 Assert.Equal("Pattern: *casino*", reloaded.Detect("Visit the casino today", patterns).Reason);
+                Assert.Equal("Pattern: buy*now", reloaded.Detect("buy cheap pills now", patterns).Reason);
+                Assert.Equal("Pattern: *5$", reloaded.Detect("only 5$", patterns).Reason);
                 reloaded.Reset();
                 Assert.Equal(SpamKind.Unknown, reloaded.Detect("Visit the casino today", patterns).Kind);
             }

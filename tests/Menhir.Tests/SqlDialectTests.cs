@@ -61,6 +61,22 @@ namespace Menhir.Tests
         }
 
         [Fact]
+        public void SeveralConditionBlocksAreJoinedByAnd()
+        {
+            var m = new SqlTestModel(string.Empty);
+            var formatter = new PostgreSugarFormatter();
+            var either = m.ItemCategory == 1 | m.ItemCategory == 2;
+            Assert.Equal("Delete From \"Item\"\nWhere (\"Item\".\"Price\" > 10) And (\"Item\".\"CategoryId\" = 1 Or \"Item\".\"CategoryId\" = 2);",
+                new SqlDeleteSugar(m.Item).Where(m.Price > 10).Where(either).ToSql(formatter).Replace(Environment.NewLine, "\n"));
+            Assert.Equal("Update \"Item\" Set \"Price\" = 0\nWhere (\"Item\".\"Price\" > 10) And (\"Item\".\"CategoryId\" = 1 Or \"Item\".\"CategoryId\" = 2);",
+                new SqlUpdateSugar(m.Item).Set(m.Price, 0).Where(m.Price > 10).Where(either).ToSql(formatter).Replace(Environment.NewLine, "\n"));
+            Assert.Equal("Select \"Item\".\"CategoryId\"\nFrom \"Item\"\nGroup By \"Item\".\"CategoryId\"\n"
+                + "Having (\"Item\".\"CategoryId\" > 0)\n And (\"Item\".\"CategoryId\" = 1 Or \"Item\".\"CategoryId\" = 2);",
+                new SqlSelectSugar().Select(m.ItemCategory).From(m.Item).GroupBy(m.ItemCategory).Having(m.ItemCategory > 0).Having(either)
+                    .ToSql(formatter).Replace(Environment.NewLine, "\n"));
+        }
+
+        [Fact]
         public void FactoryPicksTheDialectByProviderNameAndFactory()
         {
             Assert.IsType<SqlServerSugarFormatter>(SqlSugarFormatterFactory.GetFormatter("System.Data.SqlClient"));
