@@ -360,6 +360,21 @@ namespace Grasshopper.Tests
         }
 
         [Fact]
+        public void OptionsClosedWithoutOkAreDiscarded()
+        {
+            // Stored first, so that the discarded edit falls back to the tab being shown.
+            Settings.Default.Save();
+            WhenShown(f => f is SettingsForm, f =>
+            {
+                ((CheckBox)f.Controls.Find("showOtherTabCheck", true).Single()).Checked = false;
+                f.Close(); // the window's close box, not Cancel
+            });
+            Click("optionsToolStripMenuItem");
+
+            Assert.True(Settings.Default.ShowOtherTab);
+        }
+
+        [Fact]
         public void PrintPreviewBuildsItsDocument()
         {
             OpenResources(false);

@@ -152,6 +152,18 @@ namespace Alrivel.Jade.Tests
         }
 
         [Fact]
+        public void ButtonBackgroundsOfZeroWidthPaintWithoutError()
+        {
+            using (var bitmap = new Bitmap(10, 10))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                var empty = new Rectangle(0, 0, 0, 10);
+                new JadeButtonRenderer().DrawBackground(graphics, empty, true, Color.White, Color.Red, Color.Blue);
+                new JadeRadioButtonRenderer().DrawButtonBackground(graphics, empty, true, Color.White, Color.Red, Color.Blue);
+            }
+        }
+
+        [Fact]
         public void ListViewDrawsItsOwnItemsWithImagesScaledToFixHeaderImageSize()
         {
             using (var images = new ImageList { ImageSize = new Size(32, 32) })

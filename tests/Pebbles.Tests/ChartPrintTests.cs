@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Alrivel.Jade.Pebbles.Chart;
@@ -47,6 +48,22 @@ namespace Pebbles.Tests
                 Assert.True(IsNear(Color.White, bitmap.GetPixel(35, 100)));
                 Assert.True(IsNear(Color.Lime, bitmap.GetPixel(99, 90)));
                 Assert.True(IsNear(Color.White, bitmap.GetPixel(99, 60)));
+                Assert.True(IsNear(Color.Blue, bitmap.GetPixel(163, 10)));
+            }
+        }
+
+        [Fact]
+        public void SimpleChartDrawsNegativeBarsBelowTheBaseline()
+        {
+            using (SimpleChart chart = CreateChart(20, -10, 40))
+            using (Bitmap bitmap = Draw(chart))
+            {
+                // The span 50 fills 140 pixels, so the baseline sits 28 above the bottom frame at
+                // 117: the 20 rises to 61, the -10 hangs down to 145 in the second slot.
+                Assert.True(IsNear(Color.Red, bitmap.GetPixel(35, 70)));
+                Assert.True(IsNear(Color.White, bitmap.GetPixel(35, 125)));
+                Assert.True(IsNear(Color.Lime, bitmap.GetPixel(99, 130)));
+                Assert.True(IsNear(Color.White, bitmap.GetPixel(99, 110)));
                 Assert.True(IsNear(Color.Blue, bitmap.GetPixel(163, 10)));
             }
         }
@@ -146,6 +163,48 @@ namespace Pebbles.Tests
                 Assert.True(HasText(page, new Rectangle(102, 128, 40, 34)));
                 Assert.True(HasText(page, new Rectangle(102, 166, 40, 18)));
             }
+        }
+
+        /// <summary>
+        /// Prints the list as its preview does, straight into page images; a print that does not
+        /// end is cut off after 10 pages.
+        /// </summary>
+        private static Bitmap[] PrintPages(ListView list, bool fitToPage)
+        {
+            var printer = new ListViewPrinter(list, "Report", fitToPage);
+            var document = (PrintDocument)typeof(ListViewPrinter).GetField("_printDoc", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(printer);
+            int printed = 0;
+            document.PrintPage += (s, e) => e.HasMorePages &= ++printed < 10;
+            var controller = new PreviewPrintController();
+            document.PrintController = controller;
+            document.Print();
+            return controller.GetPreviewPageInfo().Select(p => (Bitmap)p.Image).ToArray();
+        }
+
+        [Fact]
+        public void ListViewPrinterPrintsItemsWithFewerSubitemsThanColumns()
+        {
+            var list = new ListView { View = View.Details };
+            list.Columns.Add("Name", 150);
+            list.Columns.Add("Value", 100);
+            list.Items.Add("row");
+
+            Bitmap[] pages = PrintPages(list, true);
+
+            Assert.True(HasText(pages.Single(), new Rectangle(102, 166, 40, 18)));
+        }
+
+        [Fact]
+        public void ListViewPrinterEndsWhenALaterColumnIsWiderThanThePage()
+        {
+            var list = new ListView { View = View.Details };
+            list.Columns.Add("Name", 150);
+            list.Columns.Add("Wide", 2000);
+            list.Items.Add(new ListViewItem(new[] { "row", "value" }));
+
+            // The name column fills the first page; the wide column never fits, so the second page
+            // ends the print.
+            Assert.Equal(2, PrintPages(list, false).Length);
         }
     }
 }

@@ -58,7 +58,7 @@ namespace Alrivel.Jade.Pebbles.Tests
                 form.Show();
                 sender.Controls.Find("subjectBox", true)[0].Text = "Idea";
                 sender.Controls.Find("mailBox", true)[0].Text = "me@example.test";
-                sender.Controls.Find("messageBox", true)[0].Text = "Add a dark theme, ä.";
+                sender.Controls.Find("messageBox", true)[0].Text = "Add a dark theme >> ä.";
 
                 sender.SendByHttpPost(url);
 
@@ -67,7 +67,7 @@ namespace Alrivel.Jade.Pebbles.Tests
                 string posted = received.Result.Substring(5);
                 Assert.Equal("Idea", Decode(posted, "subject"));
                 Assert.Equal("me@example.test", Decode(posted, "mail"));
-                Assert.Equal("Add a dark theme, ä.", Decode(posted, "message"));
+                Assert.Equal("Add a dark theme >> ä.", Decode(posted, "message"));
                 Assert.Equal("build 7", Decode(posted, "data"));
 
                 sender.Controls.Find("subjectBox", true)[0].Text = "";

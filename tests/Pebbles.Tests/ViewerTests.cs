@@ -147,7 +147,7 @@ namespace Pebbles.Tests
             using (var inspector = new ExceptionInspector())
             {
                 inspector.Message = "While saving";
-                inspector.Exception = new InvalidOperationException("disk is full");
+                inspector.Exception = new InvalidOperationException("disk is full >>>>>");
 
                 Assert.Contains("While saving", Gui.Find<TextBox>(inspector, "messageBox").Text);
                 Assert.Contains("disk is full", Gui.Find<TextBox>(inspector, "messageBox").Text);
@@ -155,14 +155,25 @@ namespace Pebbles.Tests
 
                 string post = server.Posts.Single();
                 string data = post.Substring(post.IndexOf("&data=", StringComparison.Ordinal) + 6);
-                string report = Encoding.UTF8.GetString(Convert.FromBase64String(Uri.UnescapeDataString(data)));
+                string report = Encoding.UTF8.GetString(Convert.FromBase64String(WebUtility.UrlDecode(data)));
                 Assert.Contains("Machine: " + Environment.MachineName, report);
-                Assert.Contains("disk is full", report);
+                Assert.Contains("disk is full >>>>>", report);
 
                 inspector.InstanceIgnoreExceptionTypesOnSend.Add(typeof(SystemException));
                 Assert.False(inspector.SendByHttpPost(server.Root + "report"));
                 Assert.Single(server.Posts);
             }
+        }
+
+        [Fact]
+        public void AboutControlDescribesTheGivenAssembly()
+        {
+            var pebbles = typeof(Alrivel.Jade.Pebbles.Chart.SimpleChart).Assembly;
+            string info = AboutControl.GetFormatedAssemblyInfo(pebbles);
+            Assert.Contains("Product:" + Environment.NewLine + "       Alrivel.Jade.Pebbles", info);
+            Assert.Contains(pebbles.GetName().Version.ToString(), info);
+            // The About forms pass null for the program's own assembly.
+            Assert.Contains("Version:", AboutControl.GetFormatedAssemblyInfo(null));
         }
 
         /// <summary>
