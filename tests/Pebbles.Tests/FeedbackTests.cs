@@ -24,12 +24,12 @@ namespace Alrivel.Jade.Pebbles.Tests
         }
 
         /// <summary>
-        /// The values are Base64 without URL encoding, so the body is split by hand.
+        /// The values are Base64, URL-encoded as a form server reads them.
         /// </summary>
         private static string Decode(string body, string name)
         {
             Dictionary<string, string> fields = body.Split('&').ToDictionary(x => x.Substring(0, x.IndexOf('=')), x => x.Substring(x.IndexOf('=') + 1));
-            return Encoding.UTF8.GetString(Convert.FromBase64String(fields[name]));
+            return Encoding.UTF8.GetString(Convert.FromBase64String(WebUtility.UrlDecode(fields[name])));
         }
 
         [Fact]
@@ -58,7 +58,7 @@ namespace Alrivel.Jade.Pebbles.Tests
                 form.Show();
                 sender.Controls.Find("subjectBox", true)[0].Text = "Idea";
                 sender.Controls.Find("mailBox", true)[0].Text = "me@example.test";
-                sender.Controls.Find("messageBox", true)[0].Text = "Add a dark theme, ä.";
+                sender.Controls.Find("messageBox", true)[0].Text = "Add a dark theme >> ä.";
 
                 sender.SendByHttpPost(url);
 
@@ -67,7 +67,7 @@ namespace Alrivel.Jade.Pebbles.Tests
                 string posted = received.Result.Substring(5);
                 Assert.Equal("Idea", Decode(posted, "subject"));
                 Assert.Equal("me@example.test", Decode(posted, "mail"));
-                Assert.Equal("Add a dark theme, ä.", Decode(posted, "message"));
+                Assert.Equal("Add a dark theme >> ä.", Decode(posted, "message"));
                 Assert.Equal("build 7", Decode(posted, "data"));
 
                 sender.Controls.Find("subjectBox", true)[0].Text = "";
