@@ -53,9 +53,9 @@ namespace Alrivel.Menhir.Xml
         /// </summary>
         public static bool HasEqualContent(string xmlContent1, string xmlContent2)
         {
-            var s2 = Format(xmlContent1).Trim();
-            var s1 = Format(xmlContent2).Trim();
-            return s2 == s1;
+            var formatted1 = Format(xmlContent1).Trim();
+            var formatted2 = Format(xmlContent2).Trim();
+            return formatted1 == formatted2;
         }
         public static string StripIllegalTagChars(this string value)
         {

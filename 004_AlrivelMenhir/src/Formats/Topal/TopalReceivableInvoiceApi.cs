@@ -36,8 +36,7 @@ namespace Alrivel.Menhir.Formats.Topal
         {
             string route = GetRelativeRouteWithFilter(query, filter);
             string uri = TopalRoute.CreateRoute(_config.BaseAddress, route);
-            var hej = await _client.GetObjects<TopalReceivableInvoice>(uri);
-            return hej;
+            return await _client.GetObjects<TopalReceivableInvoice>(uri);
         }
 
         /// <summary>
