@@ -46,7 +46,7 @@ namespace Alrivel.Menhir.IO
 		{
 			get
 			{
-        return (long)_sourceFile.Count;
+        return _sourceFile.Count;
       }
 		}
 
@@ -105,7 +105,7 @@ namespace Alrivel.Menhir.IO
 		{
 			// Zip entry names use forward slashes, so backslash paths are converted before the
 			// lookup.
-			var sourceEntry = (ICSharpCode.SharpZipLib.Zip.ZipEntry)_sourceFile.GetEntry(entryName.Replace('\\', '/'));
+			var sourceEntry = _sourceFile.GetEntry(entryName.Replace('\\', '/'));
 			if (sourceEntry == null)
 				throw new Exception(string.Format("Found no entry {0} in the archive.", entryName));
 			Extract(sourceEntry, target);
@@ -229,7 +229,7 @@ namespace Alrivel.Menhir.IO
 		public void Remove(string entryName)
 		{
       _sourceFile.BeginUpdate();
-			var entry = (ICSharpCode.SharpZipLib.Zip.ZipEntry)_sourceFile.GetEntry(entryName);
+			var entry = _sourceFile.GetEntry(entryName);
       _sourceFile.Delete(entry);
       _sourceFile.CommitUpdate();
 		}

@@ -63,9 +63,9 @@ namespace Alrivel.Menhir.Sql.Meta
                 // "abcd"; with no type or no length the string is kept whole.
                 if (type != null && type.Length != null)
                 {
-                    var str = ((string)Value);
+                    var str = (string)Value;
                     if (str.Length > type.Length)
-                        Value = ((string)Value).Substring(0, (int)type.Length);
+                        Value = str.Substring(0, (int)type.Length);
                 }
             }
 

@@ -146,7 +146,7 @@ namespace Alrivel.Menhir.Sql.Query
                     else if (_values[i] is ISqlSugarSelectable)
                         sb.Append(formatter.FormatSelectable((ISqlSugarSelectable)_values[i]));
                     else
-                        sb.Append(formatter.FormatValue((object)_values[i], SqlOperator.Equal));
+                        sb.Append(formatter.FormatValue(_values[i], SqlOperator.Equal));
                     sb.Append(',');
                 }
 
