@@ -344,7 +344,7 @@ namespace Alrivel.Menhir.Finance
             public bool IsGapValid(char value, string startSequence)
             {
                 // Only a plain space counts as a gap; tabs and dashes do not.
-                return value == ' ';
+                return value == IbanGroupChar;
             }
 
             /// <summary>
