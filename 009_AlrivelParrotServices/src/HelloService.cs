@@ -34,7 +34,7 @@ namespace Alrivel.ParrotServices
 			{
 				port = Settings.Default.HelloServicePort;
 				// Encoded once per worker start; characters outside ASCII become '?'.
-				byte[] received = Encoding.ASCII.GetBytes( Settings.Default.HelloServiceMessage );
+				byte[] reply = Encoding.ASCII.GetBytes( Settings.Default.HelloServiceMessage );
 				
 				// Protector and listener are published through the params so Stop can reach them
 				// from another thread.
@@ -49,7 +49,7 @@ namespace Alrivel.ParrotServices
 					acceptedSocket = serviceParams.Listener.AcceptSocket();
 					try
 					{
-						acceptedSocket.Send( received );
+						acceptedSocket.Send( reply );
 						// Logs the configured text, not the encoded bytes that were sent.
 						TraceLog.Information( "Alrivel:HelloService: Sent data '{0}' to '{1}'",
 							Settings.Default.HelloServiceMessage,

@@ -49,10 +49,10 @@ namespace Alrivel.ParrotServices
 					acceptedSocket = serviceParams.Listener.AcceptSocket();
 					string sendString = DateTimeOffset.Now.ToString( timeFormatPattern );
 					// ASCII encoding turns characters outside ASCII into '?'.
-					byte[] received = Encoding.ASCII.GetBytes( sendString );
+					byte[] reply = Encoding.ASCII.GetBytes( sendString );
 					try
 					{
-						acceptedSocket.Send( received );
+						acceptedSocket.Send( reply );
 						TraceLog.Information( "Alrivel:TimeService: Sent data '{0}' to '{1}'",
 							sendString,
 							acceptedSocket.RemoteEndPoint );

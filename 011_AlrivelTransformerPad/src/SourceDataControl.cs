@@ -68,12 +68,12 @@ namespace Alrivel.TransformerPad {
 
         public Dictionary<string, object> Parameters {
             get {
-                Dictionary<string, object> params0 = new Dictionary<string, object>();
+                Dictionary<string, object> parameters = new Dictionary<string, object>();
                 // Text page: the box contents become a fresh UTF-8 memory stream each time
                 // Parameters is read.
                 if (this.sourceTabControl.SelectedTab == this.sourcePage) {
                     byte[] inputBuff = Encoding.UTF8.GetBytes(this.sourceBox.Text);
-                    params0["SourceStream"] = new MemoryStream(inputBuff);
+                    parameters["SourceStream"] = new MemoryStream(inputBuff);
                 } else {
                     // Huge page: the same file stream is handed out on every read, so it is
                     // rewound to the start first.
@@ -81,10 +81,10 @@ namespace Alrivel.TransformerPad {
 
                     this._hugeSourceStream.Seek(0, SeekOrigin.Begin);
 
-                    params0["SourceStream"] = this._hugeSourceStream;
+                    parameters["SourceStream"] = this._hugeSourceStream;
                 }
 
-                return params0;
+                return parameters;
             }
         }
 

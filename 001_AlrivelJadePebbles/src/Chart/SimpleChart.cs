@@ -443,9 +443,9 @@ namespace Alrivel.Jade.Pebbles.Chart
                         index++;
                         // The newline puts the value on a second line in parentheses, for example
                         // "Sales" and 12.5 give "Sales" over "(12.5)".
-                        string XXX = string.Format("{0}\n({1})", i.Label, i.Value);
-                        Text = AdjustTextRect(e, i.Font, XXX, Text);
-                        e.DrawString(XXX, i.Font, fontBrush, Text, sFormat);
+                        string labelAndValue = string.Format("{0}\n({1})", i.Label, i.Value);
+                        Text = AdjustTextRect(e, i.Font, labelAndValue, Text);
+                        e.DrawString(labelAndValue, i.Font, fontBrush, Text, sFormat);
                         break;
                     }
                 }
