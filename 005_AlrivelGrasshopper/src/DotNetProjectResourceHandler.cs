@@ -179,14 +179,14 @@ namespace Alrivel.Grasshopper {
         #region IPreviewResourceHandler Members
 
         public Control LoadControl(String resourceFile) {
-            return ((IPreviewResourceHandler)_handler).LoadControl(resourceFile);
+            return _handler.LoadControl(resourceFile);
         }
 
         #endregion
         #region IImageResourcHandler Member
 
         public Dictionary<String, Image> LoadedImages {
-            get { return ((IImageResourcHandler)_handler).LoadedImages; }
+            get { return _handler.LoadedImages; }
         }
 
         #endregion

@@ -32,7 +32,7 @@ namespace Alrivel.Jade.Pebbles.Object
         {
             get
             {
-                return (Image)aboutPicture.Image;
+                return aboutPicture.Image;
             }
             set
             {

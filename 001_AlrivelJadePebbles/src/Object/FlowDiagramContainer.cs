@@ -1289,17 +1289,17 @@ namespace Alrivel.Jade.Pebbles.Object
                 _titleSize = context.MeasureString(this.Title, _titleFont).ToSize();
                 // The title is centred horizontally on Middle and ends at Middle.Y. Example:
                 // Middle (100, 60) and a title of 40x16 put it at (80, 44).
-                Point titleLocation = new Point(this.Middle.X - (int)(this._titleSize.Width / 2), this.Middle.Y - this._titleSize.Height);
+                Point titleLocation = new Point(this.Middle.X - this._titleSize.Width / 2, this.Middle.Y - this._titleSize.Height);
 						    context.DrawString(this.Title, _titleFont, new SolidBrush(TitleFontColor), titleLocation);
 						}
 						if (this.Text != null && this.Text != string.Empty) {
 								_textSize = context.MeasureString(this.Text, _textFont).ToSize();
 								// With a title, the text starts at Middle.Y, just below it.
-								Point textLocation = new Point(this.Middle.X - (int)(this._textSize.Width / 2), this.Middle.Y);
+								Point textLocation = new Point(this.Middle.X - this._textSize.Width / 2, this.Middle.Y);
                 // Alone, the text is centred on both axes: Middle (100, 60) and a text of 60x14
                 // give (70, 53).
                 if (!isAvailableTitle) {
-                    textLocation = new Point(this.Middle.X - (int)(this._textSize.Width / 2), this.Middle.Y - (int)(this._textSize.Height / 2));
+                    textLocation = new Point(this.Middle.X - this._textSize.Width / 2, this.Middle.Y - this._textSize.Height / 2);
                 }
 						    context.DrawString(this.Text, _textFont, new SolidBrush(TextFontColor), textLocation);
 						}

@@ -168,7 +168,7 @@ namespace Alrivel.Jade.Pebbles.Printing
                             double gridWidth = GridCol.Width;
                             // This works out to width × margin width ÷ total width, rounded down.
                             // For example, 200 of 1000 in a margin 650 wide gives 130.
-                            tmpWidth = (int)Math.Floor((double)((double)gridWidth / (double)_totalWidth) * _totalWidth * ((double)e.MarginBounds.Width / (double)_totalWidth));
+                            tmpWidth = (int)Math.Floor((gridWidth / _totalWidth) * _totalWidth * ((double)e.MarginBounds.Width / (double)_totalWidth));
                         }
                         else
                         {
@@ -341,7 +341,7 @@ namespace Alrivel.Jade.Pebbles.Printing
 
             // The total is rows ÷ rows per page, rounded up. For example, 45 rows at 20 per page
             // gives 3.
-            string footerStr = _pageNo.ToString() + " / " + Math.Ceiling((double)(cntRow / RowsPerPage)).ToString();
+            string footerStr = _pageNo.ToString() + " / " + Math.Ceiling(cntRow / RowsPerPage).ToString();
             // The footer is centred, 31 units below the bottom margin.
             e.Graphics.DrawString(footerStr, _control.Font, Brushes.Black, e.MarginBounds.Left + (e.MarginBounds.Width - e.Graphics.MeasureString(footerStr, _control.Font, e.MarginBounds.Width).Width) / 2, e.MarginBounds.Top + e.MarginBounds.Height + 31);
         }
