@@ -302,7 +302,7 @@ namespace Alrivel.Updater
 
         public void InterruptServices()
         {
-            var interruptedServiceList = _settings.InterruptedServices?.Split(',');
+            var interruptedServiceList = _settings.InterruptedServices?.Split(UpdaterSettings.DefaultDelimiter);
             if (!string.IsNullOrWhiteSpace(_settings.InterruptedServices))
             {
                 var progress = new ProgressEventArgs(string.Format(Resources.InterruptingServices, string.Join(", ", interruptedServiceList)), 0, interruptedServiceList.Length, 0);
@@ -313,7 +313,7 @@ namespace Alrivel.Updater
 
         public void RestartServices()
         {
-            var interruptedServiceList = _settings.InterruptedServices?.Split(',');
+            var interruptedServiceList = _settings.InterruptedServices?.Split(UpdaterSettings.DefaultDelimiter);
             if (!string.IsNullOrWhiteSpace(_settings.InterruptedServices))
             {
                 var progress = new ProgressEventArgs(string.Format(Resources.RestartingServices, string.Join(", ", interruptedServiceList)), 0, interruptedServiceList.Length, 0);

@@ -68,14 +68,14 @@ namespace Alrivel.Jade {
         public bool UseRoundEdges { get; set; }
 
         public void ResetUseRoundEdges() {
-            this.UseRoundEdges = false;
+            this.UseRoundEdges = DefaultUseRoundEdges;
         }
 
         /// <summary>
         /// Only true is serialized, matching ResetUseRoundEdges, which restores false.
         /// </summary>
         public bool ShouldSerializeUseRoundEdges() {
-            return this.UseRoundEdges;
+            return this.UseRoundEdges != DefaultUseRoundEdges;
         }
 
         [Category("Jade")]

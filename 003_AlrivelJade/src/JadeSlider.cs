@@ -22,7 +22,7 @@ namespace Alrivel.Jade
 
 		private Control _lastParentControl;
 
-		private double sliderSizeFactor = 0.4;
+		private double sliderSizeFactor = DefaultSliderSizeFactor;
 
 		private SingleColor _foreColorStyle;
 
@@ -206,7 +206,7 @@ namespace Alrivel.Jade
 			{
 				// Clamps the value to the range 0.1 to 0.9, so 1.5 becomes 0.9. The control
 				// repaints even when the value is unchanged.
-				double num = Math.Max(Math.Min(value, 0.9), 0.1);
+				double num = Math.Max(Math.Min(value, MaxSliderSizeFactor), MinSliderSizeFactor);
 				if (sliderSizeFactor != num)
 				{
 					sliderSizeFactor = num;
@@ -645,12 +645,12 @@ namespace Alrivel.Jade
 
 		public void ResetSliderSizeFactor()
 		{
-			SliderSizeFactor = 0.4;
+			SliderSizeFactor = DefaultSliderSizeFactor;
 		}
 
 		public bool ShouldSerializeSliderSizeFactor()
 		{
-			return SliderSizeFactor != 0.4;
+			return SliderSizeFactor != DefaultSliderSizeFactor;
 		}
 
 		public void ResetReadOnly()
