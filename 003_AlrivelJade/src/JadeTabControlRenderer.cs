@@ -5,8 +5,6 @@ namespace Alrivel.Jade
 {
 	public class JadeTabControlRenderer : JadeRenderer
 	{
-		private const int InternalMargin = 5;
-
 		/// <summary>
 		/// Paints the background, the page-area outline, every tab, then a frame in the selected
 		/// page's colour.
@@ -33,11 +31,9 @@ namespace Alrivel.Jade
 
 			// Rectangle clipping prep
 			var clip = graphics.Clip;
-			const int internalMargin = InternalMargin;
-			int clipWidthE = rectangle.Width + internalMargin;
-			// The clip width works out to rectangle.Width (for example 200 + 5 - 5 = 200), so tab
-			// headers are cut at the page area's left and right edges.
-			Rectangle clipRectangle = new Rectangle(rectangle.Left, clientRectangle.Top, clipWidthE - internalMargin, clientRectangle.Height);
+			// The clip is as wide as the page area, so tab headers are cut at its left and right
+			// edges.
+			Rectangle clipRectangle = new Rectangle(rectangle.Left, clientRectangle.Top, rectangle.Width, clientRectangle.Height);
 			graphics.SetClip(clipRectangle); // Keep Header from drawing inner AreaTab
 
 			// Tabs
