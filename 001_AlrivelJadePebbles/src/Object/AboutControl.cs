@@ -276,17 +276,11 @@ namespace Alrivel.Jade.Pebbles.Object
             if (assembly == null) assembly = AssemblyHelper.PeakAssembly;
             StringBuilder info = new StringBuilder();
             // The year comes from today's date at call time, not from the assembly.
-            AppendFormatedInfo(info, "Company", GetAssemblyAttribute<AssemblyCompanyAttribute>(assembly, a => a.Company) + " © " + DateTime.Today.Year);
-            AppendFormatedInfo(info, "Product", GetAssemblyAttribute<AssemblyProductAttribute>(assembly, a => a.Product));
+            AppendFormatedInfo(info, "Company", assembly.GetCustomAttribute<AssemblyCompanyAttribute>()?.Company + " © " + DateTime.Today.Year);
+            AppendFormatedInfo(info, "Product", assembly.GetCustomAttribute<AssemblyProductAttribute>()?.Product);
             AppendFormatedInfo(info, "Version", assembly.GetName().Version);
-            AppendFormatedInfo(info, "Description", GetAssemblyAttribute<AssemblyDescriptionAttribute>(assembly, a => a.Description));
+            AppendFormatedInfo(info, "Description", assembly.GetCustomAttribute<AssemblyDescriptionAttribute>()?.Description);
             return info.ToString();
-        }
-
-        private static string GetAssemblyAttribute<T>(Assembly assembly, Func<T, string> selector) where T : Attribute
-        {
-            T attribute = (T)Attribute.GetCustomAttribute(assembly, typeof(T));
-            return attribute == null ? String.Empty : selector(attribute);
         }
 
         /// <summary>

@@ -111,8 +111,6 @@ namespace Alrivel.Menhir.Base
             {
                 // Obviously the property can't be set using either string or the object, so
                 // we need to run some conversion code and test for 'booliness'.
-                var converter = new TypeConverter();
-
                 // Can we go from string to prop type? Or goodness forbid, the value type to prop type?
                 if (Type.GetTypeCode(prop.PropertyType) != TypeCode.Object)
                 {

@@ -4,6 +4,7 @@ namespace Alrivel.Menhir.Net
 	using System.Collections.Generic;
 	using System.Data;
 	using System.Globalization;
+	using System.Linq;
 	using System.Net;
 	using System.Xml;
 
@@ -100,14 +101,7 @@ namespace Alrivel.Menhir.Net
 			set { _feed = value; }
 		}
 
-		private static XmlReader CreateFeedReader(string uri)
-		{
-			XmlReaderSettings settings = new XmlReaderSettings();
-			settings.IgnoreComments = true;
-			return XmlReader.Create(uri, settings);
-		}
-
-		private static XmlReader CreateFeedReader(string uri, IWebProxy proxy)
+		private static XmlReader CreateFeedReader(string uri, IWebProxy proxy = null)
 		{
 			XmlReaderSettings settings = new XmlReaderSettings();
 			settings.IgnoreComments = true;
@@ -115,22 +109,6 @@ namespace Alrivel.Menhir.Net
 			resolver.Proxy = proxy;
 			settings.XmlResolver = resolver;
 			return XmlReader.Create(uri, settings);
-		}
-
-		private static bool IsEntityName(string code)
-		{
-			if (code.Length == 0)
-			{
-				return false;
-			}
-			foreach (char c in code)
-			{
-				if (!char.IsLetterOrDigit(c))
-				{
-					return false;
-				}
-			}
-			return true;
 		}
 
 		protected XmlDocument LoadXmlFromFeed()
@@ -225,7 +203,7 @@ namespace Alrivel.Menhir.Net
 					{
 						replacement = CodeTable[code].ToString();
 					}
-					else if (IsEntityName(code))
+					else if (code.Length != 0 && code.All(char.IsLetterOrDigit))
 					{
 						// An unknown entity name is replaced by its bare name, so "&nbsp;" becomes
 						// "nbsp".
