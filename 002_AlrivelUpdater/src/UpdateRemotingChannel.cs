@@ -58,7 +58,7 @@ namespace Alrivel.Updater
 			if (_channel == null & secureCommunication)
 			{
 				var provider = new BinaryClientFormatterSinkProvider();
-				var serverProvider = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Full };
+				var serverProvider = new BinaryServerFormatterSinkProvider { TypeFilterLevel = TypeFilterLevel.Low };
 
 				var properties = new System.Collections.Hashtable();
 				properties["name"] = "ClientChannel";

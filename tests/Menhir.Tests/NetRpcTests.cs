@@ -53,6 +53,10 @@ namespace Menhir.Tests
                 var secure = new TcpExecutionClient(IPAddress.Loopback, port, true, true);
                 Assert.NotNull(secure.CryptKey);
                 Assert.Equal("Hello Anna", secure.Call<string>("calc", "Greet", new ParameterDefinition("Anna", typeof(string))));
+                Assert.Contains("could not be found", Assert.Throws<Exception>(() => secure.Call<int>("calc", "Subtract")).Message);
+
+                var sameSession = new TcpExecutionClient(IPAddress.Loopback, port, false, false) { SessionId = secure.SessionId };
+                Assert.Equal(ObjectServerErrorCode.SessionKeyIssued, Assert.Throws<ObjectServerException>(() => sameSession.EnableSecureCommunication()).Error);
             }
             finally
             {

@@ -1,6 +1,9 @@
 using Alrivel.Menhir.Security;
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Text;
 using System.IO;
 using System.Xml.Serialization;
@@ -31,8 +34,42 @@ namespace Alrivel.Menhir.Net
 
         protected virtual Object DeserializeContent(Stream stream)
         {
-            var formatter = new BinaryFormatter();
+            // The content comes from the network, so only the types that requests and responses
+            // carry are bound.
+            var formatter = new BinaryFormatter { Binder = new ContentBinder() };
             return formatter.Deserialize(stream);
+        }
+
+        /// <summary>
+        /// Binds this library's own types, exceptions, enums, simple values and arrays, lists and
+        /// pairs of them; any other type throws a SerializationException.
+        /// </summary>
+        private sealed class ContentBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type type = Assembly.Load(assemblyName).GetType(typeName);
+                if (type == null || !IsAllowed(type))
+                    throw new SerializationException(string.Format("Type '{0}' is not allowed in an envelop.", typeName));
+                return type;
+            }
+
+            private static bool IsAllowed(Type type)
+            {
+                if (type.IsArray)
+                    return IsAllowed(type.GetElementType());
+                if (type.IsGenericType)
+                {
+                    Type definition = type.GetGenericTypeDefinition();
+                    return (definition == typeof(List<>) || definition == typeof(KeyValuePair<,>) || definition == typeof(Nullable<>))
+                        && type.GetGenericArguments().All(IsAllowed);
+                }
+                return type.Assembly == typeof(ObjectContentEnvelop).Assembly
+                    || type.IsPrimitive || type.IsEnum || typeof(Exception).IsAssignableFrom(type)
+                    || type == typeof(object) || type == typeof(string) || type == typeof(decimal)
+                    || type == typeof(DateTime) || type == typeof(TimeSpan) || type == typeof(Guid)
+                    || type.FullName == "System.Collections.ListDictionaryInternal";
+            }
         }
 
 

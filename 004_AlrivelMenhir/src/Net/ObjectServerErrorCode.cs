@@ -9,6 +9,8 @@ namespace Alrivel.Menhir.Net
         /// <summary>The server sent nothing, or not in time.</summary>
         EmptyResponseOrTimeout,
         /// <summary>The server could not decrypt the request with the session key.</summary>
-        BadDecrypt
+        BadDecrypt,
+        /// <summary>The key of this session was already handed out.</summary>
+        SessionKeyIssued
     }
 }

@@ -32,6 +32,7 @@ namespace Alrivel.Menhir.Net
         public const ObjectContentEnvelop.Format ObjectFormat = ObjectContentEnvelop.Format.Xml;
         public ManualResetEvent _allDone = new ManualResetEvent(false);
         private readonly Dictionary<string, object> _channelExecutionObjects = new Dictionary<string, object>();   
+        private readonly HashSet<string> _keyedSessionIds = new HashSet<string>();
 
         #endregion
 
@@ -384,8 +385,21 @@ namespace Alrivel.Menhir.Net
                 // this is provisioning of a session key
                 var serverRequest = (ObjectServerKeyRequest)request;
                 var serverResponse = serverRequest.CreateResponse();
-                var responseCryptKeyBytes = KeyRequestEncoding.GetBytes(CreateCryptKey(requestEnvelop.SessionId));
-                serverResponse.Return = new RSACrypter { PublicKeyXml = serverRequest.PublicKey }.Encrypt(responseCryptKeyBytes);
+                bool isNewSession;
+                lock (_keyedSessionIds)
+                {
+                    isNewSession = _keyedSessionIds.Add(requestEnvelop.SessionId);
+                }
+                if (isNewSession)
+                {
+                    var responseCryptKeyBytes = KeyRequestEncoding.GetBytes(CreateCryptKey(requestEnvelop.SessionId));
+                    serverResponse.Return = new RSACrypter { PublicKeyXml = serverRequest.PublicKey }.Encrypt(responseCryptKeyBytes);
+                }
+                else
+                {
+                    // A session's key is handed out once, to the client that opened the session.
+                    serverResponse.Return = ObjectServerErrorCode.SessionKeyIssued;
+                }
                 var envelop = requestEnvelop.CreateSessionEnvelop();
                 envelop.Set(serverResponse, false, null);                
                 var envelopData = ObjectContentEnvelop.Serialize(envelop, ObjectEncoding, ObjectContentEnvelop.Format.Xml);
