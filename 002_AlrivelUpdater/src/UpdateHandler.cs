@@ -396,6 +396,11 @@ namespace Alrivel.Updater
                 {
                     result = MessageBox.Show(node.Message, "Message", MessageBoxButtons.AbortRetryIgnore, MessageBoxIcon.Warning);
                 }
+                else
+                {
+                    // Nobody can answer, so the process is looked for again after a pause.
+                    Thread.Sleep(500);
+                }
                 if (result == DialogResult.Abort)
                 {
                     cancel = true;
@@ -591,7 +596,16 @@ namespace Alrivel.Updater
         {
             foreach (var proc in Process.GetProcesses())
             {
-                string temp = proc.ProcessName.ToLower();
+                string temp;
+                try
+                {
+                    temp = proc.ProcessName.ToLower();
+                }
+                catch (InvalidOperationException)
+                {
+                    // The process ended after it was listed (Mono reads the name only now).
+                    continue;
+                }
                 string temp1 = temp + ".exe";
                 if (temp == processName.ToLower() || temp1 == processName.ToLower())
                 {
