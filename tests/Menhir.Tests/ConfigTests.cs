@@ -76,5 +76,29 @@ namespace Menhir.Tests
                     Directory.Delete(folder, true);
             }
         }
+
+#pragma warning disable 618
+        [Fact]
+        public void ProviderKeepsATextSettingWithMarkupCharacters()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "menhir-provider-" + Guid.NewGuid().ToString("N"));
+            XmlSettingsProvider.Evaluator = (type, proposal) => type == XmlSettingsProvider.EvaluationType.UserScopeFilePath ? folder : proposal;
+            try
+            {
+                var property = new SettingsProperty("Title") { PropertyType = typeof(string), SerializeAs = SettingsSerializeAs.String, DefaultValue = string.Empty };
+                var context = new SettingsContext { { "SettingsKey", "Sample" } };
+                new XmlSettingsProvider().SetPropertyValues(context, new SettingsPropertyValueCollection { new SettingsPropertyValue(property) { PropertyValue = "Tom & Jerry <3>" } });
+
+                var read = new XmlSettingsProvider().GetPropertyValues(context, new SettingsPropertyCollection { property });
+                Assert.Equal("Tom & Jerry <3>", read["Title"].PropertyValue);
+            }
+            finally
+            {
+                XmlSettingsProvider.Evaluator = null;
+                if (Directory.Exists(folder))
+                    Directory.Delete(folder, true);
+            }
+        }
+#pragma warning restore 618
     }
 }

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using Alrivel.Menhir.IO;
 using Alrivel.Menhir.Log;
 using ICSharpCode.SharpZipLib.Zip;
@@ -67,6 +68,9 @@ namespace Menhir.Tests
             using (var file = new DotNetZipArchiveFile(zip))
             {
                 file.Extract("docs/", Path.Combine(_dir, "docs"));
+                file.Remove("docs/a.txt");
+                Assert.False(file.Contains("docs/a.txt"));
+                Assert.True(file.Contains("docs/"));
             }
 
             Assert.Equal("alpha", File.ReadAllText(Path.Combine(_dir, "docs", "a.txt")));
@@ -84,6 +88,20 @@ namespace Menhir.Tests
                 Trace.WriteLine("informer gone");
 
                 Assert.Contains("informer gone", live.Protocol);
+            }
+        }
+
+        [Fact]
+        public void LiveProtocolIsReadWhileAnotherThreadTraces()
+        {
+            using (var live = new LiveTraceProtocol())
+            {
+                var tracing = Task.Run(() => { for (int i = 0; i < 20000; i++) Trace.WriteLine("line " + i); });
+                while (!tracing.IsCompleted)
+                    foreach (string line in live.Protocol) { }
+                tracing.Wait();
+
+                Assert.Contains("line 19999", live.Protocol);
             }
         }
 
@@ -108,6 +126,27 @@ namespace Menhir.Tests
             var text = File.ReadAllText(file);
             Assert.Contains("disk almost full", text);
             Assert.DoesNotContain("not for this log", text);
+        }
+
+        [Fact]
+        public void ConsoleListenerLeavesOutInactiveCategoriesThatHaveAColour()
+        {
+            var listener = new ColoredConsoleTraceListener(TraceLog.TraceCategory.Error);
+            listener.ColorCategory["Warning"] = ConsoleColor.Cyan;
+            TextWriter console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                listener.Write("disk almost full", "Warning");
+                listener.Write("disk failed", "Error");
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+
+            Assert.Equal("disk failed", output.ToString());
         }
     }
 }

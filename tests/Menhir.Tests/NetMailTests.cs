@@ -53,12 +53,13 @@ namespace Menhir.Tests
         [Fact]
         public void MailMessageDecodesQEncodedSubjectWithSpacesAndCharsets()
         {
-            const string mail = "Subject: =?utf-8?Q?Offerte_f=C3=BCr?= =?iso-8859-1?Q?_Z=FCrich?=\r\n"
+            const string mail = "+OK 130 octets\r\nSubject: =?utf-8?Q?Offerte_f=C3=BCr?= =?iso-8859-1?Q?_Z=FCrich?=\r\n"
                 + "Content-Type: text/plain; charset=iso-8859-1\r\nContent-Transfer-Encoding: quoted-printable\r\n\r\nZ=FCrich\r\n";
             var message = new Pop3MailMessage(new MemoryStream(Encoding.ASCII.GetBytes(mail)));
 
             Assert.Equal("Offerte für Zürich", message.Subject);
             Assert.Equal("Zürich", message.PayLoads[0].GetText().TrimEnd());
+            Assert.Equal(130, message.Length);
         }
 
         [Fact]

@@ -51,6 +51,19 @@ namespace Menhir.Tests
         }
 
         [Fact]
+        public void ClauseAddedToACloneLeavesTheSourceQuery()
+        {
+            var m = new SqlTestModel(string.Empty);
+            var source = new SqlSelectSugar().Select(m.ItemName).From(m.Item).Where(m.ItemId > 1);
+            string sql = source.ToSql(new PostgreSugarFormatter());
+            var clone = (SqlSelectSugar)source.Clone();
+            clone.Where(m.ItemId < 5).OrderBy(m.ItemName).SetLimit(3);
+
+            Assert.Equal(sql, source.ToSql(new PostgreSugarFormatter()));
+            Assert.Contains("Limit 3", clone.ToSql(new PostgreSugarFormatter()));
+        }
+
+        [Fact]
         public void UnionIsWrittenAsOneStatement()
         {
             var m = new SqlTestModel(string.Empty);

@@ -86,6 +86,22 @@ namespace Menhir.Tests
         }
 
         [Fact]
+        public void ByteArrayColumnKeepsItsBytes()
+        {
+            var table = new SqlSugarTable("bin_File");
+            var data = new SqlSugarField(table, "Data", new SqlSugarType<byte[]>(), false);
+            table.Fields.Add(data);
+            using (var connection = _server.Open())
+            {
+                var executor = new GenericQueryExecutor(connection, null, _formatter);
+                executor.ExecuteNonQuery(new SqlCreateSugar(table));
+                executor.ExecuteNonQuery(new SqlInsertSugar(table).Insert(data, new SqlSugarParameter(data, new byte[] { 0, 1, 255 })));
+
+                Assert.Equal(new byte[] { 0, 1, 255 }, executor.ExecuteScalar<byte[]>(new SqlSelectSugar().Select(data).From(table)));
+            }
+        }
+
+        [Fact]
         public void UpdateAndDeleteChangeTheRowsTheirConditionsName()
         {
             var m = new SqlTestModel("upd_");

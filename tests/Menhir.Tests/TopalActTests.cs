@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -27,7 +28,8 @@ namespace Menhir.Tests
                     Assert.Equal(new[] { "Muster AG" }, (await topal.Clients.GetAll(new TopalQuery())).Select(c => c.name));
 
                     var query = new TopalQuery { ClientId = created.id, FiscalYearId = 2024 };
-                    var invoice = await topal.PayableInvoices.Insert(new TopalPayableInvoice { text = "Miete", totalAmount = 1200.50m, invoiceDate = new DateTime(2024, 5, 1) }, query);
+                    var payment = new TopalPaymentPosting { amount = 600.25m, exchangeRate = 1.5f, vatPercent = 8.1f };
+                    var invoice = await topal.PayableInvoices.Insert(new TopalPayableInvoice { text = "Miete", totalAmount = 1200.50m, invoiceDate = new DateTime(2024, 5, 1), paymentPostings = new List<TopalPaymentPosting> { payment } }, query);
                     Assert.NotEqual(Guid.Empty, invoice.id);
                     invoice.text = "Miete Mai";
                     await topal.PayableInvoices.Update(invoice, query);
@@ -35,6 +37,7 @@ namespace Menhir.Tests
                     var found = await topal.PayableInvoices.FindById(invoice.id, query);
                     Assert.Equal("Miete Mai", found.text);
                     Assert.Equal(1200.50m, found.totalAmount);
+                    Assert.Equal(new object[] { 600.25m, 1.5f, 8.1f }, new object[] { found.paymentPostings[0].amount, found.paymentPostings[0].exchangeRate, found.paymentPostings[0].vatPercent });
                     Assert.Equal(new DateTime(2024, 5, 1), found.invoiceDate);
                     Assert.Empty(await topal.PayableInvoices.GetAll(new TopalQuery { ClientId = created.id, FiscalYearId = 2025 }));
 

@@ -198,9 +198,10 @@ namespace Alrivel.Menhir.Config
                 XmlElement region = GetRegionElement(doc, context);
                 if (region[property.Name] != null)
                 {
-                    // InnerXml is returned as the serialized value, so stored markup is passed
-                    // through rather than unescaped text.
-                    value.SerializedValue = region[property.Name]!.InnerXml;
+                    // A value serialized as XML is stored as markup and read back with InnerXml;
+                    // any other is stored as escaped text.
+                    value.SerializedValue = property.SerializeAs == SettingsSerializeAs.Xml
+                        ? region[property.Name]!.InnerXml : region[property.Name]!.InnerText;
                 }
                 else
                 {
@@ -246,9 +247,17 @@ namespace Alrivel.Menhir.Config
                 }
                 // Only a changed value marks its file dirty; a file is saved only when at least
                 // one of its values changed.
-                if (!serializedValue.Equals(region[value.Name]!.InnerXml))
+                bool asXml = value.Property.SerializeAs == SettingsSerializeAs.Xml;
+                if (!serializedValue.Equals(asXml ? region[value.Name]!.InnerXml : region[value.Name]!.InnerText))
                 {
-                    region[value.Name]!.InnerXml = serializedValue;
+                    if (asXml)
+                    {
+                        region[value.Name]!.InnerXml = serializedValue;
+                    }
+                    else
+                    {
+                        region[value.Name]!.InnerText = serializedValue;
+                    }
                     if (appScope)
                     {
                         changedApp = true;

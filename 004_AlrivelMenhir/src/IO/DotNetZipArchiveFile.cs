@@ -228,9 +228,29 @@ namespace Alrivel.Menhir.IO
 				AddDirectory(childDirectory, childEntryName);
 			}
 		}
+		/// <summary>
+		/// Deleting needs Update mode, so the archive is reopened in it for the deletion and then
+		/// opened for reading again.
+		/// </summary>
 		public void Remove(string entryName)
 		{
-			_sourceFile.GetEntry(entryName).Delete();
+			_sourceFile.Dispose();
+			try
+			{
+				using (ZipArchive archive = ZipFile.Open(_sourcePath, ZipArchiveMode.Update))
+				{
+					ZipArchiveEntry entry = archive.GetEntry(entryName.Replace('\\', '/'));
+					if (entry == null)
+					{
+						throw new Exception(String.Format("Found no entry {0} in the archive.", entryName));
+					}
+					entry.Delete();
+				}
+			}
+			finally
+			{
+				_sourceFile = ZipFile.Open(_sourcePath, ZipArchiveMode.Read);
+			}
 		}
 		public bool Test()
 		{

@@ -304,6 +304,8 @@ namespace Alrivel.Menhir.Log {
 		/// </param>
 		public override void Write(string message, string category) {
 			ConsoleColor? foreColor = null;
+			// The translated category drives both the colour choice and the filter below.
+			TraceLog.TraceCategory traceCategory = TraceLog.TranslateCategory(category);
 
 			// Is color defined by user?
 			if (!string.IsNullOrEmpty(category) && ColorCategory.ContainsKey(category)) {
@@ -311,8 +313,6 @@ namespace Alrivel.Menhir.Log {
 			}
 			// No user color defined
 			if (!foreColor.HasValue) {
-				// The translated category drives both the colour choice and the filter below.
-				TraceLog.TraceCategory traceCategory = TraceLog.TranslateCategory(category);
 				switch (traceCategory) {
 					case TraceLog.TraceCategory.Error:
 						foreColor = ErrorColor;
@@ -331,12 +331,13 @@ namespace Alrivel.Menhir.Log {
 						foreColor = VerboseColor;
 						break;
 				}
-				// Categories are filtered only here. A null list lets every category through,
-				// while an empty list suppresses all of them. Categories outside the switch keep a
-				// null colour and print without a colour change.
-				if (ActiveLogEntries != null && !ActiveLogEntries.Contains(traceCategory)) {
-					return;
-				}
+				// Categories outside the switch keep a null colour and print without a colour
+				// change.
+			}
+			// Every category is filtered, user-coloured or not. A null list lets every category
+			// through, while an empty list suppresses all of them.
+			if (ActiveLogEntries != null && !ActiveLogEntries.Contains(traceCategory)) {
+				return;
 			}
 			Write(message, foreColor);
 		}

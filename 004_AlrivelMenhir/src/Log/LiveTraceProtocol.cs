@@ -122,9 +122,9 @@ namespace Alrivel.Menhir.Log {
 
 		/// <summary>
 		/// <para>Gibt die Liste aller Tracing-Nachrichten.</para>
-		/// <para>Gets the list of all the tracing messages.</para>
+		/// <para>Gets the list of all the tracing messages, as a copy taken under the lock.</para>
 		/// </summary>
-		public List<string> Protocol { get { return this._protocol; } }
+		public List<string> Protocol { get { lock (_padlock) { return new List<string>(this._protocol); } } }
 
 		/// <summary>
 		/// <para>Gibt einen vollständigen Tracing-Bericht als Text.</para>

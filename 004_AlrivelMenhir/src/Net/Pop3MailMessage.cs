@@ -624,10 +624,10 @@ namespace Alrivel.Menhir.Net
                 if (line.IndexOf("+OK") == 0)
                 {
                     var parsed = line.Split(' ');
-                    if (parsed.Length == 3 && long.TryParse(parsed[1], out _length) && parsed[2] == "octets")
+                    if (parsed.Length == 3 && parsed[2] == "octets")
                     {
-                        // Stores the octet count times eight, so 1200 octets gives 9600.
-                        _length = _length * 8;
+                        // An octet is a byte, as in the stream-length fallback.
+                        long.TryParse(parsed[1], out _length);
                     }
                     return;
                 }

@@ -43,7 +43,7 @@ namespace Alrivel.Menhir.Sql.Formatter
                         new TypeMappingDefinition(typeof (double), "double precision"),
                         new TypeMappingDefinition(typeof (float), "real"),
                         new TypeMappingDefinition(typeof (decimal), "numeric"),
-                        new TypeMappingDefinition(typeof (byte[]), "bit varying"),
+                        new TypeMappingDefinition(typeof (byte[]), "bytea"),
                         new TypeMappingDefinition(typeof (DateTime), "timestamp"),
                         new TypeMappingDefinition(typeof (Guid), "character(36)")};
                 }
@@ -87,7 +87,7 @@ namespace Alrivel.Menhir.Sql.Formatter
                         new TypeMappingDefinition(typeof (float?), "real"),
                         new TypeMappingDefinition(typeof (decimal), "numeric"),
                         new TypeMappingDefinition(typeof (decimal?), "numeric"),
-                        new TypeMappingDefinition(typeof (byte[]), "bit varying"),
+                        new TypeMappingDefinition(typeof (byte[]), "bytea"),
                         new TypeMappingDefinition(typeof (DateTime), "timestamp"),
                         new TypeMappingDefinition(typeof (DateTime?), "timestamp"),
                         new TypeMappingDefinition(typeof (Guid), "character(36)", SqlSugarTypeOptions.Fixed),

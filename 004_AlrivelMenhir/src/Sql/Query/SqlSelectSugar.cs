@@ -971,9 +971,31 @@ namespace Alrivel.Menhir.Sql.Query
         /// </summary>
         public object Clone()
         {
-            // A shallow copy: the lists, options and default blocks are shared with the original,
-            // so adding clauses to the clone also changes the source query.
-            return this.MemberwiseClone();
+            // The lists, options and default blocks are copied, so clauses added to the clone or
+            // the source leave the other as it is; the clauses themselves are shared.
+            var clone = (SqlSelectSugar)this.MemberwiseClone();
+            clone._selectOptions = new SqlSelectSugarOptions { Limit = _selectOptions.Limit, Offset = _selectOptions.Offset, Distinct = _selectOptions.Distinct }
+                .OffsetOrderBy(_selectOptions.OffsetOrderBys);
+            clone._selects = new List<ISqlSugarSelectable>(_selects);
+            clone._froms = new List<ISqlSugarFromable>(_froms);
+            clone._intos = new List<SqlSugarTable>(_intos);
+            clone._joins = new List<SqlSugarJoin>(_joins);
+            clone._wheres = new List<SqlSugarConditionBlock>(_wheres);
+            clone._havings = new List<SqlSugarConditionBlock>(_havings);
+            clone._orderbys = new List<SqlSugarOrder>(_orderbys);
+            clone._groupbys = new List<SqlSugarGroup>(_groupbys);
+            clone._unions = new Dictionary<SqlSelectSugar, bool>(_unions);
+            if (_defaultWhereBlock != null)
+            {
+                clone._defaultWhereBlock = new SqlSugarConditionBlock(_defaultWhereBlock.Conditions.ToArray(), _defaultWhereBlock.Chain);
+                clone._wheres[_wheres.IndexOf(_defaultWhereBlock)] = clone._defaultWhereBlock;
+            }
+            if (_defaultHavingBlock != null)
+            {
+                clone._defaultHavingBlock = new SqlSugarConditionBlock(_defaultHavingBlock.Conditions.ToArray(), _defaultHavingBlock.Chain);
+                clone._havings[_havings.IndexOf(_defaultHavingBlock)] = clone._defaultHavingBlock;
+            }
+            return clone;
         }
 
         #region Members

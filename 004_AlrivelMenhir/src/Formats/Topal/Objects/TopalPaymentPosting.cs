@@ -21,17 +21,13 @@ namespace Alrivel.Menhir.Formats.Topal.Objects
         public int vatAccountFID { get; set; }
         public int costCenterFID { get; set; }
         public int postingTypeFID { get; set; }
-        /// <summary>
-        /// Amounts, rate and VAT figures are integers in this record, so fractional values are cut
-        /// off when read.
-        /// </summary>
-        public int amount { get; set; }
-        public int fcAmount { get; set; }
-        public int exchangeRate { get; set; }
-        public int vatAmount { get; set; }
-        public int vatFcAmount { get; set; }
-        public int vatPercent { get; set; }
-        public int vatQuote { get; set; }
+        public decimal amount { get; set; }
+        public decimal fcAmount { get; set; }
+        public float exchangeRate { get; set; }
+        public decimal vatAmount { get; set; }
+        public decimal vatFcAmount { get; set; }
+        public float vatPercent { get; set; }
+        public float vatQuote { get; set; }
         public string text { get; set; }
         public string freeCode { get; set; }
         public bool isDebit { get; set; }
