@@ -231,7 +231,10 @@ namespace Alrivel.Grasshopper {
 			foreach ( ResourceDataSet.StringDataRow row in _resSet.StringData ) {
 				if ( row.RowState == DataRowState.Modified ) {
 					foreach ( DataColumn column in _resSet.StringData.Columns ) {
-						if ( column.ExtendedProperties.ContainsKey( "IsLanguage" ) ) {
+						// Only the languages edited since loading are written, so a cell that shows
+						// a load error keeps its entry as loaded.
+						if ( column.ExtendedProperties.ContainsKey( "IsLanguage" )
+						     && !Equals( row[column, DataRowVersion.Original], row[column] ) ) {
 							var resLanguage = (string)column.ExtendedProperties["ResLanguage"];
 							if ( !row.IsNull( column ) && !string.IsNullOrEmpty( (string)row[column] ) ) {
 								// the new node keeps the comment of the entry it replaces.

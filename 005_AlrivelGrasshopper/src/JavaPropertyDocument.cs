@@ -80,6 +80,8 @@ namespace Alrivel.Grasshopper
             {
                 writer.WriteProperty(prop);
             }
+            // The writer is not disposed, as that would close the caller's stream.
+            writer.Flush();
         }
 
         #endregion

@@ -27,7 +27,7 @@ namespace Alrivel.Grasshopper
 
         /// <summary>
         /// Comment lines are dropped only when IgnoreComments is set; otherwise they reach
-        /// ReadProperty.
+        /// ReadProperty, with or without a separator.
         /// </summary>
         protected override bool IgnoreLine(string line)
 	    {
@@ -38,7 +38,7 @@ namespace Alrivel.Grasshopper
                 return ignore || JavaPropertyComment.IsComment(line);
 	        }
 
-            return ignore;
+            return ignore && !JavaPropertyComment.IsComment(line);
 	    }
 
         public virtual bool ReadProperty()

@@ -29,9 +29,8 @@ namespace Alrivel.Grasshopper
             {
                 if (!IgnoreComments)
                 {
-                    // ToString is written as is; JavaPropertyComment does not override it here,
-                    // and the comment marker was cropped when read.
-                    this.WriteLine(property.ToString());
+                    // The marker was cropped when read, so the first comment marker is put back.
+                    this.WriteLine(JavaPropertyComment.CommentPattern[0] + ((JavaPropertyComment)property).Value);
                 }
             }
             else if (property is JavaPropertyValue)

@@ -23,8 +23,8 @@ namespace Alrivel.Grasshopper
 		public bool IgnoreUnknown { get; set; }
 		
 		/// <summary>
-		/// Only consulted when IgnoreUnknown is true. Empty lines and lines without the separator
-		/// are skipped.
+		/// Consulted for every line when IgnoreUnknown is true, else only for lines without the
+		/// separator. Empty lines and lines without the separator are skipped.
 		/// </summary>
 		protected virtual bool IgnoreLine(string line)
 		{
@@ -57,6 +57,12 @@ namespace Alrivel.Grasshopper
 							value = value.Trim();
 						}
 						Current = new KeyValuePair<string, string>(key, value);
+						return true;
+					}
+					else if (!IgnoreLine(CurrentLine))
+					{
+						// A line kept without a separator, such as a comment, leaves Current a
+						// default pair.
 						return true;
 					}
 				}

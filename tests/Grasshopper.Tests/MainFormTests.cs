@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Resources;
+using System.Text;
 using System.Threading;
 using System.Windows.Forms;
 using Alrivel.Grasshopper;
@@ -40,6 +41,19 @@ namespace Grasshopper.Tests
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", _dataHome);
             if (Directory.Exists(_folder))
                 Directory.Delete(_folder, true);
+        }
+    }
+
+    public class JavaPropertyTests
+    {
+        [Fact]
+        public void SavedPropertiesKeepTheirComments()
+        {
+            var document = new JavaPropertyDocument(new MemoryStream(Encoding.UTF8.GetBytes("!Greetings\nhello=Hallo\n")));
+            var saved = new MemoryStream();
+            document.Save(saved);
+
+            Assert.Equal(new[] { "!Greetings", "hello = Hallo" }, Encoding.UTF8.GetString(saved.ToArray()).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
         }
     }
 
@@ -248,6 +262,10 @@ namespace Grasshopper.Tests
         [Fact]
         public void AnEditedValueIsSavedIntoItsCultureFile()
         {
+            // The Italian greeting fails to load, so its cell shows the error.
+            string italian = Path.Combine(_dir, "Strings.it.resx");
+            WriteResx(italian, false, "Greeting", "Ciao");
+            File.WriteAllText(italian, File.ReadAllText(italian).Replace("<data name=\"Greeting\"", "<data name=\"Greeting\" type=\"No.Such.Type, No.Such.Assembly\""));
             string file = OpenResources(false);
             Strings.CurrentCell = Strings["German (Switzerland)", 1];
             Field<TextBoxBase>("stringsItemBox").Text = "Grüezi";
@@ -259,6 +277,7 @@ namespace Grasshopper.Tests
             Assert.Equal("Tschau", german["Farewell"]);
             Assert.Equal("Bonjour", ReadResx(Path.Combine(_dir, "Strings.fr.resx"))["Greeting"]);
             Assert.Equal("Hello", ReadResx(file)["Greeting"]);
+            Assert.Contains("type=\"No.Such.Type, No.Such.Assembly\"", File.ReadAllText(italian));
             using (var reader = new ResXResourceReader(file) { UseResXDataNodes = true })
                 Assert.Equal("first", reader.Cast<DictionaryEntry>().Select(e => (ResXDataNode)e.Value).Single(n => n.Name == "Greeting").Comment);
         }
