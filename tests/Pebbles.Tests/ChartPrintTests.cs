@@ -126,6 +126,8 @@ namespace Pebbles.Tests
             var grid = new DataGridView();
             grid.Columns.Add("Name", "Name");
             grid.Columns.Add("Value", "Value");
+            // Its cells stay unset, as in a new row.
+            grid.Columns.Add(new DataGridViewCheckBoxColumn { Name = "Done" });
             for (int i = 0; i < 100; i++)
                 grid.Rows.Add("row " + i, i);
 

@@ -276,6 +276,10 @@ namespace Pebbles.Tests
                 draw("elipseTextElementToolBtn", new Point(200, 150), new Point(300, 210));
                 draw("relationElementToolBtn", new Point(60, 50), new Point(250, 180));
                 diagram.CanvasSize = new Size(500, 400);
+                diagram.DiagramContainer.Elements.OfType<RectangularTextElement>().Single().IsLocked = true;
+                var drawnEllipse = diagram.DiagramContainer.Elements.OfType<ElipseTextElement>().Single();
+                drawnEllipse.Title = "End";
+                drawnEllipse.IsReadOnly = true;
 
                 Assert.True(diagram.HasChanged);
                 xml = diagram.SaveToXml();
@@ -295,6 +299,7 @@ namespace Pebbles.Tests
                 Assert.Equal(new Rectangle(200, 150, 100, 60), new Rectangle(ellipse.Location, ellipse.Size));
                 Assert.Same(rectangle, relation.Element1);
                 Assert.Same(ellipse, relation.Element2);
+                Assert.Equal(new object[] { true, true, "End" }, new object[] { rectangle.IsLocked, ellipse.IsReadOnly, ellipse.Title });
                 Assert.Equal(new Size(500, 400), reloaded.CanvasSize);
                 Assert.False(reloaded.HasChanged);
             }

@@ -737,8 +737,19 @@ public partial class FlowDiagramControl : UserControl
         writer.Flush();
         stream.Seek(0, SeekOrigin.Begin);
 
+        // IsReadOnly and IsLocked are written before the values they guard, so the elements are
+        // read without them first and get them from a second read afterwards.
+        XmlAttributeOverrides overrides = new XmlAttributeOverrides();
+        overrides.Add(typeof(DrawingElement), "IsReadOnly", new XmlAttributes { XmlIgnore = true });
+        overrides.Add(typeof(DrawingElement), "IsLocked", new XmlAttributes { XmlIgnore = true });
         XmlSerializer xmlSerializer = new XmlSerializer(typeof(FlowDiagramContainer));
-        _diagramContainer = (FlowDiagramContainer)xmlSerializer.Deserialize(stream);
+        FlowDiagramContainer flagged = (FlowDiagramContainer)xmlSerializer.Deserialize(new StringReader(data));
+        _diagramContainer = (FlowDiagramContainer)new XmlSerializer(typeof(FlowDiagramContainer), overrides).Deserialize(stream);
+        for (int i = 0; i < flagged.Elements.Count; i++)
+        {
+            _diagramContainer.Elements[i].IsReadOnly = flagged.Elements[i].IsReadOnly;
+            _diagramContainer.Elements[i].IsLocked = flagged.Elements[i].IsLocked;
+        }
 
         // Deserialize CanvasSize
         CanvasSize = _diagramContainer.CanvasSize;

@@ -268,8 +268,9 @@ namespace Alrivel.Jade.Pebbles.Printing
                             {
                                 // A 14×14 box is centred on a white bitmap the size of the cell.
                                 _cellCheckBox.Size = new Size(14, 14);
-                                // The cell value must be a bool. A null value fails this cast.
-                                _cellCheckBox.Checked = (bool)Cel.Value;
+                                // A cell that holds no bool, such as an unset or database null one, prints
+                                // unchecked.
+                                _cellCheckBox.Checked = Cel.Value is bool && (bool)Cel.Value;
                                 Bitmap bmp = new Bitmap((int)_columnWidths[i], _cellHeight);
                                 Graphics tmpGraphics = Graphics.FromImage(bmp);
                                 tmpGraphics.FillRectangle(Brushes.White, new Rectangle(0, 0, bmp.Width, bmp.Height));
