@@ -69,12 +69,17 @@ namespace Updater.Tests
                 string server = setup.StartHttpServer();
                 string files = string.Concat(new[] { "same.txt", "changed.txt", "sub/added.txt" }.Select(f =>
                     $"<File Url=\"{f}\" ShaHash=\"{UpdaterSetup.Md5(Path.Combine(setup.ServerFolder, "files", f))}\" />")) + "<File Url=\"pack.zip\" Extract=\"true\" />";
-                string commands = "<PreCommands><ShowMessage Text=\"Updating\" /><Execute File=\"hook.sh\" Arguments=\"pre {InstallBase}\" Wait=\"true\" /></PreCommands>" +
+                string commands = "<PreCommands><WaitProcess Name=\"holdapp\" State=\"Running\" Message=\"Close holdapp\" /><ShowMessage Text=\"Updating\" /><Execute File=\"hook.sh\" Arguments=\"pre {InstallBase}\" Wait=\"true\" /></PreCommands>" +
                     "<PostCommands><Execute File=\"hook.sh\" Arguments=\"post\" Wait=\"true\" /></PostCommands>";
                 setup.WriteServerFile(Link, Definition("1.2.0.0", server + "/files", files, "", commands));
                 setup.WriteSettings(Settings(server, "1.0.0.0", "ExecutableName", "app.sh"));
+                string holder = Path.Combine(setup.Folder, "holdapp");
+                File.Copy("/bin/sleep", holder);
+                System.Diagnostics.Process.Start("chmod", "+x \"" + holder + "\"").WaitForExit();
+                var held = System.Diagnostics.Process.Start(holder, "3");
 
                 Assert.Equal(0, setup.Run(ExecuteFlags(setup)));
+                Assert.True(held.HasExited, "the update did not wait for holdapp");
 
                 Assert.Equal(new[] { "GET /" + Link, "GET /files/changed.txt", "GET /files/sub/added.txt", "GET /files/pack.zip" }, setup.HttpRequests);
                 Assert.Equal("new", File.ReadAllText(Path.Combine(setup.AppFolder, "changed.txt")));
