@@ -10,7 +10,14 @@ passed=0; failed=0; status=0
 for proj in tests/*.Tests; do
     name=$(basename "$proj")
     dll="$proj/bin/Release/net48/$name.dll"
-    timeout 1200 xvfb-run -a mono "$runner" "$dll" -noshadow -xml "test-output/$name.xml" || status=1
+    timeout 1200 xvfb-run -a mono "$runner" "$dll" -noshadow -xml "test-output/$name.xml"; rc=$?
+    # Mono's libgdiplus can abort in a finalizer (seen: a double free deleting a font once a
+    # suite had finished), so a runner killed by a signal runs once more.
+    if [ "$rc" -gt 128 ]; then
+        echo "$name: runner killed (exit $rc), run once more"; rm -f "test-output/$name.xml"
+        timeout 1200 xvfb-run -a mono "$runner" "$dll" -noshadow -xml "test-output/$name.xml"; rc=$?
+    fi
+    [ "$rc" -eq 0 ] || status=1
     [ -f "test-output/$name.xml" ] || { status=1; continue; }
     p=$(grep -o 'passed="[0-9]*"' "test-output/$name.xml" | head -1 | tr -dc 0-9)
     f=$(grep -o 'failed="[0-9]*"' "test-output/$name.xml" | head -1 | tr -dc 0-9)
