@@ -222,12 +222,12 @@ namespace Alrivel.TransformerPad
         }
 
         /// <summary>
-        /// An empty string is returned when the dialog is cancelled or reading fails. Callers
-        /// assign it to the box as it is, so a cancel clears the box.
+        /// Null is returned when the dialog is cancelled or reading fails, so that callers keep the
+        /// box's text.
         /// </summary>
         public static String OpenContent()
         {
-            String strContent = String.Empty;
+            String strContent = null;
             
             try
             {
@@ -317,7 +317,7 @@ namespace Alrivel.TransformerPad
 
         private void openToolStripButton_Click(object sender, EventArgs e)
         {
-            this.expressionBox.Text = MainForm.OpenContent();
+            this.expressionBox.Text = MainForm.OpenContent() ?? this.expressionBox.Text;
         }
 
         private void saveToolStripButton_Click(object sender, EventArgs e)
@@ -647,7 +647,7 @@ namespace Alrivel.TransformerPad
 
         private void openToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            this.expressionBox.Text = MainForm.OpenContent();
+            this.expressionBox.Text = MainForm.OpenContent() ?? this.expressionBox.Text;
         }
 
         private void newToolStripMenuItem_Click(object sender, EventArgs e)

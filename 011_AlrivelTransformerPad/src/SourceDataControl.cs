@@ -20,7 +20,7 @@ namespace Alrivel.TransformerPad {
         }
 
         private void sourceOpen_Click(object sender, EventArgs e) {
-            this.sourceBox.Text = MainForm.OpenContent();
+            this.sourceBox.Text = MainForm.OpenContent() ?? this.sourceBox.Text;
         }
 
         private void sourceSave_Click(object sender, EventArgs e) {

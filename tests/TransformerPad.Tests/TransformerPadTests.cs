@@ -201,6 +201,17 @@ namespace TransformerPad.Tests
         }
 
         [Fact]
+        public void CancelledOpenKeepsTheExpression()
+        {
+            Get<RichTextBox>("expressionBox").Text = "/bookstore/book";
+            // The open dialog is closed without a choice, which cancels it.
+            WhenShown(f => true, dialog => dialog.Close());
+            Get<ToolStripButton>("openToolStripButton").PerformClick();
+
+            Assert.Equal("/bookstore/book", Get<RichTextBox>("expressionBox").Text);
+        }
+
+        [Fact]
         public void LetsPlayOpensTheGame()
         {
             bool shown = false;
