@@ -146,6 +146,18 @@ namespace Pebbles.Tests
         }
 
         [Fact]
+        public void DataGridViewPrinterPrintsARowTallerThanThePageOnAPageOfItsOwn()
+        {
+            var grid = new DataGridView();
+            grid.Columns.Add("Name", "Name");
+            grid.Rows.Add("tall");
+            grid.Rows.Add("row");
+            grid.Rows[0].Height = 2000;
+
+            Assert.Equal(2, PrintPages(new DataGridViewPrinter(grid, "Report", true)).Length);
+        }
+
+        [Fact]
         public void ListViewPrinterPrintsHeaderAndRows()
         {
             var list = new ListView { View = View.Details };
@@ -168,13 +180,12 @@ namespace Pebbles.Tests
         }
 
         /// <summary>
-        /// Prints the list as its preview does, straight into page images; a print that does not
+        /// Prints as the printer's preview does, straight into page images; a print that does not
         /// end is cut off after 10 pages.
         /// </summary>
-        private static Bitmap[] PrintPages(ListView list, bool fitToPage)
+        private static Bitmap[] PrintPages(object printer)
         {
-            var printer = new ListViewPrinter(list, "Report", fitToPage);
-            var document = (PrintDocument)typeof(ListViewPrinter).GetField("_printDoc", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(printer);
+            var document = (PrintDocument)printer.GetType().GetField("_printDoc", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(printer);
             int printed = 0;
             document.PrintPage += (s, e) => e.HasMorePages &= ++printed < 10;
             var controller = new PreviewPrintController();
@@ -191,7 +202,7 @@ namespace Pebbles.Tests
             list.Columns.Add("Value", 100);
             list.Items.Add("row");
 
-            Bitmap[] pages = PrintPages(list, true);
+            Bitmap[] pages = PrintPages(new ListViewPrinter(list, "Report", true));
 
             Assert.True(HasText(pages.Single(), new Rectangle(102, 166, 40, 18)));
         }
@@ -206,7 +217,7 @@ namespace Pebbles.Tests
 
             // The name column fills the first page; the wide column never fits, so the second page
             // ends the print.
-            Assert.Equal(2, PrintPages(list, false).Length);
+            Assert.Equal(2, PrintPages(new ListViewPrinter(list, "Report", false)).Length);
         }
     }
 }

@@ -196,8 +196,9 @@ namespace Alrivel.Jade.Pebbles.Printing
                 }
                 _cellHeight = GridRow.Height;
                 // A row that doesn't fit ends the page without moving _rowPos, so it prints first
-                // on the next page under a fresh header.
-                if(tmpTop + _cellHeight >= e.MarginBounds.Height + e.MarginBounds.Top)
+                // on the next page under a fresh header. A row that is first on its page prints
+                // there even when it is taller than the page.
+                if(!_newPage && tmpTop + _cellHeight >= e.MarginBounds.Height + e.MarginBounds.Top)
                 {
                     DrawFooter(e, _rowsPerPage);
                     _newPage = true;
