@@ -69,6 +69,9 @@ namespace ParrotServices.Tests
             try
             {
                 Retry(() => _trace.Connect(IPAddress.Loopback, tracePort));
+                // The program takes the connection on a thread of its own; only then does it send
+                // the trace to it.
+                Thread.Sleep(1000);
             }
             catch
             {
